@@ -1,0 +1,15 @@
+namespace MiroLia.Moblile.Shared.Entities
+{
+    public enum ProductCategory
+    {
+        PhotoPrint,
+        GiftCard,
+        PhotoBook,
+        CreditPack,
+        Unknown,
+        GreetingCard,
+        PhotoBlock,
+        FramedPrint,
+        Canvas
+    }
+}
