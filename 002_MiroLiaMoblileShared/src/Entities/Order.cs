@@ -448,7 +448,7 @@ namespace MiroLia.Moblile.Shared.Entities
 		        {
 			        if (!MiroLiaCouponId.HasValue)
 			        {
-				        throw new ApplicationException("Price can not be 0 when no promo code has been applied");
+				        throw new Services.ApplicationException("Price can not be 0 when no promo code has been applied");
 			        }
 		        }
 

@@ -10,6 +10,9 @@ namespace MiroLia.Moblile.Shared.Entities
         GreetingCard,
         PhotoBlock,
         FramedPrint,
-        Canvas
+        Canvas,
+        Poster,
+        PhoneCase,
+        PhotoBlanket
     }
 }

@@ -1,5 +1,5 @@
 namespace MiroLia.Moblile.Shared.Enums
 {
     public enum GreetingCardType { BabyCard, WeddingCard, ChristmasCard };
-    public enum OrderStatus { Pending, AwaitingPayment, Canceled, Complete, PhotosDownloaded, Printed, };
+    public enum OrderStatus { Pending, AwaitingPayment, Canceled, Complete, PhotosDownloaded, Printed, InProgress };
 }

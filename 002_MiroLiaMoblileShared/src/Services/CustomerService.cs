@@ -34,7 +34,7 @@ namespace MiroLia.Moblile.Shared.Services
                 {
                     var customers = db.GetCollection<Customer>("customers");
                     // Clear out customer table as there should only ever be at most one entry
-                    foreach (var c in customers.FindAll())
+                    foreach (var c in customers.FindAll().ToList())
                     {
                         // Deleting every stored customer before inserting keeps the collection at
                         // one record, so GetCustomer and SignedIn see only the account just
@@ -72,7 +72,7 @@ namespace MiroLia.Moblile.Shared.Services
                 {
                     var customers = db.GetCollection<Customer>("customers");
                     // Clear out customer table as there should only ever be at most one entry
-                    foreach (var c in customers.FindAll())
+                    foreach (var c in customers.FindAll().ToList())
                     {
                         customers.Delete(c.Id);
                     }
@@ -92,7 +92,7 @@ namespace MiroLia.Moblile.Shared.Services
         {
             // An empty string is sent when the address is null, so the request is still made;
             // escaping keeps characters such as '+' or '&' from splitting the query string.
-            return await apiClient.Post<string, string>($"forgotpassword?emailAddress={Uri.EscapeDataString(emailAddress ?? string.Empty)}");
+            return await apiClient.Post<string, string>($"forgotpassword?emailAddress={Uri.EscapeDataString(emailAddress ?? string.Empty)}", null);
         }
 
         public void SignOut()
@@ -103,21 +103,21 @@ namespace MiroLia.Moblile.Shared.Services
             {
                 var customers = db.GetCollection<Customer>("customers");
                 // Clear out customer
-                foreach (var c in customers.FindAll())
+                foreach (var c in customers.FindAll().ToList())
                 {
                     customers.Delete(c.Id);
                 }
 
                 var orders = db.GetCollection<Order>("orders");
                 // Clear out orders
-                foreach (var o in orders.FindAll())
+                foreach (var o in orders.FindAll().ToList())
                 {
                     orders.Delete(o.Id);
                 }
 
                 var addresses = db.GetCollection<Address>("addresses");
                 // Clear out addresses
-                foreach (var a in addresses.FindAll())
+                foreach (var a in addresses.FindAll().ToList())
                 {
                     addresses.Delete(a.Id);
                 }
@@ -178,7 +178,7 @@ namespace MiroLia.Moblile.Shared.Services
             {
                 var addresses = db.GetCollection<Address>("addresses");
                 // Clear out existing
-                foreach (var c in addresses.FindAll())
+                foreach (var c in addresses.FindAll().ToList())
                 {
                     // Only one delivery address is kept: any earlier address is removed before the
                     // new one is inserted.

@@ -196,7 +196,7 @@ namespace MiroLia.Moblile.Shared.Services
 
                 if(appSettings == null)
                 {
-                    appSettings = await  this.referenceDataService.GetAppSettings(order.CurrencyCode);
+                    appSettings = await  this.referenceDataService.GetAppSettings(order.CountryCode);
                 }
 
                 foreach (var group in groups)
@@ -294,7 +294,7 @@ namespace MiroLia.Moblile.Shared.Services
 
         public async Task SetOrderAsComplete(Customer customer, int fsOrderId, int orderId)
         {
-          await this.apiClientBase.Post<object, object>($"orderstatus?orderId={fsOrderId}&orderStatus={(int)OrderStatus.Completed}", null, customer);
+          await this.apiClientBase.Post<object, object>($"orderstatus?orderId={fsOrderId}&orderStatus={(int)OrderStatus.Complete}", null, customer);
 
           DeletOrder(orderId);
         }
