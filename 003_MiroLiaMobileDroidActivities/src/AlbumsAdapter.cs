@@ -51,7 +51,7 @@ namespace MiroLia.Mobile.Droid.Activities
             // nothing from the previous row stays visible.
             if (view is null)
             {
-                view = context.LayoutInflater.Inflate(Resource.Layout.simpleimageitem_list_item, null);
+                view = context.LayoutInflater.Inflate(Resource.Layout.item_select_album, null);
             }
 
             view.FindViewById<TextView>(Resource.Id.txt_title).Text = item.Title;

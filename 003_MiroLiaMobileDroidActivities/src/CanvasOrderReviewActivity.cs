@@ -191,7 +191,7 @@ namespace MiroLia.Mobile.Droid.Activities
                         // Example: Quantity 3 gives "    (3)" after the size label.
                         var quantity = string.Format($"    ({canvasItem.Quantity})");
 
-                        v.FindViewById<TextView>(Resource.Id.itemTextView).Text = Constants.CanvasSizeCode.GetDisplaySize(canvasItem.Size) + quantity;
+                        v.FindViewById<TextView>(Resource.Id.itemTextView).Text = Moblile.Shared.Constants.CanvasSizeCode.GetDisplaySize(canvasItem.Size) + quantity;
                         v.FindViewById<TextView>(Resource.Id.itemValueTextView).Text = canvasItem.Cost.ToCurrencyString(countryCode);
 
                         checkoutItemsContainer.AddView(v);

@@ -8,7 +8,6 @@ using Android.Widget;
 using AndroidX.AppCompat.App;
 using Autofac;
 using MiroLia.Mobile.Droid.Helpers;
-using MiroLia.Mobile.Droid.Services;
 using MiroLia.Moblile.Shared.Entities;
 using MiroLia.Moblile.Shared.Services;
 using System;

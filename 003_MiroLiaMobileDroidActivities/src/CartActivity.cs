@@ -87,7 +87,7 @@ namespace MiroLia.Mobile.Droid.Activities
             CartItem cartItem = cartItems[e.Position];
 
             // Framed prints match no branch, so tapping one does nothing.
-            if (cartItem.ProductCategory == ProductCategory.Print)
+            if (cartItem.ProductCategory == ProductCategory.PhotoPrint)
             {
                 Intent intent = new Intent(this, typeof(SelectedPrintsReviewActivity));
                 intent.PutExtra("orderId", cartItem.OrderId);
@@ -99,7 +99,7 @@ namespace MiroLia.Mobile.Droid.Activities
                 intent.PutExtra("orderId", cartItem.OrderId);
                 StartActivityForResult(intent, 0);
             }
-            else if (cartItem.ProductCategory == ProductCategory.Blockmount)
+            else if (cartItem.ProductCategory == ProductCategory.PhotoBlock)
             {
                 Intent intent = new Intent(this, typeof(PhotoBlockOrderReviewActivity));
                 intent.PutExtra("orderId", cartItem.OrderId);

@@ -4,7 +4,6 @@ using Android.App;
 using Android.Views;
 using Android.Widget;
 using MiroLia.Mobile.Droid.Helpers;
-using MiroLia.Mobile.Droid.Resources;
 using MiroLia.Moblile.Shared.Entities;
 using MiroLia.Moblile.Shared.ViewModels;
 using Java.Lang;
@@ -66,7 +65,7 @@ namespace MiroLia.Mobile.Droid.Activities
             if (view == null)
             { 
                 // otherwise create a new one
-                view = context.LayoutInflater.Inflate(Resource.Layout.list_cart_item_view, null);
+                view = context.LayoutInflater.Inflate(Resource.Layout.item_cart, null);
             }
 
 
@@ -92,7 +91,7 @@ namespace MiroLia.Mobile.Droid.Activities
 
             var imageView = view.FindViewById<ImageView>(Resource.Id.imageView);
 
-            if (item.ProductCategory == ProductCategory.Photo)
+            if (item.ProductCategory == ProductCategory.PhotoPrint)
             {
                 imageView.SetImageResource(Resource.Drawable.photo_bk);
             }
@@ -100,7 +99,7 @@ namespace MiroLia.Mobile.Droid.Activities
             {
                 imageView.SetImageResource(Resource.Drawable.poster);
             }
-            else if (item.ProductCategory == ProductCategory.GreetingCards)
+            else if (item.ProductCategory == ProductCategory.GreetingCard)
             {
                 imageView.SetImageResource(Resource.Drawable.poster);
             }

@@ -45,7 +45,7 @@ namespace MiroLia.Mobile.Droid.Activities
             // Rows are recycled, so every field below must be set on each call or a reused row
             // would show the previous item's values.
             if (view == null)
-                view = context.LayoutInflater.Inflate(Resource.Layout.cart_checkout_item, null);
+                view = context.LayoutInflater.Inflate(Resource.Layout.item_checkout, null);
 
             view.FindViewById<TextView>(Resource.Id.itemNameLabel).Text = item.Name;
             // An item without a price shows an empty label rather than a zero amount.
@@ -61,7 +61,7 @@ namespace MiroLia.Mobile.Droid.Activities
             var itemImageView = view.FindViewById<ImageView>(Resource.Id.itemImageView);
             // Phone cases and photo blankets share the same image; any other category falls back
             // to the plain print image.
-            if (item.ProductCategory == ProductCategory.FramedPrints)
+            if (item.ProductCategory == ProductCategory.FramedPrint)
                 itemImageView.SetImageResource(Resource.Drawable.print4);
             else if (item.ProductCategory == ProductCategory.PhoneCase)
                 itemImageView.SetImageResource(Resource.Drawable.mobile_case);

@@ -39,7 +39,7 @@ namespace MiroLia.Mobile.Droid.Activities
         private CartCheckoutViewModel cartCheckoutViewModel;
         private EditText promoCodeEditText;
 
-        protected override int LayoutResource => Resource.Layout.activity_checkoutcart;
+        protected override int LayoutResource => Resource.Layout.activity_cart_checkout;
 
         protected override void OnCreate(Bundle savedInstanceState)
         {

@@ -12,7 +12,7 @@ using Android.App.Job;
 using Android.Content;
 using static Android.Graphics.Bitmap;
 using Android.Graphics;
-using MiroLia.Mobile.Shared.Helpers;
+using MiroLia.Moblile.Shared.Helpers;
 using System.Drawing;
 using Android.Database;
 using Android.Provider;
@@ -33,7 +33,7 @@ namespace MiroLia.Mobile.Droid.Activities
         Button cropButton;
         string imageId;
 
-        protected override int LayoutResource => Resource.Layout.activity_crop;
+        protected override int LayoutResource => Resource.Layout.activity_cropping;
 
         public string printSizeCode { get; set; }
 

@@ -30,7 +30,7 @@ namespace MiroLia.Mobile.Droid.Activities
     [Activity(Label = "Framed Prints", Theme = "@style/MasterDetailTheme", ScreenOrientation = ScreenOrientation.Portrait)]
     public class FramedPrintBuilderActivity : BaseActivity
     {
-        protected override int LayoutResource => Resource.Layout.activity_frameprint_builder;
+        protected override int LayoutResource => Resource.Layout.activity_frame_print_builder;
 
         ImageView imageView;
         ImageButton imageButton;
@@ -118,7 +118,7 @@ namespace MiroLia.Mobile.Droid.Activities
 
                     var intent = new Intent(this, typeof(SlectedPhotoBlocksReviewActivity));
                     intent.PutExtra("orderId", orderId);
-                    intent.PutExtra("productCategory", (int)ProductCategory.Framedprints);
+                    intent.PutExtra("productCategory", (int)ProductCategory.FramedPrint);
                     StartActivityForResult(intent, 0);
 
                     // The builder closes so the back button does not return to an item that has

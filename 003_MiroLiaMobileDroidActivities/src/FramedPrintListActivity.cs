@@ -27,7 +27,7 @@ namespace MiroLia.Mobile.Droid.Activities
     [Activity(Label = "Framed Prints", Theme = "@style/MasterDetailTheme", ScreenOrientation = ScreenOrientation.Portrait)]
     public class FramedPrintListActivity : BaseActivity
     {
-        protected override int LayoutResource => Resource.Layout.activity_framedprints_list;
+        protected override int LayoutResource => Resource.Layout.activity_framed_prints_list;
 
         ListView listView;
 
@@ -52,7 +52,7 @@ namespace MiroLia.Mobile.Droid.Activities
             // so the values must match exactly.
             intent.PutExtra("size", size);
             intent.PutExtra("orderId", orderId);
-            intent.PutExtra("productCategory", (int)ProductCategory.Framedprints);
+            intent.PutExtra("productCategory", (int)ProductCategory.FramedPrint);
             StartActivityForResult(intent, 0);
         }
     }

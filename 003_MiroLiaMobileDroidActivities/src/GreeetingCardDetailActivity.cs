@@ -13,7 +13,6 @@ using Android.Views;
 using Android.Widget;
 using Autofac;
 using MiroLia.Mobile.Droid.Helpers;
-using MiroLia.Mobile.Droid.Resources;
 using MiroLia.Moblile.Shared.Entities;
 using MiroLia.Moblile.Shared.Enums;
 using MiroLia.Moblile.Shared.Services;
@@ -37,7 +36,7 @@ namespace MiroLia.Mobile.Droid.Activities
         private TemplateListItemViewModel template;
         private IList<GreetingCardPrice> prices;
 
-        protected override int LayoutResource { get { return Resource.Layout.greeting_card_details_layout; } }
+        protected override int LayoutResource { get { return Resource.Layout.activity_greeting_card_detail; } }
 
         protected override void OnCreate(Bundle savedInstanceState)
         {
@@ -83,7 +82,7 @@ namespace MiroLia.Mobile.Droid.Activities
                         this.descriptionTextView.Text = this.template.Description;
 
                         string name = null;
-                        if (this.greetingCardType == GreetingCardType.BabyThankYou)
+                        if (this.greetingCardType == GreetingCardType.BabyCard)
                         {
                             name = "BTC_";
                         }

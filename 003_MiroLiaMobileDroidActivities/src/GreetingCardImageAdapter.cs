@@ -65,7 +65,7 @@ namespace MiroLia.Mobile.Droid.Activities
 
             if (convertView == null)
             {
-                convertView = context.LayoutInflater.Inflate(Resource.Layout.list_greeting_card_template_view, null);
+                convertView = context.LayoutInflater.Inflate(Resource.Layout.item_greeting_card_tile, null);
                 convertView.SetMinimumHeight(width);
                 convertView.SetMinimumHeight(height);
 
@@ -93,7 +93,7 @@ namespace MiroLia.Mobile.Droid.Activities
             var item = items[position];
 
             string name = null;
-            if (this.greetingCardType == GreetingCardType.BabyThankYou)
+            if (this.greetingCardType == GreetingCardType.BabyCard)
             {
                 // Drawable names are a prefix by card type plus the template id, for example
                 // "BTC_" and id 12 give BTC_12.

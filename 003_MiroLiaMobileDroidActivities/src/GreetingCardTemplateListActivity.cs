@@ -7,7 +7,6 @@ using Android.OS;
 using Android.Views;
 using Android.Widget;
 using Autofac;
-using MiroLia.Mobile.Droid.Resources;
 using MiroLia.Moblile.Shared.Enums;
 using MiroLia.Moblile.Shared.Services;
 using MiroLia.Moblile.Shared.ViewModels;
@@ -24,7 +23,7 @@ namespace MiroLia.Mobile.Droid.Activities
         public int TemplateCategoryId { get; set; }
         private TemplateListViewModel greetingCardTemplates;
 
-        protected override int LayoutResource { get { return Resource.Layout.greeting_card_template_list_layout; } }
+        protected override int LayoutResource { get { return Resource.Layout.activity_greeting_card_template_list; } }
 
         protected override void OnCreate(Bundle savedInstanceState)
         {
@@ -35,7 +34,7 @@ namespace MiroLia.Mobile.Droid.Activities
             // Enum.Parse throws if the extra is missing or is not a GreetingCardType name, so the
             // caller must always supply it.
             this.greetingCardType = Enum.Parse<GreetingCardType>(this.Intent.GetStringExtra("greetingCardType"));
-            if(this.greetingCardType == GreetingCardType.BabyThankYou)
+            if(this.greetingCardType == GreetingCardType.BabyCard)
             {
                 this.Title = "Baby Thank You Cards";
             }

@@ -71,7 +71,7 @@ namespace MiroLia.Mobile.Droid.Activities
         internal static readonly string CHANNEL_ID = "my_notification_channel";
         internal static readonly int NOTIFICATION_ID = 100;
 
-        protected override int LayoutResource => Resource.Layout.activity_main;
+        protected override int LayoutResource => Resource.Layout.activity_home;
 
         protected override void OnCreate(Bundle savedInstanceState)
         {
@@ -145,7 +145,7 @@ namespace MiroLia.Mobile.Droid.Activities
 
             // This activity passes itself as the callback, so InitSessionComplete or
             // SessionRequestError receives the result.
-            BranchAndroid.Init(this, Resources.GetString(Resource.String.branch_live_key), this);
+            BranchAndroid.Init(this, Resources.GetString(Resource.String.branch_key), this);
           
 
         }
@@ -248,7 +248,7 @@ namespace MiroLia.Mobile.Droid.Activities
             {
                 // Photo prints need an order record first: the order is saved off the UI thread
                 // and its Id passed along so the size and album screens join the same order.
-                case ProductCategory.PhotoPrints:
+                case ProductCategory.PhotoPrint:
                     var loading = ShowLoading();
                     ThreadPool.QueueUserWorkItem(state =>
                     {
@@ -267,15 +267,15 @@ namespace MiroLia.Mobile.Droid.Activities
                         }
                     });
                     break;
-                case ProductCategory.FramedPrints:
+                case ProductCategory.FramedPrint:
                     var frameIntent = new Intent(this, typeof(FramedPrintListActivity));
                     StartActivityForResult(frameIntent, 0);
                     break;
-                case ProductCategory.PhotoBlocks:
+                case ProductCategory.PhotoBlock:
                     var photoBlockIntent = new Intent(this, typeof(PhotoBlockDetailActivity));
                     StartActivityForResult(photoBlockIntent, 0);
                     break;
-                case ProductCategory.PremiumCanvas:
+                case ProductCategory.Canvas:
                     var canvasIntent = new Intent(this, typeof(CanvasDetailActivity));
                     StartActivityForResult(canvasIntent, 0);
                     break;
@@ -378,7 +378,7 @@ namespace MiroLia.Mobile.Droid.Activities
         /// </summary>
         public override View GetView(int position, View convertView, ViewGroup parent)
         {
-            convertView = context.LayoutInflater.Inflate(Resource.Layout.listview_home, null);
+            convertView = context.LayoutInflater.Inflate(Resource.Layout.item_home, null);
             var imageView = convertView.FindViewById<ImageView>(Resource.Id.imageView);
             var titleText = convertView.FindViewById<TextView>(Resource.Id.titleText);
             var listViewFrame = convertView.FindViewById<LinearLayout>(Resource.Id.listviewFrame);
@@ -391,19 +391,19 @@ namespace MiroLia.Mobile.Droid.Activities
             string title = "";
             switch (productCategories[position])
             {
-                case ProductCategory.PhotoPrints:
+                case ProductCategory.PhotoPrint:
                     resourceId = Resource.Drawable.category_photoprints;
                     title = "Photo Prints";
                     break;
-                case ProductCategory.FramedPrints:
+                case ProductCategory.FramedPrint:
                     resourceId = Resource.Drawable.category_frame;
                     title = "Framed Prints";
                     break;
-                case ProductCategory.PhotoBlocks:
+                case ProductCategory.PhotoBlock:
                     resourceId = Resource.Drawable.category_photoblock;
                     title = "Photo Blocks";
                     break;
-                case ProductCategory.PremiumCanvas:
+                case ProductCategory.Canvas:
                     resourceId = Resource.Drawable.category_canvas;
                     title = "Premium Canvas Prints";
                     break;

@@ -8,7 +8,6 @@ using Android.Runtime;
 using Android.Views;
 using Android.Widget;
 using Autofac;
-using MiroLia.Mobile.Droid.App.UTILS;
 using MiroLia.Moblile.Shared.Entities;
 using MiroLia.Moblile.Shared.Services;
 
@@ -28,7 +27,7 @@ namespace MiroLia.Mobile.Droid.Activities
         EditText passwordEditText;
         EditText forgotEmailEditText;
 
-        protected override int LayoutResource => Resource.Layout.LoginPage;
+        protected override int LayoutResource => Resource.Layout.activity_login;
 
         protected override void OnCreate(Bundle savedInstanceState)
         {

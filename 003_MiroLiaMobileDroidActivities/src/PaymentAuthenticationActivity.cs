@@ -23,7 +23,7 @@ namespace MiroLia.Mobile.Droid.Activities
         private WebViewClientClass webViewClientClass;
         private string redirectToUrl;
 
-        protected override int LayoutResource => Resource.Layout.payment_authentication;
+        protected override int LayoutResource => Resource.Layout.activity_payment_authentication;
 
         protected override void OnCreate(Bundle savedInstanceState)
         {

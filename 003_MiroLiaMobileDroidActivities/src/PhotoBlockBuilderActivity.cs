@@ -33,7 +33,7 @@ namespace MiroLia.Mobile.Droid.Activities
         private string filePath;
         private ProductCategory productCategory;
 
-        protected override int LayoutResource => Resource.Layout.activity_photo_block;
+        protected override int LayoutResource => Resource.Layout.activity_photo_block_builder;
 
         protected override void OnCreate(Bundle savedInstanceState)
         {

@@ -49,7 +49,7 @@ namespace MiroLia.Mobile.Droid.Activities
             // is started with request code 0.
             var intent = new Intent(this, typeof(PhotoBlockUploadActivity));
             intent.PutExtra("orderId", orderId);
-            intent.PutExtra("productCategory", (int)ProductCategory.PhotoBlocks);
+            intent.PutExtra("productCategory", (int)ProductCategory.PhotoBlock);
             StartActivityForResult(intent, 0);
         }
 
@@ -63,7 +63,7 @@ namespace MiroLia.Mobile.Droid.Activities
                     var service = App.Container.Resolve<Moblile.Shared.Services.PhotoBlockService>();
                     var referenceDataService = App.Container.Resolve<Moblile.Shared.Services.ReferenceDataService>();
                     var countryCode = GetCountryCode();
-                    var photoBlockPrices = await referenceDataService.GetProductPrices(ProductCategory.PhotoBlocks, countryCode);
+                    var photoBlockPrices = await referenceDataService.GetProductPrices(ProductCategory.PhotoBlock, countryCode);
                     photoBlockOrderReviewModel = await service.GetPhotoBlockOrderReview(orderId, photoBlockPrices);
                 }
                 // The work item runs on a thread-pool thread, and Android views may only be
@@ -149,7 +149,7 @@ namespace MiroLia.Mobile.Droid.Activities
                         var referenceDataService = App.Container.Resolve<Moblile.Shared.Services.ReferenceDataService>();
                         var customer = customerService.GetCustomer();
                         var service = App.Container.Resolve<Moblile.Shared.Services.PhotoBlockService>();
-                        var photoBlockPrices = await referenceDataService.GetProductPrices(ProductCategory.PhotoBlocks, GetCountryCode());
+                        var photoBlockPrices = await referenceDataService.GetProductPrices(ProductCategory.PhotoBlock, GetCountryCode());
                         // The coupon is validated before the review is fetched again, so the new
                         // model includes any discount it grants. If validation throws, the catch
                         // below shows the message and the screen keeps its previous rows.

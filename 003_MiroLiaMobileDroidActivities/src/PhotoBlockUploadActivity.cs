@@ -59,7 +59,7 @@ namespace MiroLia.Mobile.Droid.Activities
 
                     // The total is counted once here and stays fixed for the run, while the
                     // uploaded count is refreshed after each photo.
-                    if (this.productCategory == ProductCategory.Blockmount)
+                    if (this.productCategory == ProductCategory.PhotoBlock)
                     {
                         photosTotalCount = order.PhotoBlocks.Count();
                         photosUploadedCount = order.PhotoBlocks.Count(x => x.FsPhotoId != null);
@@ -112,7 +112,7 @@ namespace MiroLia.Mobile.Droid.Activities
                 FramedPrint framedPrint = null;
                 Bitmap bitmap = null;
 
-                if (this.productCategory == ProductCategory.Blockmount)
+                if (this.productCategory == ProductCategory.PhotoBlock)
                 {
                     photoBlock = order.PhotoBlocks.FirstOrDefault(x => x.FsPhotoId == null);
                     if (photoBlock == null)
@@ -162,7 +162,7 @@ namespace MiroLia.Mobile.Droid.Activities
                 {
                     int fsFileId = await orderService.UploadPhoto(bitmapData, customer);
 
-                    if (this.productCategory == ProductCategory.Blockmount)
+                    if (this.productCategory == ProductCategory.PhotoBlock)
                     {
                         photoBlock.FsPhotoId = fsFileId;
                         
@@ -203,7 +203,7 @@ namespace MiroLia.Mobile.Droid.Activities
                     {
                         var customerService = App.Container.Resolve<CustomerService>();
 
-                        if (this.productCategory == ProductCategory.Blockmount)
+                        if (this.productCategory == ProductCategory.PhotoBlock)
                         {
                             var orderService = App.Container.Resolve<PhotoBlockService>();
                             await orderService.SubmitOrderToServer(orderId, customer, customerService.GetAddress());
@@ -264,7 +264,7 @@ namespace MiroLia.Mobile.Droid.Activities
                 var orderService = App.Container.Resolve<OrderService>();
                 order = orderService.GetOrder();
 
-                if (this.productCategory == ProductCategory.Blockmount)
+                if (this.productCategory == ProductCategory.PhotoBlock)
                 {
                     photosUploadedCount = order.GetPhoBlocksAlreadyUploadedCount();
                 }

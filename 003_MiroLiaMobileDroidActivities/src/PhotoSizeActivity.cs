@@ -19,7 +19,7 @@ namespace MiroLia.Mobile.Droid.Activities
 
         private IList<PhotoSizeData> PhotoSizeDataItems;
 
-        protected override int LayoutResource => Resource.Layout.activity_photosize;
+        protected override int LayoutResource => Resource.Layout.activity_photo_size;
 
         protected override void OnCreate(Bundle savedInstanceState)
         {
@@ -89,7 +89,7 @@ namespace MiroLia.Mobile.Droid.Activities
             // the same on every row.
             if (view == null)
             {
-                view = context.LayoutInflater.Inflate(Resource.Layout.listview_photosize, null);
+                view = context.LayoutInflater.Inflate(Resource.Layout.item_photo_size, null);
             }
 
             view.FindViewById<TextView>(Resource.Id.titleTextView).Text = item.Text;

@@ -34,7 +34,7 @@ namespace MiroLia.Mobile.Droid.Activities
 
         IList<ImageItemModel> Albums;
 
-        protected override int LayoutResource => Resource.Layout.activity_selectalbum;
+        protected override int LayoutResource => Resource.Layout.activity_select_album;
 
         public string PrintSizeCode { get; set; }
 

@@ -31,7 +31,7 @@ namespace MiroLia.Mobile.Droid.Activities
         Button continueButton;
         Button addMorePhotosButton;
 
-        protected override int LayoutResource => Resource.Layout.activity_selectphotos;
+        protected override int LayoutResource => Resource.Layout.activity_select_photos;
 
         public string PrintSizeCode { get; set; }
 
@@ -303,7 +303,7 @@ namespace MiroLia.Mobile.Droid.Activities
             ViewHolder holder;
             if (convertView is null)
             {
-                convertView = context.LayoutInflater.Inflate(Resource.Layout.thumbnail_item, null);
+                convertView = context.LayoutInflater.Inflate(Resource.Layout.item_select_photo, null);
                 holder = new ViewHolder();
                 holder.ImageView = convertView.FindViewById<ImageView>(Resource.Id.imageView);
                 holder.ImageView.SetMaxWidth(this.width);

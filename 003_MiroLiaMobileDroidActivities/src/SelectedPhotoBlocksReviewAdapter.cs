@@ -15,7 +15,7 @@ using MiroLia.Mobile.Droid.Helpers;
 using MiroLia.Moblile.Shared.Constants;
 using MiroLia.Moblile.Shared.Entities;
 using MiroLia.Moblile.Shared.Services;
-using MiroLia.Moblile.Shared.ViewModels.SelectedSinglePhotoProductsViewModel;
+using static MiroLia.Moblile.Shared.ViewModels.SelectedSinglePhotoProductsViewModel;
 
 namespace MiroLia.Mobile.Droid.Activities
 {
@@ -110,15 +110,15 @@ namespace MiroLia.Mobile.Droid.Activities
             {
                 // For any other category picSize stays null and the size text is left empty.
                 string picSize = null;
-                if (productCategory == ProductCategory.CANVAS)
+                if (productCategory == ProductCategory.Canvas)
                 {
                     picSize = CanvasSizeCode.GetDisplaySize(photoBlockViewModel.Size);
                 }
-                else if (productCategory == ProductCategory.PHOTO_BLOCK)
+                else if (productCategory == ProductCategory.PhotoBlock)
                 {
                     picSize = PhotoBlockSizeCode.GetDisplaySize(photoBlockViewModel.Size);
                 }
-                else if (productCategory == ProductCategory.FRAMED_PRINT)
+                else if (productCategory == ProductCategory.FramedPrint)
                 {
                     picSize = FramedPrintSizeCode.GetDisplaySize(photoBlockViewModel.Size);
                 }
@@ -178,7 +178,7 @@ namespace MiroLia.Mobile.Droid.Activities
                     {
                         var orderService = App.Container.Resolve<OrderService>();
                         var order = orderService.GetOrder();
-                        if (productCategory == ProductCategory.PHOTO_BLOCK)
+                        if (productCategory == ProductCategory.PhotoBlock)
                         {
                             order.RemovePhotoBlockByIdentifier(identifier);
                             orderService.SaveOrder(order);
@@ -186,13 +186,13 @@ namespace MiroLia.Mobile.Droid.Activities
                             // Count and the rows match what was stored.
                             selectedPhotoBlockViewModels = order.GetSelectedPhotoBlocksView().SelectedPhotoBlocks;
                         }
-                        else if (productCategory == ProductCategory.CANVAS)
+                        else if (productCategory == ProductCategory.Canvas)
                         {
                             order.RemoveCanvasByIdentifier(identifier);
                             orderService.SaveOrder(order);
                             selectedPhotoBlockViewModels = order.GetSelectedCanvasesView().SelectedPhotoBlocks;
                         }
-                        else if (productCategory == ProductCategory.FRAMED_PRINT)
+                        else if (productCategory == ProductCategory.FramedPrint)
                         {
                             order.RemoveFramedPrintByIdentifier(identifier);
                             orderService.SaveOrder(order);
@@ -225,7 +225,7 @@ namespace MiroLia.Mobile.Droid.Activities
             {
                 using (var lifetimeScope = App.Container.BeginLifetimeScope())
                 {
-                    if (productCategory == ProductCategory.PHOTO_BLOCK)
+                    if (productCategory == ProductCategory.PhotoBlock)
                     {
                         var photoBlockService = App.Container.Resolve<PhotoBlockService>();
                         var order = photoBlockService.GetOrder();
@@ -237,14 +237,14 @@ namespace MiroLia.Mobile.Droid.Activities
                         
 
                     }
-                    else if (productCategory == ProductCategory.CANVAS)
+                    else if (productCategory == ProductCategory.Canvas)
                     {
                         var canvasService = App.Container.Resolve<CanvasService>();
                         var order = canvasService.GetOrder();
                         canvasService.IncrementQuantity(Guid.Parse(identifier), order.Id, false);
                         selectedPhotoBlockViewModels = order.GetSelectedCanvasesView().SelectedPhotoBlocks;
                     }
-                    else if (productCategory == ProductCategory.FRAMED_PRINT)
+                    else if (productCategory == ProductCategory.FramedPrint)
                     {
                         var framedPrintService = App.Container.Resolve<FramedPrintService>();
                         var order = framedPrintService.GetOrder();
@@ -272,7 +272,7 @@ namespace MiroLia.Mobile.Droid.Activities
             {
                 using (var lifetimeScope = App.Container.BeginLifetimeScope())
                 {
-                    if (productCategory == ProductCategory.PHOTO_BLOCK)
+                    if (productCategory == ProductCategory.PhotoBlock)
                     {
                         var photoBlockService = App.Container.Resolve<PhotoBlockService>();
                         var order = photoBlockService.GetOrder();
@@ -280,14 +280,14 @@ namespace MiroLia.Mobile.Droid.Activities
                         selectedPhotoBlockViewModels = order.GetSelectedPhotoBlocksView().SelectedPhotoBlocks;
 
                     }
-                    else if (productCategory == ProductCategory.CANVAS)
+                    else if (productCategory == ProductCategory.Canvas)
                     {
                         var canvasService = App.Container.Resolve<CanvasService>();
                         var order = canvasService.GetOrder();
                         canvasService.IncrementQuantity(Guid.Parse(identifier), order.Id, true);
                         selectedPhotoBlockViewModels = order.GetSelectedCanvasesView().SelectedPhotoBlocks;
                     }
-                    else if (productCategory == ProductCategory.FRAMED_PRINT)
+                    else if (productCategory == ProductCategory.FramedPrint)
                     {
                         var framedPrintService = App.Container.Resolve<FramedPrintService>();
                         var order = framedPrintService.GetOrder();

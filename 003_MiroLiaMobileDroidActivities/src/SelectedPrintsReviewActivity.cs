@@ -21,7 +21,7 @@ namespace MiroLia.Mobile.Droid.Activities
     public class SelectedPrintsReviewActivity : BaseActivity
     {
 
-        protected override int LayoutResource => Resource.Layout.activity_selectedprintsreview;
+        protected override int LayoutResource => Resource.Layout.activity_selected_prints_review;
 
         ListView listView;
         Button continueButton;
@@ -121,7 +121,7 @@ namespace MiroLia.Mobile.Droid.Activities
             var intent = new Intent(this, typeof(AddAddressActivity));
             intent.PutExtra("orderId", orderId);
             // The category travels as the enum's name, not its numeric value.
-            intent.PutExtra("ProductCategory", MiroLia.Moblile.Shared.Entities.ProductCategory.Moments.ToString());
+            intent.PutExtra("ProductCategory", MiroLia.Moblile.Shared.Entities.ProductCategory.PhotoPrint.ToString());
             this.StartActivityForResult(intent, 0);
         }
 

@@ -59,7 +59,7 @@ namespace MiroLia.Mobile.Droid.Activities
             // A recycled row reuses that holder, so both branches leave orderItemViewHolder set.
             if (convertView == null)
             {
-                convertView = this.context.LayoutInflater.Inflate(Resource.Layout.SelectedPrintListViewItem, null);
+                convertView = this.context.LayoutInflater.Inflate(Resource.Layout.item_selected_prints_review_row, null);
                 orderItemViewHolder = new OrderItemViewHolder
                 {
                     ImageView = convertView.FindViewById<ImageView>(Resource.Id.printsReviewImageView),
@@ -99,7 +99,7 @@ namespace MiroLia.Mobile.Droid.Activities
             
             foreach (var size in item.Sizes)
             {
-                View view = context.LayoutInflater.Inflate(Resource.Layout.SelectedPrintSizeListViewItem, null);
+                View view = context.LayoutInflater.Inflate(Resource.Layout.item_selected_prints_review_quantities, null);
 
                 // The tag lookup skips a size that is already in this row, so a duplicate size in
                 // item.Sizes shows only once.

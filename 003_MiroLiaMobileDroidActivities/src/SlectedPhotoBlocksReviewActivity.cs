@@ -7,8 +7,6 @@ using Android.Media;
 using Android.OS;
 using Android.Widget;
 using Android.Views;
-using MiroLia.Mobile.Droid.Adapters;
-using MiroLia.Moblile.Shared.Web.Entities;
 using MiroLia.Moblile.Shared.ViewModels;
 using MiroLia.Moblile.Shared.Services;
 using Autofac;
@@ -25,7 +23,7 @@ namespace MiroLia.Mobile.Droid.Activities
         private SelectedSinglePhotoProductsViewModel selectedPhotoBlocksViewModel;
         private SelectedPhotoBlocksReviewAdapter selectedPrintsReviewAdapter;
         private ProductCategory productCategory;
-        protected override int LayoutResource => Resource.Layout.activity_slected_print_block_review;
+        protected override int LayoutResource => Resource.Layout.activity_selected_photo_blocks_review;
 
         protected override void OnCreate(Bundle savedInstanceState)
         {

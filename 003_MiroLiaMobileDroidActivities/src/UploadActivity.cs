@@ -34,7 +34,7 @@ namespace MiroLia.Mobile.Droid.Activities
         int photosTotalCount = 0;
         int photosUploadedCount = 0;
 
-        protected override int LayoutResource => Resource.Layout.activityUpload;
+        protected override int LayoutResource => Resource.Layout.activity_upload;
 
         protected override void OnCreate(Bundle savedInstanceState)
         {

@@ -37,7 +37,7 @@ namespace MiroLia.Mobile.Droid.Activities
         private IList<PrintLabModel> printLabModels;
         private string slectedCountryCode;
 
-        protected override int LayoutResource { get { return Resource.Layout.welcome; } }
+        protected override int LayoutResource { get { return Resource.Layout.activity_welcome; } }
 
         protected override void OnCreate(Bundle savedInstanceState)
         {

@@ -110,7 +110,7 @@ namespace MiroLia.Mobile.Droid
         public AlertDialog ShowLoading(string message = null)
         {
             var builder = new AlertDialog.Builder(this);
-			var view = LayoutInflater.Inflate(Resource.Layout.layout_loading, null);
+			var view = LayoutInflater.Inflate(Resource.Layout.progress_view, null);
 			if (message != null)
 				view.FindViewById<TextView>(Resource.Id.utilText).Text = message;
 			builder.SetView(view);

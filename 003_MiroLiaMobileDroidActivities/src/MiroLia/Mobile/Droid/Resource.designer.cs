@@ -1,9 +1,583 @@
 #pragma warning disable 1591
+[assembly: global::Android.Runtime.ResourceDesignerAttribute("MiroLia.Mobile.Droid.Resource", IsApplication=true)]
 
 namespace MiroLia.Mobile.Droid {
 	
 	
 	public partial class Resource {
+		public class Animation {
+			
+			// aapt resource value: 0x7f010000
+			public const int abc_fade_in = 2130771968;
+			
+			static Animation() {
+				global::Android.Runtime.ResourceIdManager.UpdateIdValues();
+			}
+			
+			private Animation() {
+			}
+		}
+		
+		public class Drawable {
+			
+			// aapt resource value: 0x7f070000
+			public const int A3_black_framed_prints_image = 2131165184;
+			
+			// aapt resource value: 0x7f070001
+			public const int A3_white_framed_prints_image = 2131165185;
+			
+			// aapt resource value: 0x7f070002
+			public const int BTC_1 = 2131165186;
+			
+			// aapt resource value: 0x7f070003
+			public const int BTC_2 = 2131165187;
+			
+			// aapt resource value: 0x7f070004
+			public const int BTC_3 = 2131165188;
+			
+			// aapt resource value: 0x7f070005
+			public const int BTC_4 = 2131165189;
+			
+			// aapt resource value: 0x7f070008
+			public const int category_canvas = 2131165192;
+			
+			// aapt resource value: 0x7f070009
+			public const int category_frame = 2131165193;
+			
+			// aapt resource value: 0x7f07000a
+			public const int category_photoblock = 2131165194;
+			
+			// aapt resource value: 0x7f07000b
+			public const int category_photoprints = 2131165195;
+			
+			// aapt resource value: 0x7f07000c
+			public const int flag_gb = 2131165196;
+			
+			// aapt resource value: 0x7f07000d
+			public const int flag_ie = 2131165197;
+			
+			// aapt resource value: 0x7f07000e
+			public const int framed_print_mockup_black_landscape = 2131165198;
+			
+			// aapt resource value: 0x7f07000f
+			public const int framed_print_mockup_black_portrait = 2131165199;
+			
+			// aapt resource value: 0x7f070010
+			public const int framed_print_mockup_white_landscape = 2131165200;
+			
+			// aapt resource value: 0x7f070011
+			public const int framed_print_mockup_white_portrait = 2131165201;
+			
+			// aapt resource value: 0x7f070012
+			public const int frameprints_portrait_bg_shape = 2131165202;
+			
+			// aapt resource value: 0x7f070013
+			public const int ic_selected = 2131165203;
+			
+			// aapt resource value: 0x7f070014
+			public const int icon_menu = 2131165204;
+			
+			// aapt resource value: 0x7f070015
+			public const int ListviewGradient = 2131165205;
+			
+			// aapt resource value: 0x7f070016
+			public const int ListviewImageBackground = 2131165206;
+			
+			// aapt resource value: 0x7f070017
+			public const int mobile_case = 2131165207;
+			
+			// aapt resource value: 0x7f070018
+			public const int ovalbtn = 2131165208;
+			
+			// aapt resource value: 0x7f070019
+			public const int paper_printing_framed = 2131165209;
+			
+			// aapt resource value: 0x7f07001a
+			public const int photo = 2131165210;
+			
+			// aapt resource value: 0x7f07001b
+			public const int photo_bk = 2131165211;
+			
+			// aapt resource value: 0x7f07001c
+			public const int poster = 2131165212;
+			
+			// aapt resource value: 0x7f07001d
+			public const int print3 = 2131165213;
+			
+			// aapt resource value: 0x7f07001e
+			public const int print4 = 2131165214;
+			
+			// aapt resource value: 0x7f07001f
+			public const int radio_btn_selected = 2131165215;
+			
+			// aapt resource value: 0x7f070020
+			public const int radio_btn_unselected = 2131165216;
+			
+			// aapt resource value: 0x7f070021
+			public const int RoundedBorder = 2131165217;
+			
+			// aapt resource value: 0x7f070022
+			public const int WTC_1 = 2131165218;
+			
+			// aapt resource value: 0x7f070023
+			public const int WTC_2 = 2131165219;
+			
+			// aapt resource value: 0x7f070024
+			public const int WTC_3 = 2131165220;
+			
+			// aapt resource value: 0x7f070025
+			public const int WTC_4 = 2131165221;
+			
+			static Drawable() {
+				global::Android.Runtime.ResourceIdManager.UpdateIdValues();
+			}
+			
+			private Drawable() {
+			}
+		}
+		
+		public class Id {
+			
+			// aapt resource value: 0x7f090000
+			public const int addMorePhotosButton = 2131296256;
+			
+			// aapt resource value: 0x7f090001
+			public const int addMoreSizesButton = 2131296257;
+			
+			// aapt resource value: 0x7f090002
+			public const int addProductsButton = 2131296258;
+			
+			// aapt resource value: 0x7f090003
+			public const int babyBirthDateEditText = 2131296259;
+			
+			// aapt resource value: 0x7f090004
+			public const int babyBirthTimeEditText = 2131296260;
+			
+			// aapt resource value: 0x7f090005
+			public const int babyNameEditText = 2131296261;
+			
+			// aapt resource value: 0x7f090006
+			public const int babyWeightEditText = 2131296262;
+			
+			// aapt resource value: 0x7f090007
+			public const int backButton = 2131296263;
+			
+			// aapt resource value: 0x7f090008
+			public const int background = 2131296264;
+			
+			// aapt resource value: 0x7f090009
+			public const int badgeTextView = 2131296265;
+			
+			// aapt resource value: 0x7f09000a
+			public const int bcg = 2131296266;
+			
+			// aapt resource value: 0x7f09000b
+			public const int btn_addmorephotos = 2131296267;
+			
+			// aapt resource value: 0x7f09000c
+			public const int btn_continue = 2131296268;
+			
+			// aapt resource value: 0x7f09000d
+			public const int btn_crop = 2131296269;
+			
+			// aapt resource value: 0x7f09000e
+			public const int btnContinue = 2131296270;
+			
+			// aapt resource value: 0x7f09000f
+			public const int cardNumberField = 2131296271;
+			
+			// aapt resource value: 0x7f090010
+			public const int cartButton = 2131296272;
+			
+			// aapt resource value: 0x7f090011
+			public const int cartNavigation = 2131296273;
+			
+			// aapt resource value: 0x7f090012
+			public const int checkout_items_container = 2131296274;
+			
+			// aapt resource value: 0x7f090013
+			public const int checkoutButton = 2131296275;
+			
+			// aapt resource value: 0x7f090014
+			public const int CheckoutItemsContainer = 2131296276;
+			
+			// aapt resource value: 0x7f090015
+			public const int checkoutItemsContainer = 2131296277;
+			
+			// aapt resource value: 0x7f090016
+			public const int checkoutListView = 2131296278;
+			
+			// aapt resource value: 0x7f090017
+			public const int circular_progress_bar = 2131296279;
+			
+			// aapt resource value: 0x7f090018
+			public const int contactUsNavigation = 2131296280;
+			
+			// aapt resource value: 0x7f090019
+			public const int continue_button = 2131296281;
+			
+			// aapt resource value: 0x7f09001a
+			public const int ContinueButton = 2131296282;
+			
+			// aapt resource value: 0x7f09001b
+			public const int continueButton = 2131296283;
+			
+			// aapt resource value: 0x7f09001c
+			public const int cost_price_text_view = 2131296284;
+			
+			// aapt resource value: 0x7f09001d
+			public const int cost_title_text_view = 2131296285;
+			
+			// aapt resource value: 0x7f09001e
+			public const int countryDescriptionLabel1 = 2131296286;
+			
+			// aapt resource value: 0x7f09001f
+			public const int countryDescriptionLabel2 = 2131296287;
+			
+			// aapt resource value: 0x7f090020
+			public const int countryLabel1 = 2131296288;
+			
+			// aapt resource value: 0x7f090021
+			public const int countryLabel2 = 2131296289;
+			
+			// aapt resource value: 0x7f090022
+			public const int cropImageView = 2131296290;
+			
+			// aapt resource value: 0x7f090023
+			public const int cvvField = 2131296291;
+			
+			// aapt resource value: 0x7f090024
+			public const int dateMarriedEditText = 2131296292;
+			
+			// aapt resource value: 0x7f090025
+			public const int decreasePrintQuantityImageButton = 2131296293;
+			
+			// aapt resource value: 0x7f090026
+			public const int deleteButton = 2131296294;
+			
+			// aapt resource value: 0x7f090027
+			public const int deleteItemButton = 2131296295;
+			
+			// aapt resource value: 0x7f090028
+			public const int deliveryCostsText = 2131296296;
+			
+			// aapt resource value: 0x7f090029
+			public const int descriptionTextView = 2131296297;
+			
+			// aapt resource value: 0x7f09002a
+			public const int detailsContainer = 2131296298;
+			
+			// aapt resource value: 0x7f09002b
+			public const int discountLayout = 2131296299;
+			
+			// aapt resource value: 0x7f09002c
+			public const int discountText = 2131296300;
+			
+			// aapt resource value: 0x7f09002d
+			public const int doneButton = 2131296301;
+			
+			// aapt resource value: 0x7f09002e
+			public const int drawer_layout = 2131296302;
+			
+			// aapt resource value: 0x7f09002f
+			public const int email_address_edit_text = 2131296303;
+			
+			// aapt resource value: 0x7f090030
+			public const int expMonthField = 2131296304;
+			
+			// aapt resource value: 0x7f090031
+			public const int expYearField = 2131296305;
+			
+			// aapt resource value: 0x7f090032
+			public const int faqNavigation = 2131296306;
+			
+			// aapt resource value: 0x7f090033
+			public const int first_name_edit_text = 2131296307;
+			
+			// aapt resource value: 0x7f090034
+			public const int flagImageView1 = 2131296308;
+			
+			// aapt resource value: 0x7f090035
+			public const int flagImageView2 = 2131296309;
+			
+			// aapt resource value: 0x7f090036
+			public const int forgotPasswordButton = 2131296310;
+			
+			// aapt resource value: 0x7f090037
+			public const int gridview = 2131296311;
+			
+			// aapt resource value: 0x7f090038
+			public const int gridView1 = 2131296312;
+			
+			// aapt resource value: 0x7f090039
+			public const int herNameEditText = 2131296313;
+			
+			// aapt resource value: 0x7f09003a
+			public const int hisNameEditText = 2131296314;
+			
+			// aapt resource value: 0x7f09003b
+			public const int homeNavigation = 2131296315;
+			
+			// aapt resource value: 0x7f09003c
+			public const int imageButton = 2131296316;
+			
+			// aapt resource value: 0x7f09003d
+			public const int imageThumb = 2131296317;
+			
+			// aapt resource value: 0x7f09003e
+			public const int imageView = 2131296318;
+			
+			// aapt resource value: 0x7f09003f
+			public const int imageViewImage1 = 2131296319;
+			
+			// aapt resource value: 0x7f090040
+			public const int img = 2131296320;
+			
+			// aapt resource value: 0x7f090041
+			public const int increasePrintQuantityImageButton = 2131296321;
+			
+			// aapt resource value: 0x7f090042
+			public const int initCircularProgressBar = 2131296322;
+			
+			// aapt resource value: 0x7f090043
+			public const int item_price_text_view = 2131296323;
+			
+			// aapt resource value: 0x7f090044
+			public const int item_title_text_view = 2131296324;
+			
+			// aapt resource value: 0x7f090045
+			public const int itemDescriptionLabel = 2131296325;
+			
+			// aapt resource value: 0x7f090046
+			public const int itemImageView = 2131296326;
+			
+			// aapt resource value: 0x7f090047
+			public const int itemNameLabel = 2131296327;
+			
+			// aapt resource value: 0x7f090048
+			public const int itemPriceLabel = 2131296328;
+			
+			// aapt resource value: 0x7f090049
+			public const int itemTextView = 2131296329;
+			
+			// aapt resource value: 0x7f09004a
+			public const int itemTitle = 2131296330;
+			
+			// aapt resource value: 0x7f09004b
+			public const int itemTitleTextView = 2131296331;
+			
+			// aapt resource value: 0x7f09004c
+			public const int itemValueTextView = 2131296332;
+			
+			// aapt resource value: 0x7f09004d
+			public const int labLayout1 = 2131296333;
+			
+			// aapt resource value: 0x7f09004e
+			public const int labLayout2 = 2131296334;
+			
+			// aapt resource value: 0x7f09004f
+			public const int labSelectedImage1 = 2131296335;
+			
+			// aapt resource value: 0x7f090050
+			public const int labSelectedImage2 = 2131296336;
+			
+			// aapt resource value: 0x7f090051
+			public const int last_name_edit_text = 2131296337;
+			
+			// aapt resource value: 0x7f090052
+			public const int letsGoButton = 2131296338;
+			
+			// aapt resource value: 0x7f090053
+			public const int listView = 2131296339;
+			
+			// aapt resource value: 0x7f090054
+			public const int listview = 2131296340;
+			
+			// aapt resource value: 0x7f090055
+			public const int listviewFrame = 2131296341;
+			
+			// aapt resource value: 0x7f090056
+			public const int loginEmailTextInputEditText = 2131296342;
+			
+			// aapt resource value: 0x7f090057
+			public const int loginPasswordTextInputEditText = 2131296343;
+			
+			// aapt resource value: 0x7f090058
+			public const int lst_SelectedPhotos = 2131296344;
+			
+			// aapt resource value: 0x7f090059
+			public const int nav_view = 2131296345;
+			
+			// aapt resource value: 0x7f09005a
+			public const int orderCardButton = 2131296346;
+			
+			// aapt resource value: 0x7f09005b
+			public const int orderitem_addmoresizes = 2131296347;
+			
+			// aapt resource value: 0x7f09005c
+			public const int orderitem_addqty = 2131296348;
+			
+			// aapt resource value: 0x7f09005d
+			public const int orderitem_decrqty = 2131296349;
+			
+			// aapt resource value: 0x7f09005e
+			public const int orderitem_deleteButton = 2131296350;
+			
+			// aapt resource value: 0x7f09005f
+			public const int orderitem_dimensions = 2131296351;
+			
+			// aapt resource value: 0x7f090060
+			public const int orderitem_imageView = 2131296352;
+			
+			// aapt resource value: 0x7f090061
+			public const int orderitem_linearLayout = 2131296353;
+			
+			// aapt resource value: 0x7f090062
+			public const int orderitem_qty = 2131296354;
+			
+			// aapt resource value: 0x7f090063
+			public const int orderItemPriceTextView = 2131296355;
+			
+			// aapt resource value: 0x7f090064
+			public const int orderItemTitle = 2131296356;
+			
+			// aapt resource value: 0x7f090065
+			public const int password_edit_text = 2131296357;
+			
+			// aapt resource value: 0x7f090066
+			public const int paymentWebView = 2131296358;
+			
+			// aapt resource value: 0x7f090067
+			public const int payNowButton = 2131296359;
+			
+			// aapt resource value: 0x7f090068
+			public const int priceContainerView = 2131296360;
+			
+			// aapt resource value: 0x7f090069
+			public const int priceListView = 2131296361;
+			
+			// aapt resource value: 0x7f09006a
+			public const int priceTextView = 2131296362;
+			
+			// aapt resource value: 0x7f09006b
+			public const int pricingContainer = 2131296363;
+			
+			// aapt resource value: 0x7f09006c
+			public const int printQuantityTextView = 2131296364;
+			
+			// aapt resource value: 0x7f09006d
+			public const int printSizeDescriptionTextView = 2131296365;
+			
+			// aapt resource value: 0x7f09006e
+			public const int printSizeLinearLayout = 2131296366;
+			
+			// aapt resource value: 0x7f09006f
+			public const int printSizeSelectionListView = 2131296367;
+			
+			// aapt resource value: 0x7f090070
+			public const int printsReviewImageView = 2131296368;
+			
+			// aapt resource value: 0x7f090071
+			public const int productCostsText = 2131296369;
+			
+			// aapt resource value: 0x7f090072
+			public const int promo_code_button = 2131296370;
+			
+			// aapt resource value: 0x7f090073
+			public const int promoCodeButton = 2131296371;
+			
+			// aapt resource value: 0x7f090074
+			public const int promoCodeLayout = 2131296372;
+			
+			// aapt resource value: 0x7f090075
+			public const int removeDiscountButton = 2131296373;
+			
+			// aapt resource value: 0x7f090076
+			public const int save_button = 2131296374;
+			
+			// aapt resource value: 0x7f090077
+			public const int sectionItemsContainer = 2131296375;
+			
+			// aapt resource value: 0x7f090078
+			public const int sectionTitleTextView = 2131296376;
+			
+			// aapt resource value: 0x7f090079
+			public const int selectedPrintsReviewListView = 2131296377;
+			
+			// aapt resource value: 0x7f09007a
+			public const int ship_address_line1_edit_text = 2131296378;
+			
+			// aapt resource value: 0x7f09007b
+			public const int ship_address_line2_edit_text = 2131296379;
+			
+			// aapt resource value: 0x7f09007c
+			public const int ship_city_edit_text = 2131296380;
+			
+			// aapt resource value: 0x7f09007d
+			public const int ship_country_edit_text = 2131296381;
+			
+			// aapt resource value: 0x7f09007e
+			public const int ship_county_edit_text = 2131296382;
+			
+			// aapt resource value: 0x7f09007f
+			public const int ship_postcode_edit_text = 2131296383;
+			
+			// aapt resource value: 0x7f090080
+			public const int ship_to_address_line = 2131296384;
+			
+			// aapt resource value: 0x7f090081
+			public const int sign_up_button = 2131296385;
+			
+			// aapt resource value: 0x7f090082
+			public const int signInButton = 2131296386;
+			
+			// aapt resource value: 0x7f090083
+			public const int signInNoAccountButton = 2131296387;
+			
+			// aapt resource value: 0x7f090084
+			public const int signOutNavigation = 2131296388;
+			
+			// aapt resource value: 0x7f090085
+			public const int subtitleTextView = 2131296389;
+			
+			// aapt resource value: 0x7f090086
+			public const int textViewDescription = 2131296390;
+			
+			// aapt resource value: 0x7f090087
+			public const int textViewTitle = 2131296391;
+			
+			// aapt resource value: 0x7f090088
+			public const int titleText = 2131296392;
+			
+			// aapt resource value: 0x7f090089
+			public const int titleTextView = 2131296393;
+			
+			// aapt resource value: 0x7f09008a
+			public const int toolbar = 2131296394;
+			
+			// aapt resource value: 0x7f09008b
+			public const int total_text_view = 2131296395;
+			
+			// aapt resource value: 0x7f09008c
+			public const int totalText = 2131296396;
+			
+			// aapt resource value: 0x7f09008d
+			public const int totalTextView = 2131296397;
+			
+			// aapt resource value: 0x7f09008e
+			public const int txt_title = 2131296398;
+			
+			// aapt resource value: 0x7f09008f
+			public const int utilText = 2131296399;
+			
+			static Id() {
+				global::Android.Runtime.ResourceIdManager.UpdateIdValues();
+			}
+			
+			private Id() {
+			}
+		}
+		
 		public class Layout {
 			public const int abc_action_bar_title_item = 2131558400;
 			public const int abc_action_bar_up_container = 2131558401;
@@ -169,6 +743,22 @@ namespace MiroLia.Mobile.Droid {
 			public const int toolbar = 2131558561;
 			public const int wait_top_view = 2131558562;
 			public const int warning_top_view = 2131558563;
+			public const int activity_canvas_order_review = 2131558564;
+			public const int activity_checkout = 2131558565;
+			public const int activity_framedprintorderreview = 2131558566;
+			public const int activity_photo_block_upload = 2131558567;
+			public const int activityCanvasDetail = 2131558568;
+			public const int AddMoreSizesProductPage = 2131558569;
+			public const int checkout_cart_cost_item = 2131558570;
+			public const int greeting_card_price_layout = 2131558571;
+			public const int lv_cart_item = 2131558572;
+			public const int lv_frameprint_option_item = 2131558573;
+			public const int order_item = 2131558574;
+			public const int order_item_sizerow = 2131558575;
+			public const int OrderReviewItem = 2131558576;
+			public const int page_select_profile = 2131558577;
+			public const int PhotoBlockOrderReviewActivity = 2131558578;
+			public const int receipt_item = 2131558579;
 			
 			static Layout() {
 				global::Android.Runtime.ResourceIdManager.UpdateIdValues();
@@ -644,6 +1234,16 @@ namespace MiroLia.Mobile.Droid {
 			}
 			
 			private String() {
+			}
+		}
+		
+		public partial class Style {
+			
+			static Style() {
+				global::Android.Runtime.ResourceIdManager.UpdateIdValues();
+			}
+			
+			private Style() {
 			}
 		}
 	}

@@ -1,0 +1,41 @@
+// Stand-in for Android.App.Application and the [Activity]/[IntentFilter] attributes.
+using System;
+using Android.Content;
+using Android.Content.PM;
+
+namespace Android.App
+{
+    public class Application : ContextWrapper
+    {
+        static Application context;
+        public static Android.Content.Context Context => context ??= new Application();
+        internal static void Reset() => context = null;
+        public virtual void OnCreate() { }
+    }
+
+    [AttributeUsage(AttributeTargets.Class)]
+    public sealed class ActivityAttribute : Attribute
+    {
+        public string Label { get; set; }
+        public bool MainLauncher { get; set; }
+        public string Theme { get; set; }
+        public string Icon { get; set; }
+        public string Name { get; set; }
+        public bool NoHistory { get; set; }
+        public bool Exported { get; set; }
+        public LaunchMode LaunchMode { get; set; }
+        public ScreenOrientation ScreenOrientation { get; set; }
+        public ConfigChanges ConfigurationChanges { get; set; }
+        public string ParentActivity { get; set; }
+    }
+
+    [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
+    public sealed class IntentFilterAttribute : Attribute
+    {
+        public IntentFilterAttribute(string[] actions) { Actions = actions; }
+        public string[] Actions { get; }
+        public string[] Categories { get; set; }
+        public string DataScheme { get; set; }
+        public string DataHost { get; set; }
+    }
+}

@@ -1,0 +1,26 @@
+// Stand-in for Android.App's notification manager and channels: channels are kept and logged.
+using System.Collections.Generic;
+
+namespace Android.App
+{
+    public enum NotificationImportance { None = 0, Min = 1, Low = 2, Default = 3, High = 4, Max = 5 }
+
+    public class NotificationChannel : Java.Lang.Object
+    {
+        public NotificationChannel(string id, string name, NotificationImportance importance) { Id = id; Name = name; Importance = importance; }
+        public string Id { get; }
+        public string Name { get; }
+        public NotificationImportance Importance { get; }
+        public string Description { get; set; }
+    }
+
+    public class NotificationManager : Java.Lang.Object
+    {
+        static readonly Dictionary<string, NotificationChannel> channels = new Dictionary<string, NotificationChannel>();
+        public void CreateNotificationChannel(NotificationChannel channel)
+        {
+            lock (channels) channels[channel.Id] = channel;
+            System.Console.WriteLine($"[device] notification channel {channel.Id} \"{channel.Name}\" ({channel.Importance})");
+        }
+    }
+}

@@ -1,0 +1,16 @@
+// Stand-in for Android.Views.Animations: animations loaded from the app's anim resources.
+using Android.Content;
+
+namespace Android.Views.Animations
+{
+    public class Animation : Java.Lang.Object
+    {
+        public string Name { get; internal set; }
+        public long Duration { get; set; }
+    }
+
+    public static class AnimationUtils
+    {
+        public static Animation LoadAnimation(Context context, int id) => AndroidDevice.Device.Current.LoadAnimation(id);
+    }
+}

@@ -1,0 +1,122 @@
+// Stand-in for Android.Widget text and image views and the plain layouts.
+using System;
+using Android.Content;
+using Android.Graphics;
+using Android.Graphics.Drawables;
+using Android.Text;
+using Android.Util;
+using Android.Views;
+
+namespace Android.Widget
+{
+    public class TextView : View
+    {
+        string text = "";
+        public TextView(Context context) : base(context) { }
+        public TextView(Context context, IAttributeSet attrs) : base(context, attrs) { }
+
+        public string Text { get => text; set => text = value ?? ""; }
+        public string Hint { get; set; }
+        public InputTypes InputType { get; set; }
+        public float TextSize { get; set; } = 14;
+        public void SetTextColor(Color color) { }
+        public void SetTextSize(ComplexUnitType unit, float size) => TextSize = size;
+        public void SetTypeface(Typeface tf, TypefaceStyle style) { }
+
+        protected internal override string Describe() => "\"" + Text.Replace("\n", "\\n") + "\"" + (string.IsNullOrEmpty(Text) && !string.IsNullOrEmpty(Hint) ? " (hint: " + Hint + ")" : "");
+    }
+
+    public class EditText : TextView
+    {
+        public EditText(Context context) : base(context) { Clickable = true; }
+        public EditText(Context context, IAttributeSet attrs) : this(context) { }
+        protected internal override string Describe() => (InputType & InputTypes.TextVariationPassword) != 0 && Text.Length > 0 ? "\"" + new string('•', Text.Length) + "\"" : base.Describe();
+    }
+
+    public class Button : TextView
+    {
+        public Button(Context context) : base(context) { Clickable = true; }
+        public Button(Context context, IAttributeSet attrs) : this(context) { }
+    }
+
+    public class ImageView : View
+    {
+        public ImageView(Context context) : base(context) { }
+        public ImageView(Context context, IAttributeSet attrs) : base(context, attrs) { }
+
+        public Drawable Drawable { get; private set; }
+        public void SetImageDrawable(Drawable drawable) => Drawable = drawable;
+        public void SetImageBitmap(Bitmap bm) => Drawable = bm == null ? null : new BitmapDrawable(bm) { Source = $"bitmap {bm.Width}x{bm.Height}" };
+        public void SetImageResource(int resId) => Drawable = Context.Resources.GetDrawable(resId);
+        public void SetImageURI(Android.Net.Uri uri)
+        {
+            using var s = Context.ContentResolver.OpenInputStream(uri);
+            var bm = BitmapFactory.DecodeStream(s);
+            SetImageBitmap(bm);
+            if (Drawable != null) Drawable.Source = uri + $" {bm.Width}x{bm.Height}";
+        }
+        public void SetScaleType(ScaleType type) { }
+        public int MaxWidth { get; private set; } = int.MaxValue;
+        public int MaxHeight { get; private set; } = int.MaxValue;
+        public void SetMaxWidth(int maxWidth) => MaxWidth = maxWidth;
+        public void SetMaxHeight(int maxHeight) => MaxHeight = maxHeight;
+        protected internal override string Describe() => Drawable == null ? "(no image)" : "[" + Drawable + "]";
+
+        public enum ScaleType { Center, CenterCrop, CenterInside, FitCenter, FitEnd, FitStart, FitXy, Matrix }
+    }
+
+    public class ImageButton : ImageView
+    {
+        public ImageButton(Context context) : base(context) { Clickable = true; }
+        public ImageButton(Context context, IAttributeSet attrs) : this(context) { }
+    }
+
+    public class FrameLayout : ViewGroup
+    {
+        public FrameLayout(Context context) : base(context) { }
+        public FrameLayout(Context context, IAttributeSet attrs) : base(context, attrs) { }
+        public new class LayoutParams : MarginLayoutParams { public LayoutParams(int w, int h) : base(w, h) { } }
+    }
+
+    public class LinearLayout : ViewGroup
+    {
+        public LinearLayout(Context context) : base(context) { }
+        public LinearLayout(Context context, IAttributeSet attrs) : base(context, attrs) { }
+        public Orientation Orientation { get; set; }
+        public new class LayoutParams : MarginLayoutParams
+        {
+            public LayoutParams(int w, int h) : base(w, h) { }
+            public LayoutParams(int w, int h, float weight) : base(w, h) { Weight = weight; }
+            public float Weight;
+        }
+    }
+
+    public class RelativeLayout : ViewGroup
+    {
+        public RelativeLayout(Context context) : base(context) { }
+        public RelativeLayout(Context context, IAttributeSet attrs) : base(context, attrs) { }
+        public new class LayoutParams : MarginLayoutParams
+        {
+            public LayoutParams(int w, int h) : base(w, h) { }
+            public void AddRule(LayoutRules verb) { }
+            public void AddRule(LayoutRules verb, int subject) { }
+        }
+    }
+
+    public enum LayoutRules { AlignParentTop = 10, AlignParentBottom = 12, CenterInParent = 13, CenterHorizontal = 14, Below = 3, RightOf = 1 }
+
+    public class ScrollView : FrameLayout
+    {
+        public ScrollView(Context context) : base(context) { }
+        public ScrollView(Context context, IAttributeSet attrs) : base(context, attrs) { }
+    }
+
+    public enum Orientation { Horizontal = 0, Vertical = 1 }
+}
+
+
+namespace Android.Text
+{
+    [System.Flags] public enum InputTypes { ClassText = 1, TextVariationPassword = 128 }
+
+}

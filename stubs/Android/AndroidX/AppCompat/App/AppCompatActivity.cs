@@ -1,0 +1,38 @@
+// Stand-in for AndroidX.AppCompat.App.AppCompatActivity and its support action bar.
+using Android.App;
+
+namespace AndroidX.AppCompat.App
+{
+    public class AppCompatActivity : Android.App.Activity
+    {
+        public ActionBar SupportActionBar { get; private set; }
+        public void SetSupportActionBar(AndroidX.AppCompat.Widget.Toolbar toolbar) { SupportActionBar = toolbar == null ? null : new ActionBar(this, toolbar); }
+        public virtual bool OnSupportNavigateUp() { OnBackPressed(); return true; }
+    }
+
+    public class ActionBar : Java.Lang.Object
+    {
+        readonly Activity activity;
+        internal ActionBar(Activity activity, AndroidX.AppCompat.Widget.Toolbar toolbar) { this.activity = activity; Toolbar = toolbar; }
+        internal AndroidX.AppCompat.Widget.Toolbar Toolbar { get; }
+        public bool HomeAsUp { get; private set; }
+        public string Title { get => activity.Title; set => activity.Title = value; }
+        public void SetDisplayHomeAsUpEnabled(bool value) => HomeAsUp = value;
+        public void SetHomeButtonEnabled(bool value) { }
+        public void SetHomeAsUpIndicator(int resId) { HomeAsUp = true; }
+        public void SetHomeAsUpIndicator(Android.Graphics.Drawables.Drawable d) { HomeAsUp = true; }
+    }
+}
+
+namespace AndroidX.AppCompat.Widget
+{
+    [Android.Runtime.Register("androidx/appcompat/widget/Toolbar")]
+    public class Toolbar : Android.Views.ViewGroup
+    {
+        public Toolbar(Android.Content.Context context) : base(context) { }
+        public Toolbar(Android.Content.Context context, Android.Util.IAttributeSet attrs) : base(context, attrs) { }
+        public Android.Graphics.Drawables.Drawable NavigationIcon { get; set; }
+        public void SetNavigationIcon(int resId) => NavigationIcon = Context.Resources.GetDrawable(resId);
+        public void SetNavigationIcon(Android.Graphics.Drawables.Drawable icon) => NavigationIcon = icon;
+    }
+}

@@ -1,0 +1,15 @@
+// Stand-in for the Branch Xamarin SDK's BranchError: why a Branch session did not start.
+namespace BranchXamarinSDK
+{
+    public class BranchError
+    {
+        public BranchError(string errorMessage, int errorCode)
+        {
+            ErrorMessage = errorMessage;
+            ErrorCode = errorCode;
+        }
+
+        public string ErrorMessage { get; }
+        public int ErrorCode { get; }
+    }
+}
