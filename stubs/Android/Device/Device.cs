@@ -32,6 +32,7 @@ namespace AndroidDevice
     {
         static readonly HashSet<Assembly> registered = new HashSet<Assembly>();
         static int httpInFlight;
+        readonly int idleBusy;
         static readonly ActivityListener http = new ActivityListener
         {
             ShouldListenTo = s => s.Name == "System.Net.Http",
@@ -68,6 +69,8 @@ namespace AndroidDevice
             output = Console.Out;
             Console.SetOut(logWriter = new LogWriter(Log));
             Ui = new UiThread(Crash, settings.IdleTimeout);
+            // Pool threads the host itself keeps busy (a test runner, an in-process server) are not the app's work.
+            idleBusy = Enumerable.Range(0, 5).Min(_ => { Thread.Sleep(10); ThreadPool.GetMaxThreads(out var max, out _); ThreadPool.GetAvailableThreads(out var free, out _); return max - free; });
         }
 
         public DeviceSettings Settings { get; }
@@ -138,7 +141,6 @@ namespace AndroidDevice
         /// <summary>Waits until the app is idle (UI queue empty, no pool work, no HTTP in flight), at most IdleTimeout.</summary>
         public void WaitIdle()
         {
-            var baseline = Thread.CurrentThread.IsThreadPoolThread ? 1 : 0;
             var deadline = DateTime.UtcNow + Settings.IdleTimeout;
             for (var quiet = 0; quiet < 5;)
             {
@@ -146,7 +148,7 @@ namespace AndroidDevice
                 Thread.Sleep(20);
                 ThreadPool.GetMaxThreads(out var max, out _);
                 ThreadPool.GetAvailableThreads(out var free, out _);
-                quiet = Ui.Idle && max - free <= baseline && Volatile.Read(ref httpInFlight) <= 0 ? quiet + 1 : 0;
+                quiet = Ui.Idle && max - free <= idleBusy && Volatile.Read(ref httpInFlight) <= 0 ? quiet + 1 : 0;
             }
         }
 
