@@ -189,6 +189,7 @@ namespace AndroidDevice
 
         public void Dispose()
         {
+            WaitIdle();
             Ui.Dispose();
             if (Console.Out == logWriter) Console.SetOut(output);
             if (Current == this) Current = null;

@@ -32,14 +32,14 @@ namespace Android.Database
         public bool MoveToFirst() => MoveToPosition(0);
         public bool MoveToNext() => MoveToPosition(Position + 1);
         public int GetColumnIndex(string columnName) => Array.IndexOf(columns, columnName);
-        object Value(int i)
+        object Cell(int i)
         {
             if (IsClosed) throw new Java.Lang.IllegalStateException("attempt to re-open an already-closed object");
             if (Position < 0 || Position >= rows.Count) throw new CursorIndexOutOfBoundsException($"Index {Position} requested, with a size of {rows.Count}");
             return rows[Position][i];
         }
-        public string GetString(int columnIndex) => Value(columnIndex) is object v ? Convert.ToString(v, System.Globalization.CultureInfo.InvariantCulture) : null;
-        public long GetLong(int columnIndex) => Value(columnIndex) is object v && long.TryParse(Convert.ToString(v, System.Globalization.CultureInfo.InvariantCulture), out var n) ? n : 0;
+        public string GetString(int columnIndex) => Cell(columnIndex) is object v ? Convert.ToString(v, System.Globalization.CultureInfo.InvariantCulture) : null;
+        public long GetLong(int columnIndex) => Cell(columnIndex) is object v && long.TryParse(Convert.ToString(v, System.Globalization.CultureInfo.InvariantCulture), out var n) ? n : 0;
         public int GetInt(int columnIndex) => (int)GetLong(columnIndex);
         bool IsClosed;
         public void Close() => IsClosed = true;
