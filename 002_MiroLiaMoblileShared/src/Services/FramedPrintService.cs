@@ -37,7 +37,7 @@ namespace MiroLia.Moblile.Shared.Services
                 };
 
                 order.FramedPrints.Add(framedPrint);
-                SaveOrder(order);
+                SaveOrder(order).Wait();
                 return framedPrint;
             }
         }
