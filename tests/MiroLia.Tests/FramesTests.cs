@@ -80,6 +80,9 @@ public class FramesTests
         Assert.Contains("item_title_text_view: \"6\" x 4\"    (1)\"", review);
         Assert.Contains("item_title_text_view: \"Discount\"\n  TextView item_price_text_view: \"- €0.07\"", review);
         Assert.Contains("total_text_view: \"€2.78\"", review);
+        Assert.Contains("[CheckoutCartActivity]", app.Run("tap continue_button"));
+        var placed = app.State.Orders.Single();
+        Assert.Equal((1, 0.07m), (placed.CouponId, placed.Discount));
     }
 
     [Fact]

@@ -176,7 +176,7 @@ namespace MiroLia.Moblile.Shared.Services
                 order.Postage = 0;
             }
 
-            this.SaveOrder(order);
+            await this.SaveOrder(order);
             return couponResponseDto;
         }
 
