@@ -32,7 +32,7 @@ namespace AndroidDevice
     {
         static readonly HashSet<Assembly> registered = new HashSet<Assembly>();
         static int httpInFlight;
-        readonly int idleBusy;
+        int idleBusy;
         static readonly ActivityListener http = new ActivityListener
         {
             ShouldListenTo = s => s.Name == "System.Net.Http",
@@ -138,7 +138,7 @@ namespace AndroidDevice
             }
         }
 
-        /// <summary>Waits until the app is idle (UI queue empty, no pool work, no HTTP in flight), at most IdleTimeout.</summary>
+        /// <summary>Waits until the app is idle (UI queue empty, no pool work running or queued, no HTTP in flight), at most IdleTimeout.</summary>
         public void WaitIdle()
         {
             var deadline = DateTime.UtcNow + Settings.IdleTimeout;
@@ -148,7 +148,8 @@ namespace AndroidDevice
                 Thread.Sleep(20);
                 ThreadPool.GetMaxThreads(out var max, out _);
                 ThreadPool.GetAvailableThreads(out var free, out _);
-                quiet = Ui.Idle && max - free <= idleBusy && Volatile.Read(ref httpInFlight) <= 0 ? quiet + 1 : 0;
+                idleBusy = Math.Min(idleBusy, max - free); // a host thread busy when the baseline was taken may end later
+                quiet = Ui.Idle && max - free <= idleBusy && ThreadPool.PendingWorkItemCount == 0 && Volatile.Read(ref httpInFlight) <= 0 ? quiet + 1 : 0;
             }
         }
 
