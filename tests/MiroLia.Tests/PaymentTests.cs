@@ -105,7 +105,7 @@ public class PaymentTests
         Stripe.StripeTestSwitch.RequireAuthentication(app.Endpoint + "result-payment");
         app.Run("tap payNowButton");
         Assert.Contains("WebView paymentWebView", Pay(app));
-        var screen = app.Run($"open {app.Endpoint}result-payment?payment_intent=pi_test_1");
+        var screen = app.Run($"open {app.Endpoint}/result-payment?payment_intent=pi_test_1");
         Assert.Contains("[PaymentActivity]", screen);
         Assert.Contains("Authentication Failed", screen);
         var order = Assert.Single(app.State.Orders);
@@ -114,7 +114,7 @@ public class PaymentTests
         app.Run("dialog OK");
         Assert.Contains("[PaymentAuthenticationActivity]", Pay(app));
         ShopApi.SetIntentPaid("pi_test_2");
-        Assert.Contains("[PaymentConfirmedActivity]", app.Run($"open {app.Endpoint}result-payment?payment_intent=pi_test_2"));
+        Assert.Contains("[PaymentConfirmedActivity]", app.Run($"open {app.Endpoint}/result-payment?payment_intent=pi_test_2"));
         Assert.Equal(OrderStatus.Complete, order.OrderStatus);
         Assert.Contains("[HomeActivity]", app.Run("back"));
     }
