@@ -232,7 +232,7 @@ namespace MiroLia.Mobile.Droid.Activities
                         // Passing false lowers the quantity by one; the increase handler passes
                         // true.
                         photoBlockService.IncrementQuantity(Guid.Parse(identifier), order.Id, false);
-                        selectedPhotoBlockViewModels = order.GetSelectedPhotoBlocksView().SelectedPhotoBlocks;
+                        selectedPhotoBlockViewModels = photoBlockService.GetOrder().GetSelectedPhotoBlocksView().SelectedPhotoBlocks;
                         
                         
 
@@ -242,14 +242,14 @@ namespace MiroLia.Mobile.Droid.Activities
                         var canvasService = App.Container.Resolve<CanvasService>();
                         var order = canvasService.GetOrder();
                         canvasService.IncrementQuantity(Guid.Parse(identifier), order.Id, false);
-                        selectedPhotoBlockViewModels = order.GetSelectedCanvasesView().SelectedPhotoBlocks;
+                        selectedPhotoBlockViewModels = canvasService.GetOrder().GetSelectedCanvasesView().SelectedPhotoBlocks;
                     }
                     else if (productCategory == ProductCategory.FramedPrint)
                     {
                         var framedPrintService = App.Container.Resolve<FramedPrintService>();
                         var order = framedPrintService.GetOrder();
                         framedPrintService.IncrementQuantity(Guid.Parse(identifier), order.Id, false);
-                        selectedPhotoBlockViewModels = order.GetSelectedFramedPrintsView().SelectedPhotoBlocks;
+                        selectedPhotoBlockViewModels = framedPrintService.GetOrder().GetSelectedFramedPrintsView().SelectedPhotoBlocks;
                     }
 
                     // The adapter is refreshed only after the service call has changed the stored
@@ -277,7 +277,7 @@ namespace MiroLia.Mobile.Droid.Activities
                         var photoBlockService = App.Container.Resolve<PhotoBlockService>();
                         var order = photoBlockService.GetOrder();
                         photoBlockService.IncrementQuantity(Guid.Parse(identifier), order.Id, true);
-                        selectedPhotoBlockViewModels = order.GetSelectedPhotoBlocksView().SelectedPhotoBlocks;
+                        selectedPhotoBlockViewModels = photoBlockService.GetOrder().GetSelectedPhotoBlocksView().SelectedPhotoBlocks;
 
                     }
                     else if (productCategory == ProductCategory.Canvas)
@@ -285,14 +285,14 @@ namespace MiroLia.Mobile.Droid.Activities
                         var canvasService = App.Container.Resolve<CanvasService>();
                         var order = canvasService.GetOrder();
                         canvasService.IncrementQuantity(Guid.Parse(identifier), order.Id, true);
-                        selectedPhotoBlockViewModels = order.GetSelectedCanvasesView().SelectedPhotoBlocks;
+                        selectedPhotoBlockViewModels = canvasService.GetOrder().GetSelectedCanvasesView().SelectedPhotoBlocks;
                     }
                     else if (productCategory == ProductCategory.FramedPrint)
                     {
                         var framedPrintService = App.Container.Resolve<FramedPrintService>();
                         var order = framedPrintService.GetOrder();
                         framedPrintService.IncrementQuantity(Guid.Parse(identifier), order.Id, true);
-                        selectedPhotoBlockViewModels = order.GetSelectedFramedPrintsView().SelectedPhotoBlocks;
+                        selectedPhotoBlockViewModels = framedPrintService.GetOrder().GetSelectedFramedPrintsView().SelectedPhotoBlocks;
                     }
 
                     context.RunOnUiThread(() =>

@@ -241,10 +241,10 @@ namespace MiroLia.Moblile.Shared.Services
             }
 
             // The total is the block cost minus the discount plus postage, e.g. 30.00 - 5.00 +
-            // 3.50 = 28.50; the stored Price leaves postage out.
+            // 3.50 = 28.50; the stored Price leaves postage and the discount out.
             photoBlockOrderReviewModel.Totalcost = totalOrderCost + order.Postage.Value;
 
-            order.Price = totalOrderCost;
+            order.Price = photoBlockOrderReviewModel.PhotoBlocks.Sum(x => x.Cost);
             SaveOrder(order);
             return photoBlockOrderReviewModel;
         }
