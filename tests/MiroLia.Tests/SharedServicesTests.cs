@@ -117,7 +117,7 @@ public class SharedServicesTests : IClassFixture<ApiServerFixture>
         Assert.Equal("IE", shop.Reference.GetLocalSettings().CountryCode);
 
         var ie = await shop.Reference.GetAppSettings("IE");
-        Assert.Equal(new[] { ProductCategory.PhotoPrint, ProductCategory.PhotoBlock, ProductCategory.Canvas, ProductCategory.FramedPrint, ProductCategory.GreetingCard }, ie.GetEnabledProductCategories("IE"));
+        Assert.Equal(new[] { ProductCategory.PhotoPrint, ProductCategory.PhotoBlock, ProductCategory.Canvas, ProductCategory.FramedPrint }, ie.GetEnabledProductCategories("IE"));
         var gb = await shop.Reference.GetAppSettings("GB");
         Assert.Equal(new[] { ProductCategory.PhotoPrint, ProductCategory.PhotoBlock, ProductCategory.Canvas }, gb.GetEnabledProductCategories("GB"));
 
