@@ -102,7 +102,7 @@ namespace MiroLia.Mobile.Droid.Activities
                         foreach(var price in this.prices)
                         {
                             var view = this.LayoutInflater.Inflate(Resource.Layout.greeting_card_price_layout, null);
-                            view.FindViewById<TextView>(Resource.Id.titleTextView).Text = price.Quantity.ToString() + " Cards withn Envelopes";
+                            view.FindViewById<TextView>(Resource.Id.titleTextView).Text = price.Quantity.ToString() + " Cards with Envelopes";
                             // Each price is formatted with the country code from the base
                             // activity, the same way the cart formats its prices.
                             view.FindViewById<TextView>(Resource.Id.priceTextView).Text = price.Price.ToCurrencyString(this.GetCountryCode());

@@ -18,7 +18,7 @@ namespace MiroLia.Mobile.Droid.Activities
 {
     /// <summary>
     /// Takes the baby or wedding details for the card (extras templateId and greetingCardType),
-    /// fills the template's first page with them, saves the page and opens the card's order review.
+    /// fills the template's pages with them, saves the card and opens the card's order review.
     /// Nobody signed in means the login screen first.
     /// </summary>
     [Activity(Label = "Card Details", Theme = "@style/MasterDetailTheme", ScreenOrientation = ScreenOrientation.Portrait)]
@@ -148,16 +148,17 @@ namespace MiroLia.Mobile.Droid.Activities
                             return;
                         }
 
-                        // The details fill the texts of the template's first page.
+                        // The details fill the texts of every page of the template, saved as one card.
                         var template = await greetingCardService.GetTemplate(templateId, customer);
-                        var firstPage = template.TemplatePages.OrderBy(x => x.DisplaySequence).First();
-                        var templatePage = await greetingCardService.GetTemplatePage(firstPage.TemplatePageId, customer);
-
                         var greetingCardPage = new GreetingCardPageViewModel();
-                        if (babyDetails != null)
-                            greetingCardService.AssignBabyDetailsToCard(templatePage, greetingCardPage, orderId);
-                        else
-                            greetingCardService.AssignWeddingDetailsToCard(templatePage, greetingCardPage, orderId);
+                        foreach (var page in template.TemplatePages.OrderBy(x => x.DisplaySequence))
+                        {
+                            var templatePage = await greetingCardService.GetTemplatePage(page.TemplatePageId, customer);
+                            if (babyDetails != null)
+                                greetingCardService.AssignBabyDetailsToCard(templatePage, greetingCardPage, orderId);
+                            else
+                                greetingCardService.AssignWeddingDetailsToCard(templatePage, greetingCardPage, orderId);
+                        }
 
                         await greetingCardService.SaveGreetingCard(greetingCardPage, customer, orderId);
                     }
