@@ -1,5 +1,6 @@
 using Autofac;
 using MiroLia.Moblile.Shared.Entities;
+using MiroLia.Moblile.Shared.Enums;
 using MiroLia.Moblile.Shared.Services;
 using Xunit;
 
@@ -39,11 +40,15 @@ public class GreetingCardTests
         Assert.Contains("Please add a ship-to address", app.Run("tap continueButton"));
         MiroLia.Mobile.Droid.App.Container.Resolve<CustomerService>().AddAddress(new Address { Name = "Mary Murphy", AddressLine1 = "1 Main Street", CityTown = "Dublin", County = "Dublin", Postcode = "D01", Country = "Ireland" });
         Assert.Contains("[PaymentActivity]", app.Run("dialog OK", "tap continueButton"));
+        Stripe.StripeTestSwitch.Approve();
+        Assert.Contains("[PaymentConfirmedActivity]", app.Run("type cardNumberField 4242424242424242", "type expMonthField 12", "type expYearField 30", "type cvvField 123", "tap payNowButton"));
 
         var order = Assert.Single(app.State.Orders);
         Assert.Equal(ProductCategory.GreetingCard, order.ProductCategory);
         Assert.Equal(20, ((MiroLia.Moblile.Shared.Dtos.GreetingCardOrderDto)order.Request).Quantity);
         Assert.Equal(31.91m, order.Total);
+        Assert.Equal(31.91m, Assert.Single(app.State.Intents).Amount);
+        Assert.Equal(OrderStatus.Complete, order.OrderStatus);
         var texts = Assert.Single(app.State.GreetingCards).Page.GreetingCardPageTexts.Select(t => t.Text).ToList();
         Assert.Contains("Ava", texts);
         Assert.Contains("10:30", texts);
