@@ -38,6 +38,7 @@ public class GreetingCardTests
         Assert.Contains("totalTextView: \"€31.91\"", review);
 
         Assert.Contains("Please add a ship-to address", app.Run("tap continueButton"));
+        // No card screen takes an address: a customer has one saved from an earlier checkout.
         MiroLia.Mobile.Droid.App.Container.Resolve<CustomerService>().AddAddress(new Address { Name = "Mary Murphy", AddressLine1 = "1 Main Street", CityTown = "Dublin", County = "Dublin", Postcode = "D01", Country = "Ireland" });
         Assert.Contains("[PaymentActivity]", app.Run("dialog OK", "tap continueButton"));
         Stripe.StripeTestSwitch.Approve();
