@@ -150,9 +150,9 @@ namespace MiroLia.Mobile.Droid.Activities
 
         protected override void OnActivityResult(int requestCode, Result resultCode, Intent data)
         {
-            // When RegisterActivity returns FirstUser, it is passed up as if the user had signed
-            // in here.
-            if (resultCode == Result.FirstUser)
+            // When RegisterActivity returns Ok, it is passed up as FirstUser, as if the user had
+            // signed in here.
+            if (resultCode == Result.Ok)
             {
                 SetResult(Result.FirstUser, new Intent());
                 this.Finish();

@@ -10,7 +10,7 @@ using Org.Json;
 
 namespace BranchXamarinSDK
 {
-    sealed class JavaBranch : IJavaImplementation
+    sealed class JavaBranch : IJavaImplementation, Application.IActivityLifecycleCallbacks
     {
         const string Class = "io/branch/referral/Branch";
         static readonly Lazy<IntPtr> instance = new Lazy<IntPtr>(() => JniEnvironment.NewObject(Class, new JavaBranch()));
@@ -25,16 +25,29 @@ namespace BranchXamarinSDK
         };
 
         /// <summary>Reads the deep link in the activity's intent data and calls the listener back with its parameters.</summary>
-        static bool InitSession(IntPtr listener, IntPtr activityHandle)
+        static bool InitSession(IntPtr listener, IntPtr activityHandle) => InitSession(
+            Java.Lang.Object.GetObject<AndroidNativeBranch.IBranchReferralInitListener>(listener, JniHandleOwnership.DoNotTransfer),
+            Java.Lang.Object.GetObject<Activity>(activityHandle, JniHandleOwnership.DoNotTransfer));
+
+        static (AndroidNativeBranch.IBranchReferralInitListener Callback, Activity Activity, Android.Content.Intent Intent) session;
+        static Application watched;
+
+        /// <summary>As Branch watches the app's activities: the session's activity resumed with a new intent (OnNewIntent) opens the session again.</summary>
+        public void OnActivityResumed(Activity activity)
         {
-            var callback = Java.Lang.Object.GetObject<AndroidNativeBranch.IBranchReferralInitListener>(listener, JniHandleOwnership.DoNotTransfer);
-            var activity = Java.Lang.Object.GetObject<Activity>(activityHandle, JniHandleOwnership.DoNotTransfer);
+            if (activity == session.Activity && activity.Intent != session.Intent) InitSession(session.Callback, activity);
+        }
+
+        static bool InitSession(AndroidNativeBranch.IBranchReferralInitListener callback, Activity activity)
+        {
             if (activity == null)
             {
                 var error = JniEnvironment.NewObject("io/branch/referral/BranchError", new JavaBranchError("Trouble initializing Branch. No activity to read the session from.", -104));
                 callback?.OnInitFinished(null, Java.Lang.Object.GetObject<IO.Branch.Referral.BranchError>(error, JniHandleOwnership.TransferLocalRef));
                 return false;
             }
+            session = (callback, activity, activity.Intent);
+            if (Application.Context is Application app && app != watched) (watched = app).RegisterActivityLifecycleCallbacks(new JavaBranch());
             var link = activity.Intent?.Data;
             var data = new Dictionary<string, object>();
             if (link != null)

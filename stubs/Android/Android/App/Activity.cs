@@ -51,7 +51,7 @@ namespace Android.App
                 case "create": OnCreate((Bundle)arg1); break;
                 case "start": OnStart(); break;
                 case "restart": OnRestart(); break;
-                case "resume": OnResume(); break;
+                case "resume": OnResume(); ((Application)Application.Context).Resumed(this); break;
                 case "pause": OnPause(); break;
                 case "stop": OnStop(); break;
                 case "destroy": OnDestroy(); break;

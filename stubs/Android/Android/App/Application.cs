@@ -11,6 +11,11 @@ namespace Android.App
         public static Android.Content.Context Context => context ??= new Application();
         internal static void Reset() => context = null;
         public virtual void OnCreate() { }
+
+        public interface IActivityLifecycleCallbacks { void OnActivityResumed(Activity activity); }
+        readonly System.Collections.Generic.List<IActivityLifecycleCallbacks> callbacks = new System.Collections.Generic.List<IActivityLifecycleCallbacks>();
+        public void RegisterActivityLifecycleCallbacks(IActivityLifecycleCallbacks callback) => callbacks.Add(callback);
+        internal void Resumed(Activity activity) { foreach (var c in callbacks.ToArray()) c.OnActivityResumed(activity); }
     }
 
     [AttributeUsage(AttributeTargets.Class)]
