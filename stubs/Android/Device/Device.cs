@@ -138,7 +138,7 @@ namespace AndroidDevice
             }
         }
 
-        /// <summary>Waits until the app is idle (UI queue empty, no pool work, no HTTP in flight), at most IdleTimeout.</summary>
+        /// <summary>Waits until the app is idle (UI queue empty, no pool work running or queued, no HTTP in flight), at most IdleTimeout.</summary>
         public void WaitIdle()
         {
             var deadline = DateTime.UtcNow + Settings.IdleTimeout;
@@ -148,7 +148,7 @@ namespace AndroidDevice
                 Thread.Sleep(20);
                 ThreadPool.GetMaxThreads(out var max, out _);
                 ThreadPool.GetAvailableThreads(out var free, out _);
-                quiet = Ui.Idle && max - free <= idleBusy && Volatile.Read(ref httpInFlight) <= 0 ? quiet + 1 : 0;
+                quiet = Ui.Idle && max - free <= idleBusy && ThreadPool.PendingWorkItemCount == 0 && Volatile.Read(ref httpInFlight) <= 0 ? quiet + 1 : 0;
             }
         }
 
