@@ -24,7 +24,6 @@ namespace BranchXamarinSDK
             _ => throw new MissingMethodException(Class, encodedMember),
         };
 
-        /// <summary>Reads the deep link in the activity's intent data and calls the listener back with its parameters.</summary>
         static bool InitSession(IntPtr listener, IntPtr activityHandle) => InitSession(
             Java.Lang.Object.GetObject<AndroidNativeBranch.IBranchReferralInitListener>(listener, JniHandleOwnership.DoNotTransfer),
             Java.Lang.Object.GetObject<Activity>(activityHandle, JniHandleOwnership.DoNotTransfer));
@@ -38,6 +37,7 @@ namespace BranchXamarinSDK
             if (activity == session.Activity && activity.Intent != session.Intent) InitSession(session.Callback, activity);
         }
 
+        /// <summary>Reads the deep link in the activity's intent data and calls the listener back with its parameters.</summary>
         static bool InitSession(AndroidNativeBranch.IBranchReferralInitListener callback, Activity activity)
         {
             if (activity == null)

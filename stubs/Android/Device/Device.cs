@@ -138,7 +138,7 @@ namespace AndroidDevice
             }
         }
 
-        /// <summary>Waits until the app is idle (UI queue empty, no pool work running or queued, no HTTP in flight), at most IdleTimeout.</summary>
+        /// <summary>Waits until the app is idle (UI queue empty, no pool work, no HTTP in flight), at most IdleTimeout.</summary>
         public void WaitIdle()
         {
             var deadline = DateTime.UtcNow + Settings.IdleTimeout;
