@@ -157,9 +157,9 @@ namespace MiroLia.Mobile.Droid.Activities
                 using (var scope = App.Container.BeginLifetimeScope())
                 {
                     var orderService = App.Container.Resolve<OrderService>();
-                    // The order is deleted at once on the UI thread; only the list refresh is
-                    // delayed.
-                    orderService.DeletOrder(cartItem.OrderId);
+                    // Only this row's product kind is removed; the save is not awaited, so the
+                    // list refresh is delayed.
+                    _ = orderService.DeleteProduct(cartItem.ProductCategory);
                     AndroidX.AppCompat.App.AlertDialog loading = ShowLoading();
 
                     ThreadPool.QueueUserWorkItem(state =>

@@ -69,6 +69,9 @@ namespace AndroidDevice
             output = Console.Out;
             Console.SetOut(logWriter = new LogWriter(Log));
             Ui = new UiThread(Crash, settings.IdleTimeout);
+            // The app queues its work on the pool while the host blocks pool threads too: enough threads from the start, no starvation waits.
+            ThreadPool.GetMinThreads(out var minWorkers, out var minIo);
+            ThreadPool.SetMinThreads(Math.Max(minWorkers, 16), minIo);
             // Pool threads the host itself keeps busy (a test runner, an in-process server) are not the app's work.
             idleBusy = Enumerable.Range(0, 5).Min(_ => { Thread.Sleep(10); ThreadPool.GetMaxThreads(out var max, out _); ThreadPool.GetAvailableThreads(out var free, out _); return max - free; });
         }
@@ -138,7 +141,7 @@ namespace AndroidDevice
             }
         }
 
-        /// <summary>Waits until the app is idle (UI queue empty, no pool work, no HTTP in flight), at most IdleTimeout.</summary>
+        /// <summary>Waits until the app is idle (UI queue empty, no pool work running or queued, no HTTP in flight), at most IdleTimeout.</summary>
         public void WaitIdle()
         {
             var deadline = DateTime.UtcNow + Settings.IdleTimeout;
@@ -148,7 +151,7 @@ namespace AndroidDevice
                 Thread.Sleep(20);
                 ThreadPool.GetMaxThreads(out var max, out _);
                 ThreadPool.GetAvailableThreads(out var free, out _);
-                quiet = Ui.Idle && max - free <= idleBusy && Volatile.Read(ref httpInFlight) <= 0 ? quiet + 1 : 0;
+                quiet = Ui.Idle && max - free <= idleBusy && ThreadPool.PendingWorkItemCount == 0 && Volatile.Read(ref httpInFlight) <= 0 ? quiet + 1 : 0;
             }
         }
 

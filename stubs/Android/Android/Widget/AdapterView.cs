@@ -87,7 +87,7 @@ namespace Android.Widget
             set
             {
                 if (adapter != null) adapter.Changed -= Refresh;
-                adapter = value; RawAdapter = value; chosen.Clear();
+                adapter = value; RawAdapter = value; chosen.Clear(); Rows.Clear();
                 if (adapter != null) adapter.Changed += Refresh;
                 Refresh();
             }

@@ -1,0 +1,90 @@
+using System.Text.RegularExpressions;
+using Autofac;
+using MiroLia.Mobile.Droid;
+using MiroLia.Moblile.Shared.Services;
+using Xunit;
+
+namespace MiroLia.Tests;
+
+/// <summary>Home, photo prints and the cart, driven as a person does.</summary>
+public class PrintsTests
+{
+    static T Service<T>() where T : notnull => App.Container.Resolve<T>();
+
+    /// <summary>The grid row that shows gallery image <paramref name="id"/>.</summary>
+    static int Row(string screen, int id) =>
+        int.Parse(Regex.Matches(screen[..screen.IndexOf($"/media/{id} ")], @"row (\d+):").Last().Groups[1].Value);
+
+    [Fact]
+    public void HomeShowsTheCountrysCategoriesAndTheDrawer()
+    {
+        using var app = new OnDevice("gb");
+        var home = app.ToHome();
+        Assert.Contains("(3 rows)", home);
+        Assert.DoesNotContain("Framed Prints", home);
+        Assert.DoesNotContain("badgeTextView", home);
+        Assert.Contains("[PricingActivity]", app.Run("menu faqNavigation"));
+        var mail = app.Run("back", "menu contactUsNavigation");
+        Assert.Contains("EMAIL=support@photo-shop.example", mail);
+        Assert.Contains("SUBJECT=MiroLia Android Pixel 4a v1", mail);
+        Assert.Contains("You have successfully sign out.", app.Run("menu signOutNavigation"));
+        Assert.Contains("[CartActivity]", app.Run("dialog OK", "menu cartNavigation"));
+    }
+
+    [Fact]
+    public void PhotoPrintsAreCroppedReviewedAndPutInTheCart()
+    {
+        using var app = new OnDevice().Image("Camera/a.jpg", 1800, 1200).Image("Camera/b.jpg", 1200, 1800).Image("Camera/c.jpg", 1800, 1200);
+        app.ToHome();
+        var grid = app.Run("item listView 0", "item listView 0", "item listView 0");
+        Assert.Contains("crop ratio 6:4", app.Run($"item gridview {Row(grid, 1)}"));
+        Assert.Contains("1 Selected", app.Run("tap btn_crop"));
+        Assert.Contains("1200x1800] crop ratio 4:6", app.Run($"item gridview {Row(grid, 2)}"));
+        app.Run("tap btn_crop", $"item gridview {Row(grid, 3)}");
+        Assert.Contains("3 Selected", app.Run("tap btn_crop"));
+        Assert.Contains("2 Selected", app.Run($"item gridview {Row(grid, 3)}"));
+
+        Assert.Contains("(2 rows)", app.Run("tap btn_continue"));
+        Assert.Contains("printQuantityTextView: \"2\"", app.Run("tap lst_SelectedPhotos 1 increasePrintQuantityImageButton"));
+        var review = app.Run("tap lst_SelectedPhotos 1 decreasePrintQuantityImageButton", "tap lst_SelectedPhotos 1 decreasePrintQuantityImageButton", "tap lst_SelectedPhotos 1 decreasePrintQuantityImageButton");
+        Assert.Contains("printQuantityTextView: \"0\"", review);
+        Assert.Contains("crop ratio 5:5", app.Run("tap lst_SelectedPhotos 1 addMoreSizesButton", "item printSizeSelectionListView 2"));
+        Assert.Contains("5\" x 5\"", app.Run("tap btn_crop"));
+        Assert.Contains("(2 rows)", app.Run("tap lst_SelectedPhotos 0 deleteItemButton", "dialog Cancel"));
+        Assert.Contains("(1 rows)", app.Run("tap lst_SelectedPhotos 0 deleteItemButton", "dialog OK"));
+
+        var cart = app.Run("tap btn_continue");
+        Assert.Contains("[CartActivity]", cart);
+        Assert.Contains("descriptionTextView: \"6\" x 4\"    (1)\\n5\" x 5\"    (1)\\n\"", cart);
+        var prints = Service<OrderService>().GetOrder().PhotoPrints;
+        var six = Assert.Single(prints.Single(p => p.PrintSize == "size6x4").SelectedPhotos);
+        Assert.Equal(("2", 0, 1200, 1800), (six.Identifier, six.Quantity, six.CropRectangleWidth, six.CropRectangleHeight));
+        var five = Assert.Single(prints.Single(p => p.PrintSize == "size5x5").SelectedPhotos);
+        Assert.Equal(("2", 1, 1200, 1200, 300), (five.Identifier, five.Quantity, five.CropRectangleWidth, five.CropRectangleHeight, five.CropPositionY));
+    }
+
+    [Fact]
+    public void CartRowsOpenTheirReviewDeleteOneKindAndCheckOut()
+    {
+        using var app = new OnDevice().Image("Camera/a.jpg", 1800, 1200);
+        app.ToHome();
+        app.Run("item listView 0", "item listView 0", "item listView 0", "item gridview 0", "tap btn_crop", "tap btn_continue", "tap btn_continue");
+        Service<PhotoBlockService>().AddPhotoBlockToOrder(Service<OrderService>().GetOrder().Id, "size8x8", 27.95m, "/tmp/block.jpg");
+        Assert.Contains("badgeTextView: \"2\"", app.Run("tap addProductsButton"));
+        var cart = app.Run("tap cartButton");
+        Assert.Contains("titleTextView: \"Prints\"", cart);
+        Assert.Contains("descriptionTextView: \"Photo Blocks  (1)\"", cart);
+        Assert.Contains("[SelectedPrintsReviewActivity]", app.Run("item listView 0"));
+
+        Assert.Contains("[LoginActivity]", app.Run("back", "tap checkoutButton"));
+        app.Run("type loginEmailTextInputEditText mary@example.com", "type loginPasswordTextInputEditText Secret123", "tap signInButton");
+        Assert.Contains("[AddAddressActivity]", app.Run("tap checkoutButton"));
+
+        Assert.Contains("Are you sure you want to delete this item?", app.Run("back", "tap listView 0 deleteButton"));
+        cart = app.Run("dialog OK");
+        Assert.Contains("(1 rows)", cart);
+        Assert.Contains("Photo Blocks  (1)", cart);
+        Assert.Empty(Service<OrderService>().GetOrder().PhotoPrints);
+        Assert.Contains("badgeTextView: \"1\"", app.Run("tap addProductsButton"));
+    }
+}
