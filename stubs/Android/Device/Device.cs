@@ -69,6 +69,9 @@ namespace AndroidDevice
             output = Console.Out;
             Console.SetOut(logWriter = new LogWriter(Log));
             Ui = new UiThread(Crash, settings.IdleTimeout);
+            // The app queues its work on the pool while the host blocks pool threads too: enough threads from the start, no starvation waits.
+            ThreadPool.GetMinThreads(out var minWorkers, out var minIo);
+            ThreadPool.SetMinThreads(Math.Max(minWorkers, 16), minIo);
             // Pool threads the host itself keeps busy (a test runner, an in-process server) are not the app's work.
             idleBusy = Enumerable.Range(0, 5).Min(_ => { Thread.Sleep(10); ThreadPool.GetMaxThreads(out var max, out _); ThreadPool.GetAvailableThreads(out var free, out _); return max - free; });
         }
