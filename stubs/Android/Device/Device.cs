@@ -32,7 +32,7 @@ namespace AndroidDevice
     {
         static readonly HashSet<Assembly> registered = new HashSet<Assembly>();
         static int httpInFlight;
-        readonly int idleBusy;
+        int idleBusy;
         static readonly ActivityListener http = new ActivityListener
         {
             ShouldListenTo = s => s.Name == "System.Net.Http",
@@ -69,6 +69,9 @@ namespace AndroidDevice
             output = Console.Out;
             Console.SetOut(logWriter = new LogWriter(Log));
             Ui = new UiThread(Crash, settings.IdleTimeout);
+            // The app queues its work on the pool while the host blocks pool threads too: enough threads from the start, no starvation waits.
+            ThreadPool.GetMinThreads(out var minWorkers, out var minIo);
+            ThreadPool.SetMinThreads(Math.Max(minWorkers, 16), minIo);
             // Pool threads the host itself keeps busy (a test runner, an in-process server) are not the app's work.
             idleBusy = Enumerable.Range(0, 5).Min(_ => { Thread.Sleep(10); ThreadPool.GetMaxThreads(out var max, out _); ThreadPool.GetAvailableThreads(out var free, out _); return max - free; });
         }
@@ -138,7 +141,7 @@ namespace AndroidDevice
             }
         }
 
-        /// <summary>Waits until the app is idle (UI queue empty, no pool work, no HTTP in flight), at most IdleTimeout.</summary>
+        /// <summary>Waits until the app is idle (UI queue empty, no pool work running or queued, no HTTP in flight), at most IdleTimeout.</summary>
         public void WaitIdle()
         {
             var deadline = DateTime.UtcNow + Settings.IdleTimeout;
@@ -148,6 +151,7 @@ namespace AndroidDevice
                 Thread.Sleep(20);
                 ThreadPool.GetMaxThreads(out var max, out _);
                 ThreadPool.GetAvailableThreads(out var free, out _);
+                idleBusy = Math.Min(idleBusy, max - free); // a host thread busy when the baseline was taken may end later
                 quiet = Ui.Idle && max - free <= idleBusy && ThreadPool.PendingWorkItemCount == 0 && Volatile.Read(ref httpInFlight) <= 0 ? quiet + 1 : 0;
             }
         }
