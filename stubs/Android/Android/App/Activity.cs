@@ -62,7 +62,7 @@ namespace Android.App
 
         public virtual void SetContentView(int layoutResId) => SetContentView(LayoutInflater.Inflate(layoutResId, null));
         public virtual void SetContentView(View view) { Content = view; }
-        public T FindViewById<T>(int id) where T : View => AndroidDevice.Device.Current.FindView<T>(Content, id, this);
+        public T FindViewById<T>(int id) where T : View => Dev.FindView<T>(Content, id, this);
         public View FindViewById(int id) => FindViewById<View>(id);
 
         public override void StartActivity(Intent intent) => Dev.StartActivity(this, intent, -1);

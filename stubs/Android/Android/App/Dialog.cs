@@ -25,15 +25,15 @@ namespace Android.App
 
         public void SetCancelable(bool flag) => Cancelable = flag;
         public void SetContentView(View view) => Content = view;
-        public virtual void Show() { if (!IsShowing) { IsShowing = true; AndroidDevice.Device.Current.ShowDialog(this); } }
+        public virtual void Show() { if (!IsShowing) { IsShowing = true; Context.Dev.ShowDialog(this); } }
         public void Dismiss()
         {
             if (!IsShowing) return;
             IsShowing = false;
-            AndroidDevice.Device.Current.DismissDialog(this);
+            Context.Dev.DismissDialog(this);
         }
         public void Cancel() => Dismiss();
-        public T FindViewById<T>(int id) where T : View => AndroidDevice.Device.Current.FindView<T>(Content, id, this);
+        public T FindViewById<T>(int id) where T : View => Context.Dev.FindView<T>(Content, id, this);
 
         internal virtual string Title => null;
         internal virtual string Message => null;

@@ -50,9 +50,9 @@ namespace Android.Views
         public View FindViewWithTag(Java.Lang.Object tag) => Find(v => Equals(v.Tag, tag));
         public void StartAnimation(Android.Views.Animations.Animation animation) { Animation = animation; }
         public void ClearAnimation() { Animation = null; }
-        public bool Post(Action action) { AndroidDevice.Device.Current.Ui.Post(action); return true; }
+        public bool Post(Action action) { Context.Dev.Ui.Post(action); return true; }
 
-        public T FindViewById<T>(int id) where T : View => AndroidDevice.Device.Current.FindView<T>(this, id, this);
+        public T FindViewById<T>(int id) where T : View => Context.Dev.FindView<T>(this, id, this);
         public View FindViewById(int id) => FindViewById<View>(id);
         internal View Find(int id) => Find(v => v.Id == id);
         internal virtual View Find(Predicate<View> match) => match(this) ? this : null;
@@ -111,7 +111,7 @@ namespace Android.Views
         public LayoutInflater(Context context) { this.context = context; }
         public static LayoutInflater From(Context context) => new LayoutInflater(context);
         public View Inflate(int resource, ViewGroup root) => Inflate(resource, root, root != null);
-        public View Inflate(int resource, ViewGroup root, bool attachToRoot) => AndroidDevice.Device.Current.Inflate(context, resource, root, attachToRoot);
+        public View Inflate(int resource, ViewGroup root, bool attachToRoot) => context.Dev.Inflate(context, resource, root, attachToRoot);
     }
 
     public interface IMenuItem

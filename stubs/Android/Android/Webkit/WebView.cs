@@ -46,7 +46,7 @@ namespace Android.Webkit
         public void LoadUrl(string url)
         {
             var load = ++loads;
-            var ui = AndroidDevice.Device.Current.Ui;
+            var ui = Context.Dev.Ui;
             System.Threading.Tasks.Task.Run(async () =>
             {
                 string body = null, location = null, error = null;

@@ -21,6 +21,6 @@ namespace AndroidX.Core.Content
 {
     public static class ContextCompat
     {
-        public static Permission CheckSelfPermission(Context context, string permission) => AndroidDevice.Device.Current.HasPermission(permission) ? Permission.Granted : Permission.Denied;
+        public static Permission CheckSelfPermission(Context context, string permission) => context.Dev.HasPermission(permission) ? Permission.Granted : Permission.Denied;
     }
 }

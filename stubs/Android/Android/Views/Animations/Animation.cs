@@ -11,6 +11,6 @@ namespace Android.Views.Animations
 
     public static class AnimationUtils
     {
-        public static Animation LoadAnimation(Context context, int id) => AndroidDevice.Device.Current.LoadAnimation(id);
+        public static Animation LoadAnimation(Context context, int id) => context.Dev.LoadAnimation(id);
     }
 }

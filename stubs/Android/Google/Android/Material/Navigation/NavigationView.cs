@@ -13,7 +13,7 @@ namespace Google.Android.Material.Navigation
         public NavigationView(Context context, IAttributeSet attrs) : base(context, attrs)
         {
             var menu = attrs.GetAttributeValue("http://schemas.android.com/apk/res-auto", "menu");
-            if (menu != null) Menu = AndroidDevice.Device.Current.InflateMenu(menu);
+            if (menu != null) Menu = context.Dev.InflateMenu(menu);
         }
 
         public IMenu Menu { get; private set; } = new global::Android.Views.Menu();
