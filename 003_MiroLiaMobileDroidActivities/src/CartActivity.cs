@@ -73,6 +73,15 @@ namespace MiroLia.Mobile.Droid.Activities
 			}
 		}
 
+		// A sign-in started by Checkout returns FirstUser; the flow then goes on to the address.
+		protected override void OnActivityResult(int requestCode, Result resultCode, Intent data)
+		{
+			if (resultCode == Result.FirstUser)
+				GoToAddAddress();
+
+			base.OnActivityResult(requestCode, resultCode, data);
+		}
+
 		public void GoToAddAddress()
 		{
             Intent intent = new Intent(this, typeof(AddAddressActivity));

@@ -38,19 +38,17 @@ public class AccountTests
         Assert.Contains("Email address format is not valid.", malformed);
         Assert.DoesNotContain(app.State.Customers, c => c.Name == "Ann Lee");
 
-        // Registered: back past the sign-in screen to the cart, signed in; the next checkout opens the address.
-        Assert.Contains("[CartActivity]", app.Run("dialog OK", "type email_address_edit_text ann@example.ie", "tap sign_up_button"));
+        // Registered: back past the sign-in screen, signed in, the checkout goes on to the address.
+        Assert.Contains("ship_to_address_line: \"Ann Lee\"", app.Run("dialog OK", "type email_address_edit_text ann@example.ie", "tap sign_up_button"));
         Assert.Contains(app.State.Customers, c => c.EmailAdddress == "ann@example.ie" && c.Name == "Ann Lee");
         Assert.Equal("ann@example.ie", Get(s => s.GetCustomer()).EmailAdddress);
-        Assert.Contains("ship_to_address_line: \"Ann Lee\"", app.Run("tap checkoutButton"));
     }
 
     [Fact]
     public void AddressPrefilledFromCustomerListsMissingAndSaveUploads()
     {
         using var app = AtSignIn();
-        Assert.Contains("[CartActivity]", app.Run(SignIn));
-        var form = app.Run("tap checkoutButton");
+        var form = app.Run(SignIn);
         Assert.Contains("ship_to_address_line: \"Mary Murphy\"", form);
         Assert.Contains("ship_address_line1_edit_text: \"1 Main Street\"", form);
         Assert.Contains("ship_postcode_edit_text: \"D01 X2Y3\"", form);
@@ -75,7 +73,7 @@ public class AccountTests
     {
         using var app = AtSignIn();
         app.Run(SignIn);
-        app.Run("tap checkoutButton", "tap save_button");
+        app.Run("tap save_button");
         Assert.NotNull(Get(s => s.GetAddress()));
         var home = app.Run(Enumerable.Repeat("back", 8).ToArray());
         Assert.Contains("[HomeActivity]", home);

@@ -69,7 +69,7 @@ public class BlocksTests
         AddItem(app, 3);
         // A signed-in customer with a ship-to address: the cart's checkout (its upload sends the first block's photo).
         app.Run("tap continueButton", "tap checkoutButton", "type loginEmailTextInputEditText mary@example.com",
-            "type loginPasswordTextInputEditText Secret123", "tap signInButton", "tap checkoutButton", "tap save_button");
+            "type loginPasswordTextInputEditText Secret123", "tap signInButton", "tap save_button");
         app.Run("back", "back", "back", "back", "tap addMorePhotosButton");
         AddItem(app, 0);
         app.Run("tap continueButton", "item listView 0", "tap promoCodeButton", "type dialog SAVE20");

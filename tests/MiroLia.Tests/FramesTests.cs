@@ -17,7 +17,7 @@ public class FramesTests
         "tap imageButton", "item imagePickerList 0", "tap btn_crop", "tap continueButton", "tap continueButton" };
 
     static string[] Checkout => new[] { "tap checkoutButton", "type loginEmailTextInputEditText mary@example.com",
-        "type loginPasswordTextInputEditText Secret123", "tap signInButton", "tap checkoutButton", "type ship_address_line1_edit_text 1 Main St",
+        "type loginPasswordTextInputEditText Secret123", "tap signInButton", "type ship_address_line1_edit_text 1 Main St",
         "type ship_city_edit_text Dublin", "type ship_postcode_edit_text D01", "type ship_country_edit_text Ireland", "tap save_button" };
 
     [Fact]

@@ -17,7 +17,7 @@ public class PaymentTests
         app.Image("Camera/a.jpg", 2000, 1000).ToHome();
         return app.Run("item listView 0", "item listView 0", "item listView 0", "item gridview 0", "tap btn_crop", "tap btn_continue",
             "tap btn_continue", "tap checkoutButton", "type loginEmailTextInputEditText mary@example.com",
-            "type loginPasswordTextInputEditText Secret123", "tap signInButton", "tap checkoutButton", "tap save_button");
+            "type loginPasswordTextInputEditText Secret123", "tap signInButton", "tap save_button");
     }
 
     static string Pay(OnDevice app) { app.Run(card); return app.Run("tap payNowButton"); }

@@ -77,8 +77,7 @@ public class PrintsTests
         Assert.Contains("[SelectedPrintsReviewActivity]", app.Run("item listView 0"));
 
         Assert.Contains("[LoginActivity]", app.Run("back", "tap checkoutButton"));
-        app.Run("type loginEmailTextInputEditText mary@example.com", "type loginPasswordTextInputEditText Secret123", "tap signInButton");
-        Assert.Contains("[AddAddressActivity]", app.Run("tap checkoutButton"));
+        Assert.Contains("[AddAddressActivity]", app.Run("type loginEmailTextInputEditText mary@example.com", "type loginPasswordTextInputEditText Secret123", "tap signInButton"));
 
         Assert.Contains("Are you sure you want to delete this item?", app.Run("back", "tap listView 0 deleteButton"));
         cart = app.Run("dialog OK");
