@@ -40,12 +40,10 @@ namespace CircularProgressBar
 
         internal int Max { get; private set; } = 100;
         internal int Progress { get; set; }
-        internal float CircleWidth { get; private set; }
-        internal Color PrimaryColor { get; private set; }
 
         public void setMax(int max) => Max = max;
-        public void setCircleWidth(float width) => CircleWidth = width;
-        public void setPrimaryColor(Color color) => PrimaryColor = color;
+        public void setCircleWidth(float width) { }
+        public void setPrimaryColor(Color color) { }
         public void setBackgroundColor(Color color) => SetBackgroundColor(color);
     }
 }

@@ -6,7 +6,6 @@ namespace Android
         public sealed class Id
         {
             public const int Home = 16908332;
-            public const int Text1 = 16908308;
             public const int Content = 16908290;
         }
     }
@@ -16,9 +15,7 @@ namespace Android
         public sealed class Permission
         {
             public const string ReadExternalStorage = "android.permission.READ_EXTERNAL_STORAGE";
-            public const string WriteExternalStorage = "android.permission.WRITE_EXTERNAL_STORAGE";
             public const string Camera = "android.permission.CAMERA";
-            public const string Internet = "android.permission.INTERNET";
         }
     }
 }

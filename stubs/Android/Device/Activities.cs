@@ -51,8 +51,7 @@ namespace AndroidDevice
                 if (mode == LaunchMode.Multiple && !singleTop) { existing.IsFinishing = true; Pop(existing, false); }
                 else
                 {
-                    if (top == existing) existing.Call("pause");
-                    else if (top != null && !top.IsFinishing) { top.Call("pause"); Stop(top); }
+                    if (top != existing && top != null && !top.IsFinishing) stopped.Add(top);
                     existing.Call("newintent", intent);
                     Resume(existing);
                     return;
@@ -60,7 +59,6 @@ namespace AndroidDevice
             }
             top = TopActivity;
             if (top != null && stopped.Contains(top)) top = null;
-            top?.Call("pause");
             var act = (Activity)Activator.CreateInstance(type);
             act.Intent = intent;
             act.Title = Label(attr?.Label) ?? type.Name;
@@ -68,22 +66,20 @@ namespace AndroidDevice
             act.RequestCode = requestCode;
             lock (stack) stack.Add(act);
             act.Call("create", null);
-            if (!act.IsFinishing) { act.Call("start"); act.Call("resume"); }
+            if (!act.IsFinishing) act.Call("resume");
             else stopped.Add(act);
             if (top != null)
             {
-                Stop(top);
+                stopped.Add(top);
                 if (top.GetType().GetCustomAttribute<ActivityAttribute>()?.NoHistory == true) Finish(top);
             }
         }
 
         string Label(string label) => label == null ? null : label.StartsWith("@") ? App.Text(label) : label;
 
-        void Stop(Activity a) { a.Call("stop"); stopped.Add(a); }
-
         void Resume(Activity a)
         {
-            if (stopped.Remove(a)) { a.Call("restart"); a.Call("start"); }
+            stopped.Remove(a);
             foreach (var r in results.Where(r => r.To == a).ToList()) { results.Remove(r); a.Call("result", r.Code, r.Result, r.Data); }
             a.Call("resume");
         }
@@ -93,8 +89,7 @@ namespace AndroidDevice
             bool wasTop;
             lock (stack) { if (!stack.Contains(a)) return; wasTop = stack.Last() == a; stack.Remove(a); }
             foreach (var d in dialogs.ToList().Where(d => d.Context == a)) d.Dismiss();
-            if (!stopped.Remove(a)) { if (wasTop) a.Call("pause"); a.Call("stop"); }
-            a.Call("destroy");
+            stopped.Remove(a);
             if (a.Caller != null && !a.Caller.IsFinishing) results.Add((a.Caller, a.RequestCode, a.ResultCode, a.ResultData));
             var next = TopActivity;
             if (next == null) Log("[device] the app has no activity left (closed); `start ACTIVITY` opens one again");

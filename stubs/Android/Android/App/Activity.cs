@@ -32,12 +32,7 @@ namespace Android.App
         public View CurrentFocus => Dev.CurrentFocus;
 
         protected virtual void OnCreate(Bundle savedInstanceState) { }
-        protected virtual void OnStart() { }
-        protected virtual void OnRestart() { }
         protected virtual void OnResume() { }
-        protected virtual void OnPause() { }
-        protected virtual void OnStop() { }
-        protected virtual void OnDestroy() { }
         protected virtual void OnNewIntent(Intent intent) { }
         protected virtual void OnActivityResult(int requestCode, Result resultCode, Intent data) { }
         public virtual void OnBackPressed() => Finish();
@@ -49,12 +44,7 @@ namespace Android.App
             switch (step)
             {
                 case "create": OnCreate((Bundle)arg1); break;
-                case "start": OnStart(); break;
-                case "restart": OnRestart(); break;
                 case "resume": OnResume(); ((Application)Application.Context).Resumed(this); break;
-                case "pause": OnPause(); break;
-                case "stop": OnStop(); break;
-                case "destroy": OnDestroy(); break;
                 case "newintent": OnNewIntent((Intent)arg1); break;
                 case "result": OnActivityResult((int)arg1, (Result)arg2, (Intent)arg3); break;
             }

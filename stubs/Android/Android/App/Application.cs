@@ -27,11 +27,9 @@ namespace Android.App
         public string Icon { get; set; }
         public string Name { get; set; }
         public bool NoHistory { get; set; }
-        public bool Exported { get; set; }
         public LaunchMode LaunchMode { get; set; }
         public ScreenOrientation ScreenOrientation { get; set; }
         public ConfigChanges ConfigurationChanges { get; set; }
-        public string ParentActivity { get; set; }
     }
 
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]

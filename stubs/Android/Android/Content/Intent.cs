@@ -48,7 +48,6 @@ namespace Android.Content
         public Intent PutExtra(string name, float value) => Put(name, value);
         public Intent PutExtra(string name, Bundle value) => Put(name, value);
         public Intent PutExtra(string name, IParcelable value) => Put(name, value);
-        public Intent PutExtras(Bundle extras) { foreach (var kv in extras.Map) Put(kv.Key, kv.Value); return this; }
         public Intent PutParcelableArrayListExtra(string name, System.Collections.IList value) => Put(name, value);
 
         T Read<T>(string name, T def) => Extras == null ? def : Extras.Read(name, def);

@@ -1,8 +1,5 @@
-// Stand-in for Android.Media (the app imports the namespace; it only names the EXIF orientation tag).
+// Stand-in for Android.Media (the app imports the namespace; nothing of it is called).
 namespace Android.Media
 {
-    public class ExifInterface : Java.Lang.Object
-    {
-        public const string TagOrientation = "Orientation";
-    }
+    public class ExifInterface : Java.Lang.Object { }
 }

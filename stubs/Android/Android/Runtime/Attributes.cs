@@ -7,10 +7,8 @@ namespace Android.Runtime
     public sealed class RegisterAttribute : Attribute
     {
         public RegisterAttribute(string name) { Name = name; }
-        public RegisterAttribute(string name, string signature, string connector) : this(name) { Signature = signature; Connector = connector; }
+        public RegisterAttribute(string name, string signature, string connector) : this(name) { }
         public string Name { get; }
-        public string Signature { get; set; }
-        public string Connector { get; set; }
         public bool DoNotGenerateAcw { get; set; }
     }
 

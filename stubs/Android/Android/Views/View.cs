@@ -27,7 +27,6 @@ namespace Android.Views
         public IViewParent Parent { get; internal set; }
         public ViewGroup.LayoutParams LayoutParameters { get; set; }
         public Drawable Background { get; set; }
-        public Android.Views.Animations.Animation Animation { get; private set; }
         public Android.OS.IBinder WindowToken => new Android.OS.Binder();
         public int Width => LayoutParameters?.Width > 0 ? LayoutParameters.Width : 1080;
         public int Height => LayoutParameters?.Height > 0 ? LayoutParameters.Height : 0;
@@ -45,11 +44,10 @@ namespace Android.Views
         public void SetBackgroundResource(int resId) => Background = Context.Resources.GetDrawable(resId);
         public void SetBackgroundColor(Android.Graphics.Color color) => Background = new ColorDrawable(color);
         public bool ClipToOutline { get; set; }
-        public int MinimumHeight { get; private set; }
-        public void SetMinimumHeight(int minHeight) => MinimumHeight = minHeight;
+        public void SetMinimumHeight(int minHeight) { }
         public View FindViewWithTag(Java.Lang.Object tag) => Find(v => Equals(v.Tag, tag));
-        public void StartAnimation(Android.Views.Animations.Animation animation) { Animation = animation; }
-        public void ClearAnimation() { Animation = null; }
+        public void StartAnimation(Android.Views.Animations.Animation animation) { }
+        public void ClearAnimation() { }
         public bool Post(Action action) { Context.Dev.Ui.Post(action); return true; }
 
         public T FindViewById<T>(int id) where T : View => Context.Dev.FindView<T>(this, id, this);

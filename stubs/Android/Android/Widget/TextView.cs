@@ -18,9 +18,8 @@ namespace Android.Widget
         public string Text { get => text; set => text = value ?? ""; }
         public string Hint { get; set; }
         public InputTypes InputType { get; set; }
-        public float TextSize { get; set; } = 14;
         public void SetTextColor(Color color) { }
-        public void SetTextSize(ComplexUnitType unit, float size) => TextSize = size;
+        public void SetTextSize(ComplexUnitType unit, float size) { }
         public void SetTypeface(Typeface tf, TypefaceStyle style) { }
 
         protected internal override string Describe() => "\"" + Text.Replace("\n", "\\n") + "\"" + (string.IsNullOrEmpty(Text) && !string.IsNullOrEmpty(Hint) ? " (hint: " + Hint + ")" : "");
@@ -48,18 +47,9 @@ namespace Android.Widget
         public void SetImageDrawable(Drawable drawable) => Drawable = drawable;
         public void SetImageBitmap(Bitmap bm) => Drawable = bm == null ? null : new BitmapDrawable(bm) { Source = $"bitmap {bm.Width}x{bm.Height}" };
         public void SetImageResource(int resId) => Drawable = Context.Resources.GetDrawable(resId);
-        public void SetImageURI(Android.Net.Uri uri)
-        {
-            using var s = Context.ContentResolver.OpenInputStream(uri);
-            var bm = BitmapFactory.DecodeStream(s);
-            SetImageBitmap(bm);
-            if (Drawable != null) Drawable.Source = uri + $" {bm.Width}x{bm.Height}";
-        }
         public void SetScaleType(ScaleType type) { }
-        public int MaxWidth { get; private set; } = int.MaxValue;
-        public int MaxHeight { get; private set; } = int.MaxValue;
-        public void SetMaxWidth(int maxWidth) => MaxWidth = maxWidth;
-        public void SetMaxHeight(int maxHeight) => MaxHeight = maxHeight;
+        public void SetMaxWidth(int maxWidth) { }
+        public void SetMaxHeight(int maxHeight) { }
         protected internal override string Describe() => Drawable == null ? "(no image)" : "[" + Drawable + "]";
 
         public enum ScaleType { Center, CenterCrop, CenterInside, FitCenter, FitEnd, FitStart, FitXy, Matrix }
