@@ -42,12 +42,7 @@ namespace Android.Content
         public Intent PutExtra(string name, string value) => Put(name, value);
         public Intent PutExtra(string name, string[] value) => Put(name, value);
         public Intent PutExtra(string name, int value) => Put(name, value);
-        public Intent PutExtra(string name, long value) => Put(name, value);
         public Intent PutExtra(string name, bool value) => Put(name, value);
-        public Intent PutExtra(string name, double value) => Put(name, value);
-        public Intent PutExtra(string name, float value) => Put(name, value);
-        public Intent PutExtra(string name, Bundle value) => Put(name, value);
-        public Intent PutExtra(string name, IParcelable value) => Put(name, value);
         public Intent PutParcelableArrayListExtra(string name, System.Collections.IList value) => Put(name, value);
 
         T Read<T>(string name, T def) => Extras == null ? def : Extras.Read(name, def);
