@@ -42,7 +42,7 @@ namespace Com.Theartofdev.Edmodo.Cropper
         {
             ThreadPool.QueueUserWorkItem(_ =>
             {
-                Bitmap loaded = null; int degrees = 0; Exception error = null;
+                Bitmap loaded = null; int degrees = 0;
                 try
                 {
                     using var stream = Context.ContentResolver.OpenInputStream(uri);
@@ -51,7 +51,7 @@ namespace Com.Theartofdev.Edmodo.Cropper
                     degrees = codec.EncodedOrigin switch { SKEncodedOrigin.RightTop => 90, SKEncodedOrigin.BottomRight => 180, SKEncodedOrigin.LeftBottom => 270, _ => 0 };
                     loaded = new Bitmap(SKBitmap.Decode(codec));
                 }
-                catch (Exception e) { error = e; }
+                catch (Exception) { }
                 Post(() =>
                 {
                     if (loaded != null)
@@ -59,7 +59,7 @@ namespace Com.Theartofdev.Edmodo.Cropper
                         bitmap = loaded; RotatedDegrees = degrees;
                         shown = $"{uri} {loaded.Width}x{loaded.Height}";
                     }
-                    SetImageUriComplete?.Invoke(this, new SetImageUriCompleteEventArgs(this, uri, error));
+                    SetImageUriComplete?.Invoke(this, new SetImageUriCompleteEventArgs(this));
                 });
             });
         }
@@ -115,10 +115,8 @@ namespace Com.Theartofdev.Edmodo.Cropper
 
         public class SetImageUriCompleteEventArgs : EventArgs
         {
-            public SetImageUriCompleteEventArgs(CropImageView p0, Android.Net.Uri p1, Exception p2) { P0 = p0; P1 = p1; P2 = p2; }
+            public SetImageUriCompleteEventArgs(CropImageView p0) { P0 = p0; }
             public CropImageView P0 { get; }
-            public Android.Net.Uri P1 { get; }
-            public Exception P2 { get; }
         }
 
         public class CropImageCompleteEventArgs : EventArgs

@@ -6,7 +6,6 @@ namespace Android
         public sealed class Id
         {
             public const int Home = 16908332;
-            public const int Content = 16908290;
         }
     }
 
@@ -15,7 +14,6 @@ namespace Android
         public sealed class Permission
         {
             public const string ReadExternalStorage = "android.permission.READ_EXTERNAL_STORAGE";
-            public const string Camera = "android.permission.CAMERA";
         }
     }
 }

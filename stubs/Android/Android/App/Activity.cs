@@ -57,8 +57,6 @@ namespace Android.App
 
         public override void StartActivity(Intent intent) => Dev.StartActivity(this, intent, -1);
         public void StartActivityForResult(Intent intent, int requestCode) => Dev.StartActivity(this, intent, requestCode);
-        public void StartActivityForResult(Type type, int requestCode) => StartActivityForResult(new Intent(this, type), requestCode);
-        public void SetResult(Result resultCode) { ResultCode = resultCode; ResultData = null; }
         public void SetResult(Result resultCode, Intent data) { ResultCode = resultCode; ResultData = data; }
         public virtual void Finish() => Dev.Finish(this);
         public void RunOnUiThread(Action action) => Dev.Ui.Post(action);

@@ -22,7 +22,6 @@ namespace Android.Content
         public virtual Android.Views.LayoutInflater LayoutInflater => new Android.Views.LayoutInflater(this);
 
         public string GetString(int resId) => Resources.GetString(resId);
-        public string GetString(int resId, params object[] args) => string.Format(Resources.GetString(resId), args);
         public virtual void StartActivity(Intent intent) => Dev.StartActivity(null, intent, -1);
         public virtual void StartActivity(Type type) => StartActivity(new Intent(this, type));
         public virtual Java.Lang.Object GetSystemService(string name) => Dev.GetSystemService(name);

@@ -14,7 +14,6 @@ namespace Android.Graphics
         public int Width => SKBitmap.Width;
         public int Height => SKBitmap.Height;
 
-        public static Bitmap CreateBitmap(int width, int height, Config config) => new Bitmap(new SKBitmap(width, height));
         public static Bitmap CreateBitmap(Bitmap source, int x, int y, int width, int height)
         {
             if (x < 0 || y < 0 || width <= 0 || height <= 0 || x + width > source.Width || y + height > source.Height)

@@ -10,10 +10,8 @@ namespace Android.OS
         public Bundle() { }
 
         public ICollection<string> KeySet() => Map.Keys;
-        public bool ContainsKey(string key) => Map.ContainsKey(key);
         public Java.Lang.Object Get(string key) => Map.TryGetValue(key, out var v) ? v as Java.Lang.Object ?? Java.Lang.Object.Box(v) : null;
         internal T Read<T>(string key, T def) => Map.TryGetValue(key, out var v) && v is T t ? t : def;
-        public string GetString(string key) => Read<string>(key, null);
         public void PutString(string key, string v) => Map[key] = v;
     }
 

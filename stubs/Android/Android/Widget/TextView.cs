@@ -89,7 +89,6 @@ namespace Android.Widget
         {
             public LayoutParams(int w, int h) : base(w, h) { }
             public void AddRule(LayoutRules verb) { }
-            public void AddRule(LayoutRules verb, int subject) { }
         }
     }
 

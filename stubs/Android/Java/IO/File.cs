@@ -4,13 +4,8 @@ namespace Java.IO
     public class File : Java.Lang.Object
     {
         public File(string path) { AbsolutePath = System.IO.Path.GetFullPath(path); }
-        public File(File dir, string name) : this(System.IO.Path.Combine(dir.AbsolutePath, name)) { }
-        public File(string dir, string name) : this(System.IO.Path.Combine(dir, name)) { }
 
         public string AbsolutePath { get; }
-        public string Path => AbsolutePath;
-        public string Name => System.IO.Path.GetFileName(AbsolutePath);
-        public string Parent => System.IO.Path.GetDirectoryName(AbsolutePath);
         public long Length() => System.IO.File.Exists(AbsolutePath) ? new System.IO.FileInfo(AbsolutePath).Length : 0;
         public bool Exists() => System.IO.File.Exists(AbsolutePath) || System.IO.Directory.Exists(AbsolutePath);
         public override string ToString() => AbsolutePath;

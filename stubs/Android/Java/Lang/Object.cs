@@ -13,16 +13,8 @@ namespace Java.Lang
         internal object Value => value;
 
         public static implicit operator Object(int v) => Box(v);
-        public static implicit operator Object(long v) => Box(v);
-        public static implicit operator Object(bool v) => Box(v);
-        public static implicit operator Object(double v) => Box(v);
-        public static implicit operator Object(float v) => Box(v);
         public static implicit operator Object(string v) => v == null ? null : Box(v);
         public static explicit operator int(Object o) => Convert.ToInt32(o.value);
-        public static explicit operator long(Object o) => Convert.ToInt64(o.value);
-        public static explicit operator bool(Object o) => Convert.ToBoolean(o.value);
-        public static explicit operator double(Object o) => Convert.ToDouble(o.value);
-        public static explicit operator float(Object o) => Convert.ToSingle(o.value);
         public static explicit operator string(Object o) => o?.ToString();
 
         public override string ToString() => value != null ? Convert.ToString(value, System.Globalization.CultureInfo.InvariantCulture) : GetType().FullName + "@" + GetHashCode().ToString("x");

@@ -19,7 +19,6 @@ namespace AndroidX.AppCompat.App
         public string Title { get => activity.Title; set => activity.Title = value; }
         public void SetDisplayHomeAsUpEnabled(bool value) => HomeAsUp = value;
         public void SetHomeButtonEnabled(bool value) { }
-        public void SetHomeAsUpIndicator(int resId) { HomeAsUp = true; }
         public void SetHomeAsUpIndicator(Android.Graphics.Drawables.Drawable d) { HomeAsUp = true; }
     }
 }
@@ -33,6 +32,5 @@ namespace AndroidX.AppCompat.Widget
         public Toolbar(Android.Content.Context context, Android.Util.IAttributeSet attrs) : base(context, attrs) { }
         public Android.Graphics.Drawables.Drawable NavigationIcon { get; set; }
         public void SetNavigationIcon(int resId) => NavigationIcon = Context.Resources.GetDrawable(resId);
-        public void SetNavigationIcon(Android.Graphics.Drawables.Drawable icon) => NavigationIcon = icon;
     }
 }
