@@ -76,8 +76,6 @@ namespace Android.Widget
         public new class LayoutParams : MarginLayoutParams
         {
             public LayoutParams(int w, int h) : base(w, h) { }
-            public LayoutParams(int w, int h, float weight) : base(w, h) { Weight = weight; }
-            public float Weight;
         }
     }
 

@@ -3,12 +3,10 @@ namespace Java.Lang
 {
     public class Throwable : System.Exception
     {
-        public Throwable() { }
         public Throwable(string message) : base(message) { }
-        public Throwable(string message, System.Exception inner) : base(message, inner) { }
     }
-    public class Exception : Throwable { public Exception() { } public Exception(string message) : base(message) { } }
-    public class RuntimeException : Exception { public RuntimeException() { } public RuntimeException(string message) : base(message) { } }
+    public class Exception : Throwable { public Exception(string message) : base(message) { } }
+    public class RuntimeException : Exception { public RuntimeException(string message) : base(message) { } }
     public class IllegalStateException : RuntimeException { public IllegalStateException(string message) : base(message) { } }
     public class IllegalArgumentException : RuntimeException { public IllegalArgumentException(string message) : base(message) { } }
 }
