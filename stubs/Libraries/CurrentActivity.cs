@@ -1,4 +1,4 @@
-// Stand-in for InteractiveAlert and Plugin.CurrentActivity: both hold the current activity.
+// Stand-in for InteractiveAlert and Plugin.CurrentActivity (the app hands InteractiveAlert its activity and only imports the other).
 using System;
 using Android.App;
 
@@ -6,21 +6,11 @@ namespace InteractiveAlert
 {
     public static class InteractiveAlerts
     {
-        private static Func<Activity> currentActivity;
-
-        public static Activity CurrentActivity => currentActivity?.Invoke();
-
-        public static void Init(Func<Activity> activity) => currentActivity = activity;
+        public static void Init(Func<Activity> activity) { }
     }
 }
 
 namespace Plugin.CurrentActivity
 {
-    public class CrossCurrentActivity
-    {
-        public static CrossCurrentActivity Current { get; } = new CrossCurrentActivity();
-
-        /// <summary>The activity on top of the device's back stack.</summary>
-        public Activity Activity => AndroidDevice.Device.Current?.TopActivity;
-    }
+    public class CrossCurrentActivity { }
 }

@@ -1,22 +1,18 @@
 // Stand-in for AndroidX.AppCompat.App.AppCompatActivity and its support action bar.
-using Android.App;
 
 namespace AndroidX.AppCompat.App
 {
     public class AppCompatActivity : Android.App.Activity
     {
         public ActionBar SupportActionBar { get; private set; }
-        public void SetSupportActionBar(AndroidX.AppCompat.Widget.Toolbar toolbar) { SupportActionBar = toolbar == null ? null : new ActionBar(this, toolbar); }
+        public void SetSupportActionBar(AndroidX.AppCompat.Widget.Toolbar toolbar) { SupportActionBar = toolbar == null ? null : new ActionBar(); }
         public virtual bool OnSupportNavigateUp() { OnBackPressed(); return true; }
     }
 
     public class ActionBar : Java.Lang.Object
     {
-        readonly Activity activity;
-        internal ActionBar(Activity activity, AndroidX.AppCompat.Widget.Toolbar toolbar) { this.activity = activity; Toolbar = toolbar; }
-        internal AndroidX.AppCompat.Widget.Toolbar Toolbar { get; }
+        internal ActionBar() { }
         public bool HomeAsUp { get; private set; }
-        public string Title { get => activity.Title; set => activity.Title = value; }
         public void SetDisplayHomeAsUpEnabled(bool value) => HomeAsUp = value;
         public void SetHomeButtonEnabled(bool value) { }
         public void SetHomeAsUpIndicator(Android.Graphics.Drawables.Drawable d) { HomeAsUp = true; }
