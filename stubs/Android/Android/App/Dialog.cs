@@ -24,7 +24,6 @@ namespace Android.App
         public virtual View Content { get; protected set; }
 
         public void SetCancelable(bool flag) => Cancelable = flag;
-        public void SetContentView(View view) => Content = view;
         public virtual void Show() { if (!IsShowing) { IsShowing = true; Context.Dev.ShowDialog(this); } }
         public void Dismiss()
         {
@@ -33,7 +32,6 @@ namespace Android.App
             Context.Dev.DismissDialog(this);
         }
         public void Cancel() => Dismiss();
-        public T FindViewById<T>(int id) where T : View => Context.Dev.FindView<T>(Content, id, this);
 
         internal virtual string Title => null;
         internal virtual string Message => null;
@@ -47,9 +45,6 @@ namespace Android.App
 
         protected AlertDialog(Context context) : base(context) { }
 
-        public void SetTitle(string text) => title = text;
-        public void SetMessage(string text) => message = text;
-        public void SetView(View view) => Content = view;
 
         internal override string Title => title;
         internal override string Message => message;
@@ -99,12 +94,6 @@ namespace AndroidX.AppCompat.App
             public Builder(Context context) : base(context) { this.context = context; }
             public new AlertDialog Create() => Fill(new AlertDialog(context));
             public new AlertDialog Show() { var d = Create(); d.Show(); return d; }
-            public new Builder SetTitle(string text) { base.SetTitle(text); return this; }
-            public new Builder SetMessage(string text) { base.SetMessage(text); return this; }
-            public new Builder SetView(View v) { base.SetView(v); return this; }
-            public new Builder SetCancelable(bool flag) { base.SetCancelable(flag); return this; }
-            public new Builder SetPositiveButton(string text, EventHandler<DialogClickEventArgs> handler) { base.SetPositiveButton(text, handler); return this; }
-            public new Builder SetNegativeButton(string text, EventHandler<DialogClickEventArgs> handler) { base.SetNegativeButton(text, handler); return this; }
         }
     }
 }
