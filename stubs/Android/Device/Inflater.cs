@@ -121,9 +121,8 @@ namespace AndroidDevice
 
         internal Android.Views.Animations.Animation LoadAnimation(int id)
         {
-            var xml = App.Xml("anim", id);
-            long.TryParse((string)xml.DescendantsAndSelf().Attributes(A + "duration").FirstOrDefault(), out var ms);
-            return new Android.Views.Animations.Animation { Name = App.Name(id, "anim"), Duration = ms };
+            App.Xml("anim", id);
+            return new Android.Views.Animations.Animation();
         }
     }
 }

@@ -10,7 +10,6 @@ namespace Android.App
         static Application context;
         public static Android.Content.Context Context => context ??= new Application();
         internal static void Reset() => context = null;
-        public virtual void OnCreate() { }
 
         public interface IActivityLifecycleCallbacks { void OnActivityResumed(Activity activity); }
         readonly System.Collections.Generic.List<IActivityLifecycleCallbacks> callbacks = new System.Collections.Generic.List<IActivityLifecycleCallbacks>();
@@ -25,7 +24,6 @@ namespace Android.App
         public bool MainLauncher { get; set; }
         public string Theme { get; set; }
         public string Icon { get; set; }
-        public string Name { get; set; }
         public bool NoHistory { get; set; }
         public LaunchMode LaunchMode { get; set; }
         public ScreenOrientation ScreenOrientation { get; set; }

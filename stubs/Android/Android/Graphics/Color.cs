@@ -14,7 +14,6 @@ namespace Android.Graphics
     public class Rect : Java.Lang.Object
     {
         public int Left, Top, Right, Bottom;
-        public Rect() { }
         public Rect(int left, int top, int right, int bottom) { Left = left; Top = top; Right = right; Bottom = bottom; }
         public int Width() => Right - Left;
         public int Height() => Bottom - Top;

@@ -28,8 +28,6 @@ namespace Android.Views
         public ViewGroup.LayoutParams LayoutParameters { get; set; }
         public Drawable Background { get; set; }
         public Android.OS.IBinder WindowToken => new Android.OS.Binder();
-        public int Width => LayoutParameters?.Width > 0 ? LayoutParameters.Width : 1080;
-        public int Height => LayoutParameters?.Height > 0 ? LayoutParameters.Height : 0;
 
         EventHandler click;
         /// <summary>Adding a handler makes the view clickable, as setOnClickListener does.</summary>
@@ -76,7 +74,6 @@ namespace Android.Views
             if (index < 0) children.Add(child); else children.Insert(index, child);
             child.Parent = this;
         }
-        public void AddView(View child, LayoutParams lp) { child.LayoutParameters = lp; AddView(child); }
         public virtual void RemoveView(View child) { if (children.Remove(child)) child.Parent = null; }
         public virtual void RemoveAllViews() { foreach (var c in children) c.Parent = null; children.Clear(); }
 

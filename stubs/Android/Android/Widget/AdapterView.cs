@@ -59,17 +59,15 @@ namespace Android.Widget
 
         public virtual bool PerformItemClick(View view, int position, long id)
         {
-            ItemClick?.Invoke(this, new ItemClickEventArgs(this, view, position, id));
+            ItemClick?.Invoke(this, new ItemClickEventArgs(view, position));
             return ItemClick != null;
         }
 
         public class ItemClickEventArgs : EventArgs
         {
-            public ItemClickEventArgs(AdapterView parent, View view, int position, long id) { Parent = parent; View = view; Position = position; Id = id; }
-            public AdapterView Parent { get; }
+            public ItemClickEventArgs(View view, int position) { View = view; Position = position; }
             public View View { get; }
             public int Position { get; }
-            public long Id { get; }
         }
     }
 
@@ -130,9 +128,7 @@ namespace Android.Views
 {
     public abstract class ActionMode : Java.Lang.Object
     {
-        public string Title { get; set; }
         public string Subtitle { get; set; }
-        public abstract void Finish();
 
         public interface ICallback
         {

@@ -3,11 +3,7 @@ using Android.Content;
 
 namespace Android.Views.Animations
 {
-    public class Animation : Java.Lang.Object
-    {
-        public string Name { get; internal set; }
-        public long Duration { get; set; }
-    }
+    public class Animation : Java.Lang.Object { }
 
     public static class AnimationUtils
     {
