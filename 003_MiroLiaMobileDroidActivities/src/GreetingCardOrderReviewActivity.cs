@@ -30,7 +30,6 @@ namespace MiroLia.Mobile.Droid.Activities
         TextView totalTextView;
         Button promoCodeButton;
         Button continueButton;
-        EditText promoCodeEditText;
 
         Order order;
         IList<GreetingCardPrice> prices;
@@ -132,8 +131,7 @@ namespace MiroLia.Mobile.Droid.Activities
 
         private void PromoCodeButton_Click(object sender, EventArgs e)
         {
-            promoCodeEditText = new EditText(this);
-            promoCodeEditText.Hint = "Enter promo code here.";
+            var promoCodeEditText = new EditText(this) { Hint = "Enter promo code here." };
 
             var builder = new AlertDialog.Builder(this);
             builder.SetTitle("Promo Code");

@@ -9,14 +9,8 @@ namespace MiroLia.Moblile.Shared.Entities
     /// </summary>
     public class AppSettings
     {
-        public AppSettings()
-        {
-            PhotoPrintPrices = new List<PhotoPrintPrice>();
-            Pricings = new List<Pricing>();
-        }
-
-        public IList<PhotoPrintPrice> PhotoPrintPrices { get; set; }
-        public IList<Pricing> Pricings { get; set; }
+        public IList<PhotoPrintPrice> PhotoPrintPrices { get; set; } = new List<PhotoPrintPrice>();
+        public IList<Pricing> Pricings { get; set; } = new List<Pricing>();
 
         public IList<ProductCategory> GetEnabledProductCategories(string countryCode)
         {

@@ -2,10 +2,10 @@ using System;
 
 namespace MiroLia.Moblile.Shared.Entities
 {
-        /// <summary>
-        /// One canvas from a single photo; a null FsPhotoId marks it as not uploaded yet.
-        /// </summary>
-        public class Canvas
+    /// <summary>
+    /// One canvas from a single photo; a null FsPhotoId marks it as not uploaded yet.
+    /// </summary>
+    public class Canvas
     {
         public Guid Id { get; set; }
         public string Size { get; set; }
