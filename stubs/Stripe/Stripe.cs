@@ -50,7 +50,6 @@ namespace Stripe
     public class PaymentIntentNextActionRedirectToUrl
     {
         public string Url { get; set; }
-        public string ReturnUrl { get; set; }
     }
 
     public class PaymentIntentNextAction
@@ -61,8 +60,6 @@ namespace Stripe
 
     public class PaymentIntent
     {
-        public string Id { get; set; }
-        public string Status { get; set; }
         public PaymentIntentNextAction NextAction { get; set; }
     }
 
@@ -84,17 +81,11 @@ namespace Stripe
             Console.WriteLine($"Stripe: confirm payment intent {id}");
             var (answer, url) = StripeTestSwitch.Current;
             if (answer == StripeTestSwitch.Answer.Approve)
-                return new PaymentIntent { Id = id, Status = "succeeded" };
+                return new PaymentIntent();
             if (answer == StripeTestSwitch.Answer.Authenticate)
                 return new PaymentIntent
                 {
-                    Id = id,
-                    Status = "requires_action",
-                    NextAction = new PaymentIntentNextAction
-                    {
-                        Type = "redirect_to_url",
-                        RedirectToUrl = new PaymentIntentNextActionRedirectToUrl { Url = url, ReturnUrl = options.ReturnUrl }
-                    }
+                    NextAction = new PaymentIntentNextAction { Type = "redirect_to_url", RedirectToUrl = new PaymentIntentNextActionRedirectToUrl { Url = url } }
                 };
             throw new StripeException("Your card was declined.");
         }
