@@ -19,9 +19,9 @@ namespace Square.Picasso
 
         public static Picasso With(Context context) => new Picasso(context);
 
-        public RequestCreator Load(int resourceId) => resourceId != 0 ? new RequestCreator(this, resourceId, null) : throw new Java.Lang.IllegalArgumentException("Resource ID must not be zero.");
+        public RequestCreator Load(int resourceId) => new RequestCreator(this, resourceId, null);
 
-        public RequestCreator Load(string path) => path == null || path.Trim().Length > 0 ? new RequestCreator(this, 0, path) : throw new Java.Lang.IllegalArgumentException("Path must not be empty.");
+        public RequestCreator Load(string path) => new RequestCreator(this, 0, path);
     }
 
     public class RequestCreator : Java.Lang.Object
@@ -33,17 +33,11 @@ namespace Square.Picasso
 
         internal RequestCreator(Picasso picasso, int resourceId, string path) { this.picasso = picasso; this.resourceId = resourceId; this.path = path; }
 
-        public RequestCreator Resize(int targetWidth, int targetHeight)
-        {
-            if (targetWidth < 0 || targetHeight < 0 || targetWidth == 0 && targetHeight == 0) throw new Java.Lang.IllegalArgumentException("Width and height must be positive.");
-            width = targetWidth; height = targetHeight;
-            return this;
-        }
+        public RequestCreator Resize(int targetWidth, int targetHeight) { width = targetWidth; height = targetHeight; return this; }
 
         public void Into(ImageView target)
         {
             Picasso.Targets.AddOrUpdate(target, this);
-            if (resourceId == 0 && path == null) { target.SetImageDrawable(null); return; }
             ThreadPool.QueueUserWorkItem(_ =>
             {
                 Drawable image;
@@ -65,17 +59,12 @@ namespace Square.Picasso
             }
             else
             {
-                var uri = Android.Net.Uri.Parse(path);
-                using var s = uri.Scheme == null ? System.IO.File.OpenRead(path) : picasso.Context.ContentResolver.OpenInputStream(uri);
+                using var s = picasso.Context.ContentResolver.OpenInputStream(Android.Net.Uri.Parse(path));
                 d = new BitmapDrawable(BitmapFactory.DecodeStream(s) ?? throw new Java.IO.IOException("Failed to decode stream."));
                 source = path;
             }
-            if (d is BitmapDrawable b && (width > 0 || height > 0))
-            {
-                var w = width > 0 ? width : b.Bitmap.Width * height / b.Bitmap.Height;
-                var h = height > 0 ? height : b.Bitmap.Height * width / b.Bitmap.Width;
-                d = new BitmapDrawable(Bitmap.CreateScaledBitmap(b.Bitmap, w, h, true));
-            }
+            if (d is BitmapDrawable b && width > 0)
+                d = new BitmapDrawable(Bitmap.CreateScaledBitmap(b.Bitmap, width, height, true));
             d.Source = d is BitmapDrawable bd ? $"{source} {bd.Bitmap.Width}x{bd.Bitmap.Height}" : source;
             return d;
         }
