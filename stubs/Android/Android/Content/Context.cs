@@ -27,10 +27,5 @@ namespace Android.Content
         public virtual Java.Lang.Object GetSystemService(string name) => Dev.GetSystemService(name);
     }
 
-    public class ContextWrapper : Context
-    {
-        public ContextWrapper() { }
-        public ContextWrapper(Context baseContext) { BaseContext = baseContext; }
-        public Context BaseContext { get; }
-    }
+    public class ContextWrapper : Context { }
 }
