@@ -21,12 +21,9 @@ namespace AndroidDevice
 
         class AttributeSet : Java.Lang.Object, IAttributeSet
         {
-            readonly XAttribute[] attrs;
-            public AttributeSet(XElement e) { attrs = e.Attributes().Where(a => !a.IsNamespaceDeclaration).ToArray(); }
-            public int AttributeCount => attrs.Length;
-            public string GetAttributeName(int index) => attrs[index].Name.LocalName;
-            public string GetAttributeValue(int index) => attrs[index].Value;
-            public string GetAttributeValue(string ns, string name) => attrs.FirstOrDefault(a => a.Name.LocalName == name && (ns == null || a.Name.NamespaceName == ns))?.Value;
+            readonly XElement e;
+            public AttributeSet(XElement e) { this.e = e; }
+            public string GetAttributeValue(string ns, string name) => (string)e.Attribute(XName.Get(name, ns));
         }
 
         internal View Inflate(Context context, int resource, ViewGroup root, bool attach)

@@ -6,7 +6,7 @@ namespace Android.OS
         public const string Model = "Pixel 4a", Manufacturer = "Google";
         public static class VERSION
         {
-            public const BuildVersionCodes SdkInt = (BuildVersionCodes)30;
+            public const BuildVersionCodes SdkInt = BuildVersionCodes.R;
         }
     }
 
