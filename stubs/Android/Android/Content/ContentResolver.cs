@@ -39,9 +39,9 @@ namespace Android.Content
                 rows.Add(new Dictionary<string, object>
                 {
                     ["_id"] = ids[f], ["_data"] = f, ["_display_name"] = Path.GetFileName(f), ["title"] = Path.GetFileNameWithoutExtension(f),
-                    ["mime_type"] = mime, ["media_type"] = (long)type, ["_size"] = new FileInfo(f).Length,
+                    ["mime_type"] = mime, ["media_type"] = (long)type,
                     ["bucket_id"] = (long)JavaHash(dir.ToLowerInvariant()), ["bucket_display_name"] = dir == root ? "0" : Path.GetFileName(dir),
-                    ["datetaken"] = time.ToUnixTimeMilliseconds(), ["date_added"] = time.ToUnixTimeSeconds(), ["date_modified"] = time.ToUnixTimeSeconds(),
+                    ["datetaken"] = time.ToUnixTimeMilliseconds(), ["date_added"] = time.ToUnixTimeSeconds(),
                 });
             }
             return rows;

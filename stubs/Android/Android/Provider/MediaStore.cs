@@ -4,14 +4,14 @@ using Android.Graphics;
 
 namespace Android.Provider
 {
-    public enum MediaType { None = 0, Image = 1 }
+    public enum MediaType { Image = 1 }
 
     public static class MediaStore
     {
         public static class MediaColumns
         {
-            public const string Id = "_id", Data = "_data", DateAdded = "date_added", DateModified = "date_modified", DateTaken = "datetaken",
-                DisplayName = "_display_name", MimeType = "mime_type", Size = "_size", Title = "title", BucketId = "bucket_id", BucketDisplayName = "bucket_display_name";
+            public const string Id = "_id", Data = "_data", DateAdded = "date_added", DateTaken = "datetaken",
+                MimeType = "mime_type", Title = "title", BucketId = "bucket_id", BucketDisplayName = "bucket_display_name";
         }
 
         public static class Files
