@@ -10,7 +10,6 @@ namespace Java.Lang
         public Object() { }
 
         internal static Object Box(object v) => new Object { value = v };
-        internal object Value => value;
 
         public static implicit operator Object(int v) => Box(v);
         public static implicit operator Object(string v) => v == null ? null : Box(v);

@@ -17,7 +17,6 @@ namespace Android.Graphics.Drawables
 
     public class ColorDrawable : Drawable
     {
-        public ColorDrawable(Color color) { Color = color; Source = color.ToString(); }
-        public Color Color { get; }
+        public ColorDrawable(Color color) { Source = color.ToString(); }
     }
 }
