@@ -66,7 +66,7 @@ namespace Android.Graphics
         }
     }
 
-    public enum TypefaceStyle { Normal = 0, Bold = 1 }
+    public enum TypefaceStyle { Bold = 1 }
 
     public class Typeface : Java.Lang.Object
     {

@@ -9,7 +9,7 @@ namespace Android.Graphics
         public override string ToString() => "#" + ((uint)argb).ToString("X8");
     }
 
-    public class Point : Java.Lang.Object { public int X, Y; public Point() { } public Point(int x, int y) { X = x; Y = y; } }
+    public class Point : Java.Lang.Object { public int X, Y; }
 
     public class Rect : Java.Lang.Object
     {

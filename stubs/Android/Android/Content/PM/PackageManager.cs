@@ -5,12 +5,11 @@ namespace Android.Content.PM
 {
     public enum Permission { Denied = -1, Granted = 0 }
     public enum LaunchMode { Multiple = 0, SingleTop = 1, SingleTask = 2, SingleInstance = 3 }
-    public enum ScreenOrientation { Unspecified = -1, Landscape = 0, Portrait = 1, Sensor = 4, Nosensor = 5 }
-    [System.Flags] public enum ConfigChanges { Orientation = 128, ScreenSize = 1024, Keyboard = 16, KeyboardHidden = 32, UiMode = 512, ScreenLayout = 256, SmallestScreenSize = 2048, Density = 4096 }
+    public enum ScreenOrientation { Portrait = 1 }
+    [System.Flags] public enum ConfigChanges { Orientation = 128, ScreenSize = 1024 }
 
     public class PackageInfo : Java.Lang.Object
     {
-        public string PackageName;
         public int VersionCode;
     }
 
@@ -27,7 +26,7 @@ namespace Android.Content.PM
         {
             if (packageName != PackageName) throw new NameNotFoundException(packageName);
             int.TryParse((string)manifest?.Attribute(A + "versionCode"), out var code);
-            return new PackageInfo { PackageName = PackageName, VersionCode = code };
+            return new PackageInfo { VersionCode = code };
         }
 
         public class NameNotFoundException : Java.Lang.Exception { public NameNotFoundException(string name) : base(name) { } }
