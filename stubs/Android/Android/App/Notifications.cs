@@ -3,7 +3,7 @@ using System.Collections.Generic;
 
 namespace Android.App
 {
-    public enum NotificationImportance { None = 0, Min = 1, Low = 2, Default = 3, High = 4, Max = 5 }
+    public enum NotificationImportance { Default = 3 }
 
     public class NotificationChannel : Java.Lang.Object
     {

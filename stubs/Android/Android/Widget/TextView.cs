@@ -52,7 +52,7 @@ namespace Android.Widget
         public void SetMaxHeight(int maxHeight) { }
         protected internal override string Describe() => Drawable == null ? "(no image)" : "[" + Drawable + "]";
 
-        public enum ScaleType { Center, CenterCrop, CenterInside, FitCenter, FitEnd, FitStart, FitXy, Matrix }
+        public enum ScaleType { CenterCrop, FitCenter }
     }
 
     public class ImageButton : ImageView
@@ -90,7 +90,7 @@ namespace Android.Widget
         }
     }
 
-    public enum LayoutRules { AlignParentTop = 10, AlignParentBottom = 12, CenterInParent = 13, CenterHorizontal = 14, Below = 3, RightOf = 1 }
+    public enum LayoutRules { CenterInParent = 13 }
 
     public class ScrollView : FrameLayout
     {
@@ -104,6 +104,6 @@ namespace Android.Widget
 
 namespace Android.Text
 {
-    [System.Flags] public enum InputTypes { ClassText = 1, TextVariationPassword = 128 }
+    [System.Flags] public enum InputTypes { TextVariationPassword = 128 }
 
 }

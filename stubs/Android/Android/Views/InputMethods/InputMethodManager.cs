@@ -1,7 +1,7 @@
 // Stand-in for Android.Views.InputMethods.InputMethodManager: the soft keyboard (the console types instead).
 namespace Android.Views.InputMethods
 {
-    public enum HideSoftInputFlags { None = 0, ImplicitOnly = 1, NotAlways = 2 }
+    public enum HideSoftInputFlags { None = 0 }
 
     public class InputMethodManager : Java.Lang.Object
     {
