@@ -1,5 +1,4 @@
-// Stand-in for Android.App's notification manager and channels: channels are kept and logged.
-using System.Collections.Generic;
+// Stand-in for Android.App's notification manager and channels: a created channel is logged.
 
 namespace Android.App
 {
@@ -16,11 +15,7 @@ namespace Android.App
 
     public class NotificationManager : Java.Lang.Object
     {
-        static readonly Dictionary<string, NotificationChannel> channels = new Dictionary<string, NotificationChannel>();
-        public void CreateNotificationChannel(NotificationChannel channel)
-        {
-            lock (channels) channels[channel.Id] = channel;
+        public void CreateNotificationChannel(NotificationChannel channel) =>
             System.Console.WriteLine($"[device] notification channel {channel.Id} \"{channel.Name}\" ({channel.Importance})");
-        }
     }
 }
