@@ -1,4 +1,4 @@
-// Stand-in for InteractiveAlert and Plugin.CurrentActivity (the app hands InteractiveAlert its activity and only imports the other).
+// Stand-in for InteractiveAlert and Plugin.CurrentActivity: InteractiveAlert holds the current activity the app hands it; the other is only imported.
 using System;
 using Android.App;
 
@@ -6,7 +6,9 @@ namespace InteractiveAlert
 {
     public static class InteractiveAlerts
     {
-        public static void Init(Func<Activity> activity) { }
+        public static Func<Activity> CurrentActivity { get; private set; }
+
+        public static void Init(Func<Activity> activity) => CurrentActivity = activity;
     }
 }
 
