@@ -54,7 +54,7 @@ public class PaymentTests
 
         Assert.Contains("This promo code is not valid.", app.Run("tap promoCodeButton", "type dialog NOPE", "dialog VALIDATE"));
         screen = app.Run("dialog OK", "tap promoCodeButton", "type dialog save20", "dialog VALIDATE");
-        Assert.Contains("discountText: \"€-0.07\"", screen);
+        Assert.Contains("discountText: \"-€0.07\"", screen);
         Assert.Contains("totalText: \"€2.78\"", screen);
         Assert.DoesNotContain("promoCodeButton", screen);
 
