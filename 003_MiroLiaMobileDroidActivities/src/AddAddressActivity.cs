@@ -11,7 +11,8 @@ using MiroLia.Moblile.Shared.Services;
 namespace MiroLia.Mobile.Droid.Activities
 {
     /// <summary>
-    /// Collects the shipping address and, once it is saved, moves on to the upload screen.
+    /// Collects the shipping address and, once it is saved, moves on to the upload screen (or,
+    /// started with the extra returnResult, returns Result.Ok to its caller).
     /// </summary>
     [Activity(Label = "Ship To Address", Theme = "@style/MasterDetailTheme", ScreenOrientation = ScreenOrientation.Portrait)]
     public class AddAddressActivity : BaseActivity
@@ -125,6 +126,12 @@ namespace MiroLia.Mobile.Droid.Activities
                         RunOnUiThread(() =>
                         {
                             HideLoading(loading);
+                            if (Intent.GetBooleanExtra("returnResult", false))
+                            {
+                                SetResult(Result.Ok);
+                                Finish();
+                                return;
+                            }
                             // This starts upload without passing an order id, unlike the review
                             // screen's Continue button.
                             var intent = new Intent(this, typeof(UploadActivity));

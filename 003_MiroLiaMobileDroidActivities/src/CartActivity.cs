@@ -95,7 +95,6 @@ namespace MiroLia.Mobile.Droid.Activities
             // the same load.
             CartItem cartItem = cartItems[e.Position];
 
-            // Framed prints match no branch, so tapping one does nothing.
             if (cartItem.ProductCategory == ProductCategory.PhotoPrint)
             {
                 Intent intent = new Intent(this, typeof(SelectedPrintsReviewActivity));
@@ -116,6 +115,11 @@ namespace MiroLia.Mobile.Droid.Activities
             } else if (cartItem.ProductCategory == ProductCategory.Canvas)
             {
                 Intent intent = new Intent(this, typeof(CanvasOrderReviewActivity));
+                intent.PutExtra("orderId", cartItem.OrderId);
+                StartActivityForResult(intent, 0);
+            } else if (cartItem.ProductCategory == ProductCategory.FramedPrint)
+            {
+                Intent intent = new Intent(this, typeof(FramedPrintOrderReviewActivity));
                 intent.PutExtra("orderId", cartItem.OrderId);
                 StartActivityForResult(intent, 0);
             }

@@ -18,12 +18,13 @@ namespace MiroLia.Mobile.Droid.Activities
     /// <summary>
     /// The greeting card order: its price options (a tapped one becomes the order's quantity),
     /// cards, discount, shipping and total, and a promo code. Continue submits the order to the
-    /// ship-to address already saved and goes to payment.
+    /// saved ship-to address (asked for first when there is none) and goes to payment.
     /// </summary>
     [Activity(Label = "Order Review", Theme = "@style/MasterDetailTheme", ScreenOrientation = ScreenOrientation.Portrait)]
     public class GreetingCardOrderReviewActivity : BaseActivity
     {
         const int SignInRequestCode = 2000;
+        const int AddressRequestCode = 2001;
 
         ListView priceListView;
         LinearLayout checkoutItemsContainer;
@@ -57,8 +58,8 @@ namespace MiroLia.Mobile.Droid.Activities
         {
             base.OnActivityResult(requestCode, resultCode, data);
 
-            // The login screen answers FirstUser once someone has signed in.
-            if (requestCode == SignInRequestCode && resultCode == Result.FirstUser)
+            // The login screen answers FirstUser once someone has signed in; the address screen Ok once saved.
+            if ((requestCode == SignInRequestCode && resultCode == Result.FirstUser) || (requestCode == AddressRequestCode && resultCode == Result.Ok))
             {
                 Submit();
             }
@@ -82,7 +83,7 @@ namespace MiroLia.Mobile.Droid.Activities
                         var greetingCardService = App.Container.Resolve<GreetingCardService>();
                         var referenceDataService = App.Container.Resolve<ReferenceDataService>();
 
-                        order = greetingCardService.GetGreetingCardOrder();
+                        order = greetingCardService.GetGreetingCardOrder(orderId);
                         prices = await referenceDataService.GetGreetingCardPrices(order.GreeetingCard.TemplateId);
 
                         if (picked == null && !order.Price.HasValue)
@@ -91,7 +92,7 @@ namespace MiroLia.Mobile.Droid.Activities
                         if (picked != null)
                         {
                             greetingCardService.UpdateOrderPrice(orderId, picked);
-                            order = greetingCardService.GetGreetingCardOrder();
+                            order = greetingCardService.GetGreetingCardOrder(orderId);
                         }
                     }
 
@@ -173,7 +174,7 @@ namespace MiroLia.Mobile.Droid.Activities
         }
 
         /// <summary>
-        /// Signs in first when nobody is; without a saved ship-to address it only says so. A free
+        /// Signs in first when nobody is, then takes a ship-to address when none is saved. A free
         /// order (coupon) is completed at once instead of paid.
         /// </summary>
         private void Submit()
@@ -204,7 +205,9 @@ namespace MiroLia.Mobile.Droid.Activities
                                 }
                                 else
                                 {
-                                    ShowError("No Address", "Please add a ship-to address before you continue.");
+                                    var addressIntent = new Intent(this, typeof(AddAddressActivity));
+                                    addressIntent.PutExtra("returnResult", true);
+                                    StartActivityForResult(addressIntent, AddressRequestCode);
                                 }
                             });
                             return;
@@ -212,7 +215,7 @@ namespace MiroLia.Mobile.Droid.Activities
 
                         var greetingCardService = App.Container.Resolve<GreetingCardService>();
                         await greetingCardService.SubmitOrderToServer(orderId, customer, address);
-                        order = greetingCardService.GetGreetingCardOrder();
+                        order = greetingCardService.GetGreetingCardOrder(orderId);
 
                         next = typeof(PaymentActivity);
                         if (order.GetTotal() == 0)

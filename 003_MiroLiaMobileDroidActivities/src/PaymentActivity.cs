@@ -109,7 +109,8 @@ namespace MiroLia.Mobile.Droid.Activities
 				using (var scope = App.Container.BeginLifetimeScope())
 				{
 					var orderService = App.Container.Resolve<OrderService>();
-					order = orderService.GetOrder();
+					// The order handed on as orderId (a greeting card has its own) is paid; with none, the cart's order.
+					order = orderId == -1 ? orderService.GetOrder() : App.Container.Resolve<GreetingCardService>().GetGreetingCardOrder(orderId);
 					total = order.GetTotal();
 					currencyCode = order.GetCurrencyCode();
 
@@ -172,6 +173,7 @@ namespace MiroLia.Mobile.Droid.Activities
 
                                     Intent intent = new Intent(this, typeof(PaymentAuthenticationActivity));
                                     intent.PutExtra("redirectToUrl", payResult.NextAction.RedirectToUrl.Url);
+                                    intent.PutExtra("orderId", orderId);
                                     StartActivityForResult(intent, 0);
                                 });
                             }

@@ -43,7 +43,7 @@ namespace MiroLia.Mobile.Droid.Activities
                 using (var lifetimeScope = App.Container.BeginLifetimeScope())
                 {
                     var orderService = App.Container.Resolve<OrderService>();
-                    var order = orderService.GetOrder();
+                    var order = orderId == -1 ? orderService.GetOrder() : App.Container.Resolve<GreetingCardService>().GetGreetingCardOrder(orderId);
 
                     var customerService = App.Container.Resolve<CustomerService>();
                     var customer = customerService.GetCustomer();
@@ -65,6 +65,7 @@ namespace MiroLia.Mobile.Droid.Activities
                         // Tells the payment screen to show that authentication failed so the
                         // customer can retry.
                         intent.PutExtra("failedAuthentication", true);
+                        intent.PutExtra("orderId", orderId);
                         HideLoading(checkLoading);
                         StartActivityForResult(intent, 0);
                     }

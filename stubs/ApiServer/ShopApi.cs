@@ -110,16 +110,17 @@ public static class ShopApi
         SeedProduct Product(SeedCountry c, ProductCategory cat, string size) => c.Products.FirstOrDefault(p => p.ProductCategory == cat && p.Size == size) ?? throw Bad($"No price for {cat} {size}");
         decimal PrintShipping(SeedCountry c, int qty) => qty == 0 ? 0 : c.PrintShipping.First(b => qty <= b.MaxQuantity).Price;
 
-        // what an order holds, each photo checked to be an upload of the ordering customer
+        // what an order holds (a line of quantity 0 left out), each photo checked to be an upload of the ordering customer
         List<Line> Lines(OrderDto d)
         {
             var m = d as OrderMultiProductDto;
             var lines = (m?.OrderPhotoPrintItems ?? []).Select(i => new Line(ProductCategory.PhotoPrint, i.PrintSizeCode, i.Quantity, i.ImageId))
                 .Concat(((d as OrderPhotoBlockDto)?.PhotoBlockDtos ?? m?.PhotoBlockDtos ?? []).Select(i => new Line(ProductCategory.PhotoBlock, i.Size, i.Quantity, i.PhotoId)))
                 .Concat(((d as OrderCanvasDto)?.CanvasDtos ?? m?.CanvasDtos ?? []).Select(i => new Line(ProductCategory.Canvas, i.Size, i.Quantity, i.PhotoId)))
-                .Concat(((d as OrderFramedPrintDto)?.FramedPrintDtos ?? m?.FramedPrintDtos ?? []).Select(i => new Line(ProductCategory.FramedPrint, i.Size, i.Quantity, i.PhotoId))).ToList();
+                .Concat(((d as OrderFramedPrintDto)?.FramedPrintDtos ?? m?.FramedPrintDtos ?? []).Select(i => new Line(ProductCategory.FramedPrint, i.Size, i.Quantity, i.PhotoId))).Where(l => l.Qty != 0).ToList();
             foreach (var l in lines)
-                if (l.Qty < 1 || !s.Photos.Any(p => p.Id == l.PhotoId && p.CustomerId == d.CustomerId)) throw Bad($"Photo {l.PhotoId} ({l.Size} x {l.Qty}) is not an upload of this customer.");
+                if (l.Qty < 0) throw Bad($"Photo {l.PhotoId} ({l.Size}): the quantity {l.Qty} is not valid.");
+                else if (!s.Photos.Any(p => p.Id == l.PhotoId && p.CustomerId == d.CustomerId)) throw Bad($"Photo {l.PhotoId} ({l.Size} x {l.Qty}) is not an upload of this customer.");
             return lines;
         }
         decimal Cost(SeedCountry c, IEnumerable<Line> lines) => lines.GroupBy(l => (l.Cat, l.Size))

@@ -33,12 +33,12 @@ public class PaymentTests
         Assert.Equal((1, 0.35m, 2.50m), (order.CustomerId, order.ProductCosts, order.ShippingCosts));
         Assert.Equal(photo.Id, Assert.Single(((OrderMultiProductDto)order.Request).OrderPhotoPrintItems).ImageId);
 
-        app.State.Seed.Coupons.Add(new SeedCoupon { CouponId = 9, Code = "FREE", Value = 100, Percent = true, FreeShipping = true, EffectiveDate = new DateTime(2020, 1, 1), EndDate = new DateTime(2099, 1, 1) });
-        Assert.Contains("totalText: \"€0.00\"", app.Run("tap promoCodeButton", "type dialog FREE", "dialog VALIDATE"));
+        Assert.Contains("totalText: \"€0.00\"", app.Run("tap promoCodeButton", "type dialog FREEORDER", "dialog VALIDATE"));
         Assert.Contains("TextView: \"100%\"", app.Run("back"));
         Assert.Contains("[PaymentConfirmedActivity]", app.Run("back", "tap save_button"));
-        Assert.Equal((OrderStatus.Complete, 0m, 9), (order.OrderStatus, order.Total, order.CouponId));
+        Assert.Equal((OrderStatus.Complete, 0m, 5), (order.OrderStatus, order.Total, order.CouponId));
         Assert.Empty(app.State.Intents);
+        Assert.Contains("(0 rows)", app.Run("tap doneButton", "tap cartButton"));
     }
 
     [Fact]

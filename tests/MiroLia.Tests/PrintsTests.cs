@@ -61,6 +61,11 @@ public class PrintsTests
         Assert.Equal(("2", 0, 1200, 1800), (six.Identifier, six.Quantity, six.CropRectangleWidth, six.CropRectangleHeight));
         var five = Assert.Single(prints.Single(p => p.PrintSize == "size5x5").SelectedPhotos);
         Assert.Equal(("2", 1, 1200, 1200, 300), (five.Identifier, five.Quantity, five.CropRectangleWidth, five.CropRectangleHeight, five.CropPositionY));
+
+        // The photo left at 0 of 6x4 is uploaded and left out of the order: Check Out shows the 5x5 alone.
+        var checkOut = app.Run("tap checkoutButton", "type loginEmailTextInputEditText mary@example.com", "type loginPasswordTextInputEditText Secret123", "tap signInButton", "tap save_button");
+        Assert.Contains("totalText: \"€3.00\"", checkOut);
+        Assert.Equal((0.50m, 2.50m), (app.State.Orders.Single().ProductCosts, app.State.Orders.Single().ShippingCosts));
     }
 
     [Fact]

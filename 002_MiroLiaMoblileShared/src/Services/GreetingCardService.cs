@@ -33,8 +33,8 @@ namespace MiroLia.Moblile.Shared.Services
 
         public void AssignBabyDetailsToCard(TemplatePage templatePage, GreetingCardPageViewModel model, int orderId)
         {
-			// Works on the first order in the local store, read through GetGreetingCardOrder.
-			var b = this.GetGreetingCardOrder().GreeetingCard.BabyDetails;
+			// Works on the card's own order, read through GetGreetingCardOrder.
+			var b = this.GetGreetingCardOrder(orderId).GreeetingCard.BabyDetails;
 
 
             if (b == null)
@@ -129,7 +129,7 @@ namespace MiroLia.Moblile.Shared.Services
         {
 			// Details come from the stored order, not from a parameter, so AddWeddingDetails must
 			// have saved them first.
-			var wd = this.GetGreetingCardOrder().GreeetingCard.WeddingDetails;
+			var wd = this.GetGreetingCardOrder(orderId).GreeetingCard.WeddingDetails;
 
             string error = null;
 			if (string.IsNullOrEmpty(wd.HerName))
@@ -211,13 +211,13 @@ namespace MiroLia.Moblile.Shared.Services
 			}
 		}
 
-        public Order GetGreetingCardOrder()
+        public Order GetGreetingCardOrder(int orderId)
         {
 			using (var database = new LiteDatabase(settings.LocalDatabasePath))
 			{
 				var orders = database.GetCollection<Order>("orders");
-				// Returns null when no order is stored.
-				return orders.FindAll().FirstOrDefault();
+				// Returns null when no order with this id is stored.
+				return orders.FindById(orderId);
 			}
         }
 
@@ -284,7 +284,7 @@ namespace MiroLia.Moblile.Shared.Services
         public bool HasBabyDetails(int orderId)
         {
             
-            if (this.GetGreetingCardOrder().GreeetingCard.BabyDetails == null)
+            if (this.GetGreetingCardOrder(orderId).GreeetingCard.BabyDetails == null)
             {
                 return false;
             }
@@ -296,7 +296,7 @@ namespace MiroLia.Moblile.Shared.Services
         public bool HasWeddingDetails(int orderId)
         {
             
-            if (this.GetGreetingCardOrder().GreeetingCard.WeddingDetails == null)
+            if (this.GetGreetingCardOrder(orderId).GreeetingCard.WeddingDetails == null)
             {
                 return false;
             }
@@ -306,7 +306,7 @@ namespace MiroLia.Moblile.Shared.Services
 
         public void UpdateOrderPrice(int orderId, GreetingCardPrice greetingCardPrice)
         {
-            Order order = this.GetGreetingCardOrder();
+            Order order = this.GetGreetingCardOrder(orderId);
             order.Price = greetingCardPrice.Price;
             order.GreeetingCard.Quantity = greetingCardPrice.Quantity;
             order.Postage = greetingCardPrice.Shipping;
@@ -323,7 +323,7 @@ namespace MiroLia.Moblile.Shared.Services
 
         public async Task<CouponResponseDto> ValidateCoupon(int orderId, string promoCode, Customer customer)
         {
-            var order = this.GetGreetingCardOrder();
+            var order = this.GetGreetingCardOrder(orderId);
 
             var couponRequestDto = new CouponRequestDto2
             {
@@ -375,7 +375,7 @@ namespace MiroLia.Moblile.Shared.Services
             try
             {
 
-                var order = this.GetGreetingCardOrder();
+                var order = this.GetGreetingCardOrder(orderId);
 
                 var greetingCardOrderDto = new GreetingCardOrderDto
                 {

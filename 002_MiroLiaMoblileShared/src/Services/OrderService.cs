@@ -53,7 +53,8 @@ namespace MiroLia.Moblile.Shared.Services
             {
                 var orderCollection = db.GetCollection<Order>("orders");
 
-                order = orderCollection.FindAll().FirstOrDefault();
+                // The cart's order; a greeting card keeps an order of its own (GreetingCardService).
+                order = orderCollection.FindAll().FirstOrDefault(o => o.GreeetingCard == null);
             }
             return order;
         }
@@ -64,7 +65,7 @@ namespace MiroLia.Moblile.Shared.Services
             {
                 var orderCollection = db.GetCollection<Order>("orders");
 
-                var order = orderCollection.FindAll().FirstOrDefault();
+                var order = orderCollection.FindAll().FirstOrDefault(o => o.GreeetingCard == null);
 
                 if (order != null)
                 {
@@ -113,7 +114,7 @@ namespace MiroLia.Moblile.Shared.Services
             {
                 var orderCollection = db.GetCollection<Order>("orders");
 
-                var order = orderCollection.FindAll().FirstOrDefault();
+                var order = orderCollection.FindAll().FirstOrDefault(o => o.GreeetingCard == null);
 
                 switch (productCategory)
                 {
@@ -443,7 +444,7 @@ namespace MiroLia.Moblile.Shared.Services
 
                 var orderCollection = db.GetCollection<Order>("orders");
 
-                var order = orderCollection.FindAll().FirstOrDefault();
+                var order = orderCollection.FindAll().FirstOrDefault(o => o.GreeetingCard == null);
 
                 if (order == null)
                 {
@@ -511,7 +512,7 @@ namespace MiroLia.Moblile.Shared.Services
                
                 var orderCollection = db.GetCollection<Order>("orders");
 
-                var order = orderCollection.FindAll().FirstOrDefault();
+                var order = orderCollection.FindAll().FirstOrDefault(o => o.GreeetingCard == null);
 
                 if (order == null)
                 {

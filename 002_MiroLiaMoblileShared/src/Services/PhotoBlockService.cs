@@ -39,7 +39,7 @@ namespace MiroLia.Moblile.Shared.Services
             {
                 var col = db.GetCollection<Order>("orders");
 
-                var order = col.FindAll().FirstOrDefault();
+                var order = col.FindAll().FirstOrDefault(o => o.GreeetingCard == null);
                 if (order != null)
                 {
                     return order;
@@ -194,7 +194,7 @@ namespace MiroLia.Moblile.Shared.Services
             using (var db = new LiteDatabase(settings.LocalDatabasePath))
             {
                 var col = db.GetCollection<Order>("orders");
-                var order = col.FindAll().FirstOrDefault();
+                var order = col.FindAll().FirstOrDefault(o => o.GreeetingCard == null);
                 return order;
             }
         }

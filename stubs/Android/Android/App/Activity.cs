@@ -57,6 +57,7 @@ namespace Android.App
 
         public override void StartActivity(Intent intent) => Dev.StartActivity(this, intent, -1);
         public void StartActivityForResult(Intent intent, int requestCode) => Dev.StartActivity(this, intent, requestCode);
+        public void SetResult(Result resultCode) => SetResult(resultCode, null);
         public void SetResult(Result resultCode, Intent data) { ResultCode = resultCode; ResultData = data; }
         public virtual void Finish() => Dev.Finish(this);
         public void RunOnUiThread(Action action) => Dev.Ui.Post(action);
