@@ -39,9 +39,9 @@ public class AccountTests
         Assert.DoesNotContain(app.State.Customers, c => c.Name == "Ann Lee");
 
         // Registered: back past the sign-in screen, signed in, the checkout goes on to the address.
-        Assert.Contains("ship_to_address_line: \"Ann Lee\"", app.Run("dialog OK", "type email_address_edit_text ann@example.ie", "tap sign_up_button"));
-        Assert.Contains(app.State.Customers, c => c.EmailAdddress == "ann@example.ie" && c.Name == "Ann Lee");
-        Assert.Equal("ann@example.ie", Get(s => s.GetCustomer()).EmailAdddress);
+        Assert.Contains("ship_to_address_line: \"Ann Lee\"", app.Run("dialog OK", "type email_address_edit_text ann@example.studio", "tap sign_up_button"));
+        Assert.Contains(app.State.Customers, c => c.EmailAdddress == "ann@example.studio" && c.Name == "Ann Lee");
+        Assert.Equal("ann@example.studio", Get(s => s.GetCustomer()).EmailAdddress);
     }
 
     [Fact]

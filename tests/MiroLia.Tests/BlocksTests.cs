@@ -31,6 +31,7 @@ public class BlocksTests
         Assert.Contains("orderitem_dimensions: \"8\" x 10\"\"", review);
         Assert.Contains("orderitem_qty: \"2\"", app.Run($"tap {Row} 0 orderitem_addqty"));
         Assert.Contains("orderitem_qty: \"1\"", app.Run($"tap {Row} 0 orderitem_decrqty"));
+        Assert.Contains("orderitem_qty: \"1\"", app.Run($"tap {Row} 0 orderitem_decrqty"));
         app.Run("tap addMorePhotosButton");
         Assert.Contains("(2 rows)", AddItem(app, 0));
         Assert.Contains("Are you sure you want to delete this item?", app.Run($"tap {Row} 1 orderitem_deleteButton"));
@@ -58,7 +59,7 @@ public class BlocksTests
         Assert.Contains("imageButton: (no image)", refused);
         var review = app.Run("dialog OK", "tap imageButton", "item imagePickerList 1", "tap btn_crop", "tap continueButton");
         Assert.Contains("+ Add More Canvases", review);
-        Assert.Contains("\"Canvases  (1)\"", app.Run("tap continueButton"));
+        Assert.Contains("\"Canvases  (1)\"", app.Run($"tap {Row} 0 orderitem_decrqty", "tap continueButton"));
     }
 
     [Fact]

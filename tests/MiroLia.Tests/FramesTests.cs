@@ -30,7 +30,7 @@ public class FramesTests
         Assert.Contains("=== Framed Prints [SlectedPhotoBlocksReviewActivity]", review);
         Assert.Contains("orderitem_dimensions: \"8\" x 10\" White Frame\"", review);
         Assert.Contains("orderitem_dimensions: \"8\" x 10\" Black Frame\"", review);
-        Assert.Contains("descriptionTextView: \"Framed Prints (3)\"", app.Run("tap selectedPrintsReviewListView 0 orderitem_addqty", "tap continueButton"));
+        Assert.Contains("descriptionTextView: \"Framed Prints (3)\"", app.Run("tap selectedPrintsReviewListView 1 orderitem_decrqty", "tap selectedPrintsReviewListView 0 orderitem_addqty", "tap continueButton"));
         var frames = app.Run("item listView 0");
         Assert.Contains("cost_title_text_view: \"8\" x 10\" White Frame    (2)\"\n  TextView cost_price_text_view: \"€45.90\"", frames);
         Assert.Contains("cost_title_text_view: \"8\" x 10\" Black Frame    (1)\"\n  TextView cost_price_text_view: \"€22.95\"", frames);

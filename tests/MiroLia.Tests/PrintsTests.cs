@@ -89,6 +89,7 @@ public class PrintsTests
         Assert.Contains("(1 rows)", cart);
         Assert.Contains("Photo Blocks  (1)", cart);
         Assert.Empty(Service<OrderService>().GetOrder().PhotoPrints);
+        Assert.Equal(27.95m, Service<OrderService>().GetOrder().Price);
         Assert.Contains("badgeTextView: \"1\"", app.Run("tap addProductsButton"));
     }
 }

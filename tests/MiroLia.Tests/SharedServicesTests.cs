@@ -210,6 +210,7 @@ public class SharedServicesTests : IClassFixture<ApiServerFixture>
         await shop.Orders.SubmitOrderToServer(order.Id, customer, shop.Customers.GetAddress(), "IE");
 
         await shop.Orders.ValidateCoupon(order.Id, "TENOFF", customer);
+        Assert.Equal(2.50m, (await shop.Orders.GetPrintsOrderReview(order.Id)).ShippingCost);
         var costs = await shop.Orders.GetCartCheckoutViewModel();
         Assert.Equal((1.40m, 1.40m, 2.50m), (costs.ProductCosts, costs.DiscountCosts.Value, costs.TotalCosts));
         order = shop.Orders.GetOrder();
@@ -217,12 +218,34 @@ public class SharedServicesTests : IClassFixture<ApiServerFixture>
 
         var intent = await shop.Orders.SubmitPaymentIntent(new ChargeRequest { Amount = order.GetTotal(), CurrencyCode = order.GetCurrencyCode(), EmailAddress = customer.EmailAdddress }, customer);
         Assert.False(await shop.Orders.IsIntentPaid(intent.IntentId, customer));
+        api.State.Intents.Single(i => i.Id == intent.IntentId).Status = "canceled";
+        Assert.False(await shop.Orders.IsIntentPaid(intent.IntentId, customer));
         api.State.Intents.Single(i => i.Id == intent.IntentId).Status = "succeeded";
         Assert.True(await shop.Orders.IsIntentPaid(intent.IntentId, customer));
 
         await shop.Orders.SetOrderAsComplete(customer, order.FsOrderId.Value, order.Id);
         Assert.Equal(OrderStatus.Complete, api.State.Orders.Single(o => o.Id == order.FsOrderId).OrderStatus);
         Assert.Null(shop.Orders.GetOrder());
+    }
+
+    [Fact]
+    public async Task ACouponBeforeTheFirstReviewLeavesTheListShipping()
+    {
+        using var shop = new Shop(api.Endpoint);
+        var (customer, order) = await shop.StartOrder();
+        shop.Blocks.AddPhotoBlockToOrder(order.Id, "size5x7", 19.95m, "block.jpg");
+        var blockPrices = await shop.Reference.GetProductPrices(ProductCategory.PhotoBlock, "IE");
+        await shop.Blocks.ValidateCoupon(order.Id, "TENOFF", customer, blockPrices);
+        var blocks = await shop.Blocks.GetPhotoBlockOrderReview(order.Id, blockPrices);
+        Assert.Equal((4.95m, 14.90m), (blocks.ShippingCost, blocks.Totalcost));
+
+        using var other = new Shop(api.Endpoint);
+        (customer, order) = await other.StartOrder();
+        await other.Canvases.AddCanvasToOrder(order.Id, "size12x12", 39.95m, "canvas.jpg");
+        var canvasPrices = await other.Reference.GetProductPrices(ProductCategory.Canvas, "IE");
+        await other.Canvases.ValidateCoupon(order.Id, "TENOFF", customer, canvasPrices);
+        var review = other.Canvases.GetCanvasOrderReview(order.Id, canvasPrices);
+        Assert.Equal((6.95m, 36.90m), (review.ShippingCost, review.Totalcost));
     }
 
     [Fact]

@@ -44,7 +44,7 @@ namespace MiroLia.Moblile.Shared.ApiClients
             else if (res.StatusCode == HttpStatusCode.Unauthorized || res.StatusCode == HttpStatusCode.Forbidden)
             {
                 var err = JsonConvert.DeserializeObject<RestError>(result);
-                throw new Services.ApplicationException(err.Message);
+                throw new Services.ApplicationException(err?.Message ?? res.ReasonPhrase);
             }
             else if (res.StatusCode == HttpStatusCode.BadRequest)
             {

@@ -51,10 +51,9 @@ namespace MiroLia.Moblile.Shared.Services
             {
                 var order = this.GetOrder();
                 var d = increase ? 1 : -1;
-                // First throws if no canvas has this id. A decrease is not bounded below, so
-                // quantity 1 becomes 0.
+                // First throws if no canvas has this id. A decrease stops at 1.
                 var quantity = order.Canvases.First(x => x.Id == id).Quantity + d;
-                order.Canvases.First(x => x.Id == id).Quantity = quantity;
+                order.Canvases.First(x => x.Id == id).Quantity = Math.Max(1, quantity);
 
                 using (var db = new LiteDatabase(this.settings.LocalDatabasePath))
                 {
@@ -76,9 +75,9 @@ namespace MiroLia.Moblile.Shared.Services
 
             var result = this.BuildCanvasOrderReviewModel(order, photoBlockPriceViewModels);
 
-            // Stored postage is kept once a coupon is applied or postage is already set, so a
-            // coupon's free shipping (postage 0) is not replaced by the list shipping price.
-            if (order.MiroLiaCouponId == null && order.Postage == null)
+            // Stored postage is kept once it is set, so a coupon's free shipping (postage 0) is
+            // not replaced by the list shipping price.
+            if (order.Postage == null)
             {
                 order.Postage = photoBlockPriceViewModels.First().ShippingPrice;
                 result.ShippingCost = photoBlockPriceViewModels.First().ShippingPrice;
@@ -100,7 +99,7 @@ namespace MiroLia.Moblile.Shared.Services
             // discount 10, postage 5 give Price 40 and Totalcost 45.
             result.Totalcost = productsTotal + order.Postage.Value;
             order.Price = productsTotal;
-            this.SaveOrder(order);
+            this.SaveOrder(order).Wait();
             return result;
         }
 
@@ -168,8 +167,7 @@ namespace MiroLia.Moblile.Shared.Services
                 order.Discount = couponResponseDto.Discount;
             }
 
-            // A recorded coupon id makes later reviews keep the stored postage instead of
-            // resetting it.
+            // The recorded coupon id goes to the server with the order.
             order.MiroLiaCouponId = couponResponseDto.Coupon.CouponId;
             if (couponResponseDto.FreeShipping)
             {

@@ -209,9 +209,9 @@ namespace MiroLia.Moblile.Shared.Services
 
         private bool IsValidEmail(string strIn)
         {
-            // Accepts a dotted domain with a final part of two to four letters, or an address
+            // Accepts a dotted domain with a final part of two or more letters, or an address
             // literal in brackets; IsMatch throws on null.
-            return Regex.IsMatch(strIn, @"^([\w-\.]+)@((\[[0-9]{1,3}\.[0-9]{1,3}\.[0-9]{1,3}\.)|(([\w-]+\.)+))([a-zA-Z]{2,4}|[0-9]{1,3})(\]?)$");
+            return Regex.IsMatch(strIn, @"^([\w-\.]+)@((\[[0-9]{1,3}\.[0-9]{1,3}\.[0-9]{1,3}\.)|(([\w-]+\.)+))([a-zA-Z]{2,}|[0-9]{1,3})(\]?)$");
         }
     }
 }

@@ -47,9 +47,9 @@ namespace MiroLia.Moblile.Shared.Services
             Order order = GetOrder();
             var framedPrintOrderReviewModel = BuildFramedPrintOrderReviewModel(order);
 
-            // Default postage is only set when there is no coupon and no postage yet. With a
-            // coupon, Postage must already be set, because Postage.Value throws on null.
-            if(!order.MiroLiaCouponId.HasValue && !order.Postage.HasValue) //having a MiroLia coupon means the shipping cost has already been applied
+            // Default postage is only set when no postage is stored yet, so a free-shipping
+            // coupon's zero postage is kept.
+            if(!order.Postage.HasValue)
             {
                 order.Postage = defaultFramedPrintShippingCost;
                 framedPrintOrderReviewModel.ShippingCost = defaultFramedPrintShippingCost;
@@ -179,8 +179,8 @@ namespace MiroLia.Moblile.Shared.Services
                 int newQty = currentQty + incremental;
 
                 var framedPrint = order.FramedPrints.First(x => x.Id == id);
-                // No lower bound is applied, so decreasing from 1 stores 0.
-                framedPrint.Quantity = newQty;
+                // A decrease stops at 1; the delete button removes a print.
+                framedPrint.Quantity = Math.Max(1, newQty);
 
                 using (LiteDatabase db = new LiteDatabase(settings.LocalDatabasePath))
                 {

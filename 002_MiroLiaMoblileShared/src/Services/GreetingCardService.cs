@@ -131,6 +131,11 @@ namespace MiroLia.Moblile.Shared.Services
 			// have saved them first.
 			var wd = this.GetGreetingCardOrder(orderId).GreeetingCard.WeddingDetails;
 
+            if (wd == null)
+            {
+                throw new ApplicationException("Wedding Details is null");
+            }
+
             string error = null;
 			if (string.IsNullOrEmpty(wd.HerName))
 			{

@@ -88,7 +88,7 @@ namespace MiroLia.Moblile.Shared.Services
                 var orderCollection = db.GetCollection<Order>("orders");
 
                 order.DateLastModifid = DateTime.Now;
-                order.Price = await CalculateOrderCost(order.CountryCode);
+                order.Price = await CalculateOrderCost(order, order.CountryCode);
   
                 orderCollection.Update(order);
 
@@ -146,7 +146,7 @@ namespace MiroLia.Moblile.Shared.Services
 
             var orderItemDetails = GetOrderItemsSummary(printsOrderReviewModel);
 
-            if (!order.MiroLiaCouponId.HasValue && !order.Postage.HasValue)
+            if (!order.Postage.HasValue)
             {
                 var shippingCost = await GetShippingCost(orderItemDetails);
                 order.Postage = shippingCost;
@@ -285,7 +285,7 @@ namespace MiroLia.Moblile.Shared.Services
                 return false;
             }
 
-            if (status.Status == "requires_payment_method")
+            if (status.Status != "succeeded")
             {
                 return false;
             }
@@ -564,10 +564,8 @@ namespace MiroLia.Moblile.Shared.Services
             return orderItems;
         }
 
-        private async Task<decimal> CalculateOrderCost(string countryCode)
+        private async Task<decimal> CalculateOrderCost(Order order, string countryCode)
         {
-
-            var order = this.GetOrder();
 
             decimal? totalCost = 0;
 

@@ -106,8 +106,7 @@ namespace MiroLia.Moblile.Shared.Services
         }
 
         /// <summary>
-        /// Moves the quantity by one in either direction with no lower bound, so repeated decreases
-        /// can reach zero or below.
+        /// Moves the quantity by one in either direction; a decrease stops at 1.
         /// </summary>
         public void IncrementQuantity(Guid id, int orderId, bool increase)
         {
@@ -117,7 +116,7 @@ namespace MiroLia.Moblile.Shared.Services
                 var multi = increase ? 1 : -1;
                 var newQty = order.PhotoBlocks.First(x => x.Id == id).Quantity + multi;
 
-                order.PhotoBlocks.First(x => x.Id == id).Quantity = newQty;
+                order.PhotoBlocks.First(x => x.Id == id).Quantity = Math.Max(1, newQty);
 
                 using (var db = new LiteDatabase(settings.LocalDatabasePath))
                 {
@@ -218,10 +217,9 @@ namespace MiroLia.Moblile.Shared.Services
             var order = GetOrder();
             var photoBlockOrderReviewModel = await BuildPhotoBlocksOrderReviewModel(order, photoBlockPriceViewModels);
 
-            // Shipping from the price list is only filled in when no coupon is applied and no
-            // postage is stored, so a free-shipping coupon's zero postage is not overwritten on
-            // the next review.
-            if (!order.MiroLiaCouponId.HasValue && !order.Postage.HasValue)
+            // Shipping from the price list is only filled in when no postage is stored, so a
+            // free-shipping coupon's zero postage is not overwritten on the next review.
+            if (!order.Postage.HasValue)
             {
                 order.Postage = photoBlockPriceViewModels.First().ShippingPrice;
                 photoBlockOrderReviewModel.ShippingCost = photoBlockPriceViewModels.First().ShippingPrice;
