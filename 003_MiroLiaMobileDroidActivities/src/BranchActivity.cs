@@ -20,12 +20,12 @@ namespace MiroLia.Mobile.Droid.Activities
             LogMessage("Branch initialization completed: ");
 
             // The extra must hold a JSON object; a nested value prints as JSON text through
-            // ToString.
+            // ToString, and a null value prints as nothing.
             Dictionary<string, object> jsonDataDictionary = JsonConvert.DeserializeObject<Dictionary<string, object>>(Intent.GetStringExtra("BranchData"));
 
             foreach (string key in jsonDataDictionary.Keys)
             {
-                LogMessage(key + " : " + jsonDataDictionary[key].ToString());
+                LogMessage(key + " : " + jsonDataDictionary[key]?.ToString());
             }
         }
 

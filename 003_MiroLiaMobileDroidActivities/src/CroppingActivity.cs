@@ -118,7 +118,7 @@ namespace MiroLia.Mobile.Droid.Activities
                     // The photo is saved before Ok is returned, so the caller sees it when it
                     // reloads.
                     order.SaveSelectedPhoto(this.printSizeCode, selectedPhoto);
-                    orderService.SaveOrder(order);
+                    orderService.SaveOrder(order).Wait();
                 }
 
                 // The result is set and the screen finished on the UI thread, only after the save
@@ -135,14 +135,14 @@ namespace MiroLia.Mobile.Droid.Activities
 
         /// <summary>
         /// Matches the ratio to the image's orientation. For 6x4, a 4000x3000 image gets 6:4 and a
-        /// 3000x4000 image gets 4:6. A 90-degree rotation flips the orientation; other angles do
-        /// not.
+        /// 3000x4000 image gets 4:6. A 90- or 270-degree rotation flips the orientation; other
+        /// angles do not.
         /// </summary>
         void CropImageView_SetImageUriComplete(object sender, CropImageView.SetImageUriCompleteEventArgs e)
         {
 
             bool isPortait = e.P0.WholeImageRect.Bottom > e.P0.WholeImageRect.Right;
-            if (e.P0.RotatedDegrees == 90)
+            if (e.P0.RotatedDegrees == 90 || e.P0.RotatedDegrees == 270)
             {
                 isPortait = !isPortait;
             }

@@ -66,7 +66,7 @@ namespace MiroLia.Mobile.Droid.Activities
             if (convertView == null)
             {
                 convertView = context.LayoutInflater.Inflate(Resource.Layout.item_greeting_card_tile, null);
-                convertView.SetMinimumHeight(width);
+                convertView.SetMinimumWidth(width);
                 convertView.SetMinimumHeight(height);
 
                 holder = new ViewHolder();

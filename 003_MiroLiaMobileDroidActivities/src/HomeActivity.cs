@@ -237,7 +237,7 @@ namespace MiroLia.Mobile.Droid.Activities
             emailIntent.PutExtra(Intent.ExtraSubject, "MiroLia " + appVersion);
             // The message/rfc822 type limits the chooser to e-mail apps.
             emailIntent.SetType("message/rfc822");
-            StartActivity(emailIntent);
+            StartActivity(Intent.CreateChooser(emailIntent, "Send email"));
         }
 
         void ListView_ItemClick(object sender, AdapterView.ItemClickEventArgs e)

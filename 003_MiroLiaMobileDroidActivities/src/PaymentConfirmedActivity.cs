@@ -47,12 +47,13 @@ namespace MiroLia.Mobile.Droid.Activities
         }
 
         /// <summary>
-        /// Starts the home screen as a new activity on top; earlier screens stay in the back stack.
+        /// Starts the home screen and closes this one, so back from home does not return here.
         /// </summary>
         public void NavigateHome()
         {
             var intent = new Intent(this, typeof(HomeActivity));
             StartActivityForResult(intent, 0);
+            Finish();
         }
 	}
 }

@@ -164,9 +164,8 @@ namespace MiroLia.Mobile.Droid.Activities
                 var croppedImagePath = data.GetStringExtra("croppedImagePath");
                 var thumbnailPath = data.GetStringExtra("thumbnailPath");
 
-                // filePath is set before the existence and size checks, but imageSelected stays
-                // false when a check fails.
-                filePath = croppedImagePath;
+                // filePath and imageSelected are set only after the existence and size checks
+                // pass, so a rejected crop leaves the earlier selection in place.
                 File file = new File(croppedImagePath);
 
                 if(!file.Exists())
@@ -192,6 +191,7 @@ namespace MiroLia.Mobile.Droid.Activities
                 Bitmap bitmap = BitmapFactory.DecodeFile(croppedImagePath, options);
                 imageButton.SetScaleType(ImageView.ScaleType.CenterCrop);
                 imageButton.SetImageBitmap(bitmap);
+                filePath = croppedImagePath;
                 imageSelected = true;
             }
             base.OnActivityResult(requestCode, resultCode, data);

@@ -155,6 +155,10 @@ namespace MiroLia.Mobile.Droid.Activities
                     bitmapData = stream.ToArray();
                 }
 
+                // Frees the native bitmap memory before the upload and the next photo are decoded,
+                // since the recursion keeps this frame alive.
+                bitmap.Dispose();
+
                 // Up to 3 tries with 2 seconds between them. The id is set and the order saved
                 // inside the retried block, so a photo counts as uploaded only once a call
                 // succeeds.
@@ -177,9 +181,6 @@ namespace MiroLia.Mobile.Droid.Activities
                     orderService.SaveOrder(order);
                 });
 
-                // Frees the native bitmap memory before the next photo is decoded, since the
-                // recursion keeps this frame alive.
-                bitmap.Dispose();
                 bitmapData = null;
                 UpdateProgress();
 

@@ -184,6 +184,7 @@ namespace MiroLia.Mobile.Droid.Activities
                 while (imageCursor.MoveToNext());
             }
 
+            imageCursor.Close();
             return true;
         }
 

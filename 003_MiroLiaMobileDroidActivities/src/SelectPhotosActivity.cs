@@ -186,9 +186,9 @@ namespace MiroLia.Mobile.Droid.Activities
             {
                 this.adapter = new ImageAdapter(this, this.Images, (int)width);
                 this.gridview.Adapter = this.adapter;
-                // Multiple-choice mode only drives the action-mode subtitle. It is separate from
-                // the Selected flags that the order uses.
-                gridview.ChoiceMode = Android.Widget.ChoiceMode.Multiple;
+                // Modal multiple-choice mode only drives the action-mode subtitle. It is separate
+                // from the Selected flags that the order uses.
+                gridview.ChoiceMode = Android.Widget.ChoiceMode.MultipleModal;
                 var multiChoiceModeListener = new MyMultiChoiceModeListener(gridview);
                 gridview.SetMultiChoiceModeListener(multiChoiceModeListener);
             }

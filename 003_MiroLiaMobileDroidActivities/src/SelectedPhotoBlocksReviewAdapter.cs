@@ -178,31 +178,33 @@ namespace MiroLia.Mobile.Droid.Activities
                     {
                         var orderService = App.Container.Resolve<OrderService>();
                         var order = orderService.GetOrder();
+                        var selected = selectedPhotoBlockViewModels;
                         if (productCategory == ProductCategory.PhotoBlock)
                         {
                             order.RemovePhotoBlockByIdentifier(identifier);
-                            orderService.SaveOrder(order);
+                            orderService.SaveOrder(order).Wait();
                             // The list is reloaded from the saved order, not edited in place, so
                             // Count and the rows match what was stored.
-                            selectedPhotoBlockViewModels = order.GetSelectedPhotoBlocksView().SelectedPhotoBlocks;
+                            selected = order.GetSelectedPhotoBlocksView().SelectedPhotoBlocks;
                         }
                         else if (productCategory == ProductCategory.Canvas)
                         {
                             order.RemoveCanvasByIdentifier(identifier);
-                            orderService.SaveOrder(order);
-                            selectedPhotoBlockViewModels = order.GetSelectedCanvasesView().SelectedPhotoBlocks;
+                            orderService.SaveOrder(order).Wait();
+                            selected = order.GetSelectedCanvasesView().SelectedPhotoBlocks;
                         }
                         else if (productCategory == ProductCategory.FramedPrint)
                         {
                             order.RemoveFramedPrintByIdentifier(identifier);
-                            orderService.SaveOrder(order);
-                            selectedPhotoBlockViewModels = order.GetSelectedFramedPrintsView().SelectedPhotoBlocks;
+                            orderService.SaveOrder(order).Wait();
+                            selected = order.GetSelectedFramedPrintsView().SelectedPhotoBlocks;
                         }
 
-                        // The list was replaced on a worker thread, but NotifyDataSetChanged and
-                        // hiding the loading view must run on the UI thread.
+                        // The new list is swapped in on the UI thread, together with
+                        // NotifyDataSetChanged and hiding the loading view.
                         context.RunOnUiThread(() =>
                         {
+                            selectedPhotoBlockViewModels = selected;
                             this.NotifyDataSetChanged();
                             activity.HideLoading(loadingView);
                         });
@@ -225,6 +227,7 @@ namespace MiroLia.Mobile.Droid.Activities
             {
                 using (var lifetimeScope = App.Container.BeginLifetimeScope())
                 {
+                    var selected = selectedPhotoBlockViewModels;
                     if (productCategory == ProductCategory.PhotoBlock)
                     {
                         var photoBlockService = App.Container.Resolve<PhotoBlockService>();
@@ -232,7 +235,7 @@ namespace MiroLia.Mobile.Droid.Activities
                         // Passing false lowers the quantity by one; the increase handler passes
                         // true.
                         photoBlockService.IncrementQuantity(Guid.Parse(identifier), order.Id, false);
-                        selectedPhotoBlockViewModels = photoBlockService.GetOrder().GetSelectedPhotoBlocksView().SelectedPhotoBlocks;
+                        selected = photoBlockService.GetOrder().GetSelectedPhotoBlocksView().SelectedPhotoBlocks;
                         
                         
 
@@ -242,20 +245,21 @@ namespace MiroLia.Mobile.Droid.Activities
                         var canvasService = App.Container.Resolve<CanvasService>();
                         var order = canvasService.GetOrder();
                         canvasService.IncrementQuantity(Guid.Parse(identifier), order.Id, false);
-                        selectedPhotoBlockViewModels = canvasService.GetOrder().GetSelectedCanvasesView().SelectedPhotoBlocks;
+                        selected = canvasService.GetOrder().GetSelectedCanvasesView().SelectedPhotoBlocks;
                     }
                     else if (productCategory == ProductCategory.FramedPrint)
                     {
                         var framedPrintService = App.Container.Resolve<FramedPrintService>();
                         var order = framedPrintService.GetOrder();
                         framedPrintService.IncrementQuantity(Guid.Parse(identifier), order.Id, false);
-                        selectedPhotoBlockViewModels = framedPrintService.GetOrder().GetSelectedFramedPrintsView().SelectedPhotoBlocks;
+                        selected = framedPrintService.GetOrder().GetSelectedFramedPrintsView().SelectedPhotoBlocks;
                     }
 
                     // The adapter is refreshed only after the service call has changed the stored
                     // quantity, so the new value is shown from the reloaded list.
                     context.RunOnUiThread(() =>
                     {
+                        selectedPhotoBlockViewModels = selected;
                         this.NotifyDataSetChanged();
                         activity.HideLoading(loadingView);
                     });
@@ -272,12 +276,13 @@ namespace MiroLia.Mobile.Droid.Activities
             {
                 using (var lifetimeScope = App.Container.BeginLifetimeScope())
                 {
+                    var selected = selectedPhotoBlockViewModels;
                     if (productCategory == ProductCategory.PhotoBlock)
                     {
                         var photoBlockService = App.Container.Resolve<PhotoBlockService>();
                         var order = photoBlockService.GetOrder();
                         photoBlockService.IncrementQuantity(Guid.Parse(identifier), order.Id, true);
-                        selectedPhotoBlockViewModels = photoBlockService.GetOrder().GetSelectedPhotoBlocksView().SelectedPhotoBlocks;
+                        selected = photoBlockService.GetOrder().GetSelectedPhotoBlocksView().SelectedPhotoBlocks;
 
                     }
                     else if (productCategory == ProductCategory.Canvas)
@@ -285,18 +290,19 @@ namespace MiroLia.Mobile.Droid.Activities
                         var canvasService = App.Container.Resolve<CanvasService>();
                         var order = canvasService.GetOrder();
                         canvasService.IncrementQuantity(Guid.Parse(identifier), order.Id, true);
-                        selectedPhotoBlockViewModels = canvasService.GetOrder().GetSelectedCanvasesView().SelectedPhotoBlocks;
+                        selected = canvasService.GetOrder().GetSelectedCanvasesView().SelectedPhotoBlocks;
                     }
                     else if (productCategory == ProductCategory.FramedPrint)
                     {
                         var framedPrintService = App.Container.Resolve<FramedPrintService>();
                         var order = framedPrintService.GetOrder();
                         framedPrintService.IncrementQuantity(Guid.Parse(identifier), order.Id, true);
-                        selectedPhotoBlockViewModels = framedPrintService.GetOrder().GetSelectedFramedPrintsView().SelectedPhotoBlocks;
+                        selected = framedPrintService.GetOrder().GetSelectedFramedPrintsView().SelectedPhotoBlocks;
                     }
 
                     context.RunOnUiThread(() =>
                     {
+                        selectedPhotoBlockViewModels = selected;
                         this.NotifyDataSetChanged();
                         activity.HideLoading(loadingView);
                     });

@@ -153,12 +153,13 @@ namespace MiroLia.Mobile.Droid.Activities
                             Order order = orderService.GetOrder();
                             order.RemovePhotoPrintsByIdentifier(((sender as ImageButton).Tag).ToString());
                             order = await orderService.SaveOrder(order);
-                            // The list field is replaced from a worker thread. Only
-                            // NotifyDataSetChanged runs on the UI thread.
-                            this.selectedPhotoViewModels = order.GetSelectedPhotosView().SelectedPhotos;
+                            // The list is read here and swapped in on the UI thread, together
+                            // with NotifyDataSetChanged.
+                            var selectedPhotos = order.GetSelectedPhotosView().SelectedPhotos;
                             
                             this.context.RunOnUiThread(() =>
                             {
+                                this.selectedPhotoViewModels = selectedPhotos;
                                 NotifyDataSetChanged();
                                 activity.HideLoading(loadingView);
                             });
@@ -188,10 +189,11 @@ namespace MiroLia.Mobile.Droid.Activities
                     // up to Order.AdjustPhotoPrintSizeQuantity.
                     order.AdjustPhotoPrintSizeQuantity(printSize, identifier, -1);
                     order = await orderService.SaveOrder(order);
-                    this.selectedPhotoViewModels = order.GetSelectedPhotosView().SelectedPhotos;
+                    var selectedPhotos = order.GetSelectedPhotosView().SelectedPhotos;
 
                     this.context.RunOnUiThread(() =>
                     {
+                        this.selectedPhotoViewModels = selectedPhotos;
                         NotifyDataSetChanged();
                         activity.HideLoading(loadingView);
                     });
@@ -216,10 +218,11 @@ namespace MiroLia.Mobile.Droid.Activities
                     Order order = orderService.GetOrder();
                     order.AdjustPhotoPrintSizeQuantity(printSize, identifier, 1);
                     order = await orderService.SaveOrder(order);
-                    this.selectedPhotoViewModels = order.GetSelectedPhotosView().SelectedPhotos;
+                    var selectedPhotos = order.GetSelectedPhotosView().SelectedPhotos;
 
                     this.context.RunOnUiThread(() =>
                     {
+                        this.selectedPhotoViewModels = selectedPhotos;
                         NotifyDataSetChanged();
                         activity.HideLoading(loadingView);
                     });

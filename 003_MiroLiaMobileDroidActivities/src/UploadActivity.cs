@@ -123,6 +123,10 @@ namespace MiroLia.Mobile.Droid.Activities
                     bitmapData = stream.ToArray();
                 }
 
+                //memory management
+                photoImageBitmap.Dispose();
+                croppedPhotoImageBitmap.Dispose();
+
                 //attempt uploads retry 3 times
                 await RetryHelper.RetryOnExceptionAsync<Exception>(3, TimeSpan.FromSeconds(2), async () =>
                 {
@@ -131,9 +135,6 @@ namespace MiroLia.Mobile.Droid.Activities
                     await orderService.UploadPhoto(bitmapData, orderId, photoUploadModel.Size, photoUploadModel.SelectedPhoto.Identifier, customer);
                 });
 
-                //memory management
-                photoImageBitmap.Dispose();
-                croppedPhotoImageBitmap.Dispose();
                 bitmapData = null;
 
                 // Progress is updated only after an upload has succeeded.
@@ -194,6 +195,9 @@ namespace MiroLia.Mobile.Droid.Activities
                     bitmapData = stream.ToArray();
                 }
 
+                //memory management
+                bitmap.Dispose();
+
                 await RetryHelper.RetryOnExceptionAsync<Exception>(3, TimeSpan.FromSeconds(2), async () =>
                 {
                     // The id is set and the order saved inside the retry, so an item is marked
@@ -218,8 +222,6 @@ namespace MiroLia.Mobile.Droid.Activities
                     orderService.SaveOrder(order);
                 });
 
-                //memory management
-                bitmap.Dispose();
                 bitmapData = null;
 
                 UpdateProgress();

@@ -114,9 +114,10 @@ public class AccountTests
     {
         using var app = new OnDevice();
         app.Start();
-        var log = app.Run("start BranchActivity BranchData={\"promo\":\"SPRING\",\"+clicked_branch_link\":true}");
+        var log = app.Run("start BranchActivity BranchData={\"promo\":\"SPRING\",\"ref\":null,\"+clicked_branch_link\":true}");
         Assert.Contains("Branch initialization completed:", log);
         Assert.Contains("promo : SPRING", log);
+        Assert.Contains("ref : \n", log);
         Assert.Contains("+clicked_branch_link : True", log);
     }
 }

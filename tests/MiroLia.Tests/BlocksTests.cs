@@ -1,4 +1,6 @@
 using ApiServer;
+using Autofac;
+using MiroLia.Moblile.Shared.Services;
 using MiroLia.Moblile.Shared.Entities;
 using SkiaSharp;
 using Xunit;
@@ -57,7 +59,11 @@ public class BlocksTests
         var refused = app.Run("item listview 0", "item listView 0", "tap imageButton", "item imagePickerList 0", "tap btn_crop");
         Assert.Contains("Image Too Small", refused);
         Assert.Contains("imageButton: (no image)", refused);
-        var review = app.Run("dialog OK", "tap imageButton", "item imagePickerList 1", "tap btn_crop", "tap continueButton");
+        // A later crop that is refused leaves the accepted one selected.
+        Assert.Contains("Image Too Small", app.Run("dialog OK", "tap imageButton", "item imagePickerList 1", "tap btn_crop", "tap imageButton", "item imagePickerList 0", "tap btn_crop"));
+        var review = app.Run("dialog OK", "tap continueButton");
+        var canvas = Assert.Single(MiroLia.Mobile.Droid.App.Container.Resolve<OrderService>().GetOrder().Canvases);
+        Assert.True(new FileInfo(canvas.LocalFilePath).Length >= 1000 * 1024);
         Assert.Contains("+ Add More Canvases", review);
         Assert.Contains("\"Canvases  (1)\"", app.Run($"tap {Row} 0 orderitem_decrqty", "tap continueButton"));
     }

@@ -15,6 +15,16 @@ public class PrintsTests
     static int Row(string screen, int id) =>
         int.Parse(Regex.Matches(screen[..screen.IndexOf($"/media/{id} ")], @"row (\d+):").Last().Groups[1].Value);
 
+    /// <summary>Marks a gallery JPEG as stored turned by 270 degrees (EXIF orientation 8).</summary>
+    static void Turned270(OnDevice app, string path)
+    {
+        var file = Path.Combine(app.Device.Settings.StorageFolder, path);
+        var jpeg = File.ReadAllBytes(file);
+        byte[] exif = [0xFF, 0xE1, 0, 34, (byte)'E', (byte)'x', (byte)'i', (byte)'f', 0, 0, (byte)'I', (byte)'I', 42, 0, 8, 0, 0, 0,
+            1, 0, 0x12, 0x01, 3, 0, 1, 0, 0, 0, 8, 0, 0, 0, 0, 0, 0, 0];
+        File.WriteAllBytes(file, [.. jpeg[..2], .. exif, .. jpeg[2..]]);
+    }
+
     [Fact]
     public void HomeShowsTheCountrysCategoriesAndTheDrawer()
     {
@@ -35,12 +45,13 @@ public class PrintsTests
     public void PhotoPrintsAreCroppedReviewedAndPutInTheCart()
     {
         using var app = new OnDevice().Image("Camera/a.jpg", 1800, 1200).Image("Camera/b.jpg", 1200, 1800).Image("Camera/c.jpg", 1800, 1200);
+        Turned270(app, "Camera/c.jpg");
         app.ToHome();
         var grid = app.Run("item listView 0", "item listView 0", "item listView 0");
         Assert.Contains("crop ratio 6:4", app.Run($"item gridview {Row(grid, 1)}"));
         Assert.Contains("1 Selected", app.Run("tap btn_crop"));
         Assert.Contains("1200x1800] crop ratio 4:6", app.Run($"item gridview {Row(grid, 2)}"));
-        app.Run("tap btn_crop", $"item gridview {Row(grid, 3)}");
+        Assert.Contains("1800x1200] crop ratio 4:6", app.Run("tap btn_crop", $"item gridview {Row(grid, 3)}"));
         Assert.Contains("3 Selected", app.Run("tap btn_crop"));
         Assert.Contains("2 Selected", app.Run($"item gridview {Row(grid, 3)}"));
 

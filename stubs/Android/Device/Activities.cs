@@ -35,8 +35,8 @@ namespace AndroidDevice
             var type = Resolve(intent);
             if (type == null)
             {
-                var extras = intent.Extras == null ? "" : " " + string.Join(" ", intent.Extras.Map.Select(kv => kv.Key + "=" + (kv.Value is string[] a ? string.Join(",", a) : kv.Value)));
-                Log($"[device] sent to another app: {intent}{extras}");
+                string Extras(Intent i) => i.Extras == null ? "" : " " + string.Join(" ", i.Extras.Map.Select(kv => kv.Key + "=" + (kv.Value is string[] a ? string.Join(",", a) : kv.Value is Intent inner ? inner + Extras(inner) : kv.Value)));
+                Log($"[device] sent to another app: {intent}{Extras(intent)}");
                 return;
             }
             var attr = type.GetCustomAttribute<ActivityAttribute>();

@@ -18,6 +18,8 @@ namespace Android.Content
         public const string CategoryLauncher = "android.intent.category.LAUNCHER";
         public const string ExtraEmail = "android.intent.extra.EMAIL";
         public const string ExtraSubject = "android.intent.extra.SUBJECT";
+        public const string ActionChooser = "android.intent.action.CHOOSER";
+        public const string ExtraIntent = "android.intent.extra.INTENT";
 
         public Intent() { }
         public Intent(string action) { Action = action; }
@@ -43,6 +45,7 @@ namespace Android.Content
         public Intent PutExtra(string name, string[] value) => Put(name, value);
         public Intent PutExtra(string name, int value) => Put(name, value);
         public Intent PutExtra(string name, bool value) => Put(name, value);
+        public static Intent CreateChooser(Intent target, string title) => new Intent(ActionChooser).Put(ExtraIntent, target);
         public Intent PutParcelableArrayListExtra(string name, System.Collections.IList value) => Put(name, value);
 
         T Read<T>(string name, T def) => Extras == null ? def : Extras.Read(name, def);

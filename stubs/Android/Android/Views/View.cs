@@ -43,6 +43,7 @@ namespace Android.Views
         public void SetBackgroundColor(Android.Graphics.Color color) => Background = new ColorDrawable(color);
         public bool ClipToOutline { get; set; }
         public void SetMinimumHeight(int minHeight) { }
+        public void SetMinimumWidth(int minWidth) { }
         public View FindViewWithTag(Java.Lang.Object tag) => Find(v => Equals(v.Tag, tag));
         public void StartAnimation(Android.Views.Animations.Animation animation) { }
         public void ClearAnimation() { }
