@@ -238,7 +238,7 @@ namespace MiroLia.Mobile.Droid.Activities
                             var orderService = App.Container.Resolve<MiroLia.Moblile.Shared.Services.OrderService>();
                             var order = orderService.GetOrder();
                             order.RemovePhotoPrintsBySize(this.PrintSizeCode, selectableImage.ImageId.ToString());
-                            orderService.SaveOrder(order);
+                            orderService.SaveOrder(order).Wait();
                         }
                     });
 
