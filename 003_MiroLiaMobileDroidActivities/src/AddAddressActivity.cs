@@ -44,46 +44,57 @@ namespace MiroLia.Mobile.Droid.Activities
 
             saveButton.Click += SaveButton_Click;
 
-            // The loading indicator is hidden only inside the UI callback below, so it stays up
-            // until the lookup finishes.
+            // The loading indicator is hidden only inside the UI callbacks below (the form's or
+            // the error's), so it stays up until the lookup finishes or fails.
             var loading = ShowLoading();
             System.Threading.ThreadPool.QueueUserWorkItem(e =>
             {
-                using (var scope = App.Container.BeginLifetimeScope())
+                try
                 {
-                    var customerService = App.Container.Resolve<CustomerService>();
-                    customer = customerService.GetCustomer();
-                    var address = customerService.GetAddress();
-                    // With no saved address, the form is prefilled from the customer profile so
-                    // the user edits rather than retypes.
-                    if (address == null)
+                    using (var scope = App.Container.BeginLifetimeScope())
                     {
-                        address = new Address()
+                        var customerService = App.Container.Resolve<CustomerService>();
+                        customer = customerService.GetCustomer();
+                        var address = customerService.GetAddress();
+                        // With no saved address, the form is prefilled from the customer profile so
+                        // the user edits rather than retypes.
+                        if (address == null)
                         {
-                            Name = customer.Name,
-                            AddressLine1 = customer.AddressLine1,
-                            AddressLine2 = customer.AddressLine2,
-                            CityTown = customer.CityTown,
-                            Country = GetCountryCode() == "GB" ? "United Kingdom" : "Ireland",
-                            Postcode = customer.PostCode,
-                            County = customer.County,
-                            PhoneNumber = customer.PhoneNumber,
-                            CountryCode = customer.CountryCode
-                        };
-                    }
+                            address = new Address()
+                            {
+                                Name = customer.Name,
+                                AddressLine1 = customer.AddressLine1,
+                                AddressLine2 = customer.AddressLine2,
+                                CityTown = customer.CityTown,
+                                Country = GetCountryCode() == "GB" ? "United Kingdom" : "Ireland",
+                                Postcode = customer.PostCode,
+                                County = customer.County,
+                                PhoneNumber = customer.PhoneNumber,
+                                CountryCode = customer.CountryCode
+                            };
+                        }
 
-                    // Values are read on the worker thread but written to the EditTexts only on
-                    // the UI thread.
+                        // Values are read on the worker thread but written to the EditTexts only on
+                        // the UI thread.
+                        RunOnUiThread(() =>
+                        {
+                            HideLoading(loading);
+                            shipToEditTxt.Text = address.Name;
+                            addressLine1EditText.Text = address.AddressLine1;
+                            addressLine2EditText.Text = address.AddressLine2;
+                            cityTownEditText.Text = address.CityTown;
+                            countyEditText.Text = address.County;
+                            postCodeEditText.Text = address.Postcode;
+                            countryEditText.Text = address.Country;
+                        });
+                    }
+                }
+                catch (Exception ex)
+                {
                     RunOnUiThread(() =>
                     {
                         HideLoading(loading);
-                        shipToEditTxt.Text = address.Name;
-                        addressLine1EditText.Text = address.AddressLine1;
-                        addressLine2EditText.Text = address.AddressLine2;
-                        cityTownEditText.Text = address.CityTown;
-                        countyEditText.Text = address.County;
-                        postCodeEditText.Text = address.Postcode;
-                        countryEditText.Text = address.Country;
+                        ShowError("Opps!", ex.Message);
                     });
                 }
             });

@@ -160,66 +160,77 @@ namespace MiroLia.Mobile.Droid.Activities
         private void LoadView()
         {
             var loading = ShowLoading();
-            // Unlike handler, this work has no try/catch, so a failed price or review fetch leaves
-            // the loading indicator showing.
+            // Like handler, this work has a try/catch, so a failed price or review fetch hides the
+            // loading indicator and shows an error.
             ThreadPool.QueueUserWorkItem(async state =>
             {
-                using (var scope = App.Container.BeginLifetimeScope())
+                try
                 {
-                    var canvasService = App.Container.Resolve<CanvasService>();
-                    var referenceDataService = App.Container.Resolve<ReferenceDataService>();
+                    using (var scope = App.Container.BeginLifetimeScope())
+                    {
+                        var canvasService = App.Container.Resolve<CanvasService>();
+                        var referenceDataService = App.Container.Resolve<ReferenceDataService>();
 
-                    var productPrices = await referenceDataService.GetProductPrices(ProductCategory.Canvas, GetCountryCode());
+                        var productPrices = await referenceDataService.GetProductPrices(ProductCategory.Canvas, GetCountryCode());
 
-                    canvasOrderReviewModel = canvasService.GetCanvasOrderReview(orderId, productPrices);
+                        canvasOrderReviewModel = canvasService.GetCanvasOrderReview(orderId, productPrices);
+                    }
+
+                    RunOnUiThread(() =>
+                    {
+                        HideLoading(loading);
+
+                        // Old rows are removed first; otherwise each refresh after a promo code would
+                        // add a second set.
+                        checkoutItemsContainer.RemoveAllViews();
+
+                        var countryCode = GetCountryCode();
+
+                        foreach (var canvasItem in canvasOrderReviewModel.Canvases)
+                        {
+                            var v = LayoutInflater.Inflate(Resource.Layout.lv_cart_item, null);
+
+                            // Example: Quantity 3 gives "    (3)" after the size label.
+                            var quantity = string.Format($"    ({canvasItem.Quantity})");
+
+                            v.FindViewById<TextView>(Resource.Id.itemTextView).Text = Moblile.Shared.Constants.CanvasSizeCode.GetDisplaySize(canvasItem.Size) + quantity;
+                            v.FindViewById<TextView>(Resource.Id.itemValueTextView).Text = canvasItem.Cost.ToCurrencyString(countryCode);
+
+                            checkoutItemsContainer.AddView(v);
+                        }
+
+                        // A discount row appears only when Discount has a value and is shown with a
+                        // leading minus sign.
+                        if (canvasOrderReviewModel.Discount != null)
+                        {
+                            var discountView = LayoutInflater.Inflate(Resource.Layout.lv_cart_item, null);
+
+                            discountView.FindViewById<TextView>(Resource.Id.itemTextView).Text = "Discount";
+                            discountView.FindViewById<TextView>(Resource.Id.itemValueTextView).Text = $"- {canvasOrderReviewModel.Discount.Value.ToCurrencyString(countryCode)}";
+
+                            checkoutItemsContainer.AddView(discountView);
+                        }
+
+                        var shippingView = LayoutInflater.Inflate(Resource.Layout.lv_cart_item, null);
+
+                        shippingView.FindViewById<TextView>(Resource.Id.itemTextView).Text = "Shipping";
+                        shippingView.FindViewById<TextView>(Resource.Id.itemValueTextView).Text = canvasOrderReviewModel.ShippingCost.ToCurrencyString(countryCode);
+
+                        checkoutItemsContainer.AddView(shippingView);
+
+                        // Totalcost comes from the review model and is displayed as given, not summed
+                        // from the rows.
+                        totalTextView.Text = canvasOrderReviewModel.Totalcost.ToCurrencyString(countryCode);
+                    });
                 }
-
-                RunOnUiThread(() =>
+                catch (Exception ex)
                 {
-                    HideLoading(loading);
-
-                    // Old rows are removed first; otherwise each refresh after a promo code would
-                    // add a second set.
-                    checkoutItemsContainer.RemoveAllViews();
-
-                    var countryCode = GetCountryCode();
-
-                    foreach (var canvasItem in canvasOrderReviewModel.Canvases)
+                    RunOnUiThread(() =>
                     {
-                        var v = LayoutInflater.Inflate(Resource.Layout.lv_cart_item, null);
-
-                        // Example: Quantity 3 gives "    (3)" after the size label.
-                        var quantity = string.Format($"    ({canvasItem.Quantity})");
-
-                        v.FindViewById<TextView>(Resource.Id.itemTextView).Text = Moblile.Shared.Constants.CanvasSizeCode.GetDisplaySize(canvasItem.Size) + quantity;
-                        v.FindViewById<TextView>(Resource.Id.itemValueTextView).Text = canvasItem.Cost.ToCurrencyString(countryCode);
-
-                        checkoutItemsContainer.AddView(v);
-                    }
-
-                    // A discount row appears only when Discount has a value and is shown with a
-                    // leading minus sign.
-                    if (canvasOrderReviewModel.Discount != null)
-                    {
-                        var discountView = LayoutInflater.Inflate(Resource.Layout.lv_cart_item, null);
-
-                        discountView.FindViewById<TextView>(Resource.Id.itemTextView).Text = "Discount";
-                        discountView.FindViewById<TextView>(Resource.Id.itemValueTextView).Text = $"- {canvasOrderReviewModel.Discount.Value.ToCurrencyString(countryCode)}";
-
-                        checkoutItemsContainer.AddView(discountView);
-                    }
-
-                    var shippingView = LayoutInflater.Inflate(Resource.Layout.lv_cart_item, null);
-
-                    shippingView.FindViewById<TextView>(Resource.Id.itemTextView).Text = "Shipping";
-                    shippingView.FindViewById<TextView>(Resource.Id.itemValueTextView).Text = canvasOrderReviewModel.ShippingCost.ToCurrencyString(countryCode);
-
-                    checkoutItemsContainer.AddView(shippingView);
-
-                    // Totalcost comes from the review model and is displayed as given, not summed
-                    // from the rows.
-                    totalTextView.Text = canvasOrderReviewModel.Totalcost.ToCurrencyString(countryCode);
-                });
+                        HideLoading(loading);
+                        ShowError("Oops!", ex.Message);
+                    });
+                }
             });
         }
     }

@@ -45,21 +45,32 @@ namespace MiroLia.Mobile.Droid.Activities
 
             ThreadPool.QueueUserWorkItem(async (e) =>
             {
-                using (var scope = App.Container.BeginLifetimeScope())
+                try
                 {
-                    var rdService = App.Container.Resolve<ReferenceDataService>();
-                    // The same country code selects the prices and formats their currency.
-                    var prices = await rdService.GetProductPrices(ProductCategory.Canvas, GetCountryCode());
-
-                    foreach (var price in prices)
+                    using (var scope = App.Container.BeginLifetimeScope())
                     {
-                        PhotoSizeDataItems.Add(new PhotoSizeData($"{price.Name} Canvas Print", $"Price: {price.Price.ToCurrencyString(GetCountryCode())}", price.Size));
-                    }
+                        var rdService = App.Container.Resolve<ReferenceDataService>();
+                        // The same country code selects the prices and formats their currency.
+                        var prices = await rdService.GetProductPrices(ProductCategory.Canvas, GetCountryCode());
 
+                        foreach (var price in prices)
+                        {
+                            PhotoSizeDataItems.Add(new PhotoSizeData($"{price.Name} Canvas Print", $"Price: {price.Price.ToCurrencyString(GetCountryCode())}", price.Size));
+                        }
+
+                        RunOnUiThread(() =>
+                        {
+                            HideLoading(loading);
+                            listView.Adapter = new PhotoSizeSelectionAdapter(this, PhotoSizeDataItems);
+                        });
+                    }
+                }
+                catch (Exception ex)
+                {
                     RunOnUiThread(() =>
                     {
                         HideLoading(loading);
-                        listView.Adapter = new PhotoSizeSelectionAdapter(this, PhotoSizeDataItems);
+                        ShowError("Oops!", ex.Message);
                     });
                 }
             });

@@ -73,48 +73,59 @@ namespace MiroLia.Mobile.Droid.Activities
                 ThreadPool.QueueUserWorkItem(
                     async state =>
                     {
-                        Order order = null;
-
-                        using (var scope = App.Container.BeginLifetimeScope())
+                        try
                         {
-                            var orderService = App.Container.Resolve<OrderService>();
-                            var customerService = App.Container.Resolve<CustomerService>();
-                            var customer = customerService.GetCustomer();
-                            order = orderService.GetOrder();
+                            Order order = null;
 
-                            await orderService.UpdateOrderCosts(customer);
-                            // An order is completed without payment only when its total is exactly
-                            // zero and a coupon is attached. A zero total without a coupon still
-                            // goes to the payment screen.
-                            if(order.GetTotal() == 0M)
-                            { 
-                                if(order.MiroLiaCouponId.HasValue)
-                                { 
-                                    // The order is completed using FsOrderId.Value, which assumes
-                                    // that a coupon-backed free order always has that id set.
-                                    await orderService.SetOrderAsComplete(customer, order.FsOrderId.Value, order.Id);
-                                }
-                            }
-                        }
-
-                        RunOnUiThread(() =>
-                        {
-                            HideLoading(loading);
-                            // The same two conditions are checked again on the UI thread so that
-                            // navigation matches what was done in the background.
-                            if (order.GetTotal() == 0M)
+                            using (var scope = App.Container.BeginLifetimeScope())
                             {
-                                if (order.MiroLiaCouponId.HasValue)
-                                {
-                                    var paymentConfirmedIntent = new Intent(this, typeof(PaymentConfirmedActivity));
-                                    StartActivityForResult(paymentConfirmedIntent, 0);
-                                    return;
+                                var orderService = App.Container.Resolve<OrderService>();
+                                var customerService = App.Container.Resolve<CustomerService>();
+                                var customer = customerService.GetCustomer();
+                                order = orderService.GetOrder();
+
+                                await orderService.UpdateOrderCosts(customer);
+                                // An order is completed without payment only when its total is exactly
+                                // zero and a coupon is attached. A zero total without a coupon still
+                                // goes to the payment screen.
+                                if(order.GetTotal() == 0M)
+                                { 
+                                    if(order.MiroLiaCouponId.HasValue)
+                                    { 
+                                        // The order is completed using FsOrderId.Value, which assumes
+                                        // that a coupon-backed free order always has that id set.
+                                        await orderService.SetOrderAsComplete(customer, order.FsOrderId.Value, order.Id);
+                                    }
                                 }
                             }
 
-                            var intent = new Intent(this, typeof(PaymentActivity));
-                            StartActivityForResult(intent, 0);
-                        });
+                            RunOnUiThread(() =>
+                            {
+                                HideLoading(loading);
+                                // The same two conditions are checked again on the UI thread so that
+                                // navigation matches what was done in the background.
+                                if (order.GetTotal() == 0M)
+                                {
+                                    if (order.MiroLiaCouponId.HasValue)
+                                    {
+                                        var paymentConfirmedIntent = new Intent(this, typeof(PaymentConfirmedActivity));
+                                        StartActivityForResult(paymentConfirmedIntent, 0);
+                                        return;
+                                    }
+                                }
+
+                                var intent = new Intent(this, typeof(PaymentActivity));
+                                StartActivityForResult(intent, 0);
+                            });
+                        }
+                        catch (System.Exception ex)
+                        {
+                            RunOnUiThread(() =>
+                            {
+                                HideLoading(loading);
+                                ShowError("Oops!", ex.Message);
+                            });
+                        }
                     });
         }
 
@@ -124,18 +135,28 @@ namespace MiroLia.Mobile.Droid.Activities
             // has been removed.
             ThreadPool.QueueUserWorkItem(async state =>
             {
-                using (var scope = App.Container.BeginLifetimeScope())
+                try
                 {
-                    var orderService = App.Container.Resolve<OrderService>();
-                    await orderService.RemoveDiscount();
-                }
+                    using (var scope = App.Container.BeginLifetimeScope())
+                    {
+                        var orderService = App.Container.Resolve<OrderService>();
+                        await orderService.RemoveDiscount();
+                    }
 
-                RunOnUiThread(() =>
+                    RunOnUiThread(() =>
+                    {
+                        // The costs are reloaded so that the promo code entry reappears once the order
+                        // no longer carries a discount.
+                        SetOrderCosts();
+                    });
+                }
+                catch (System.Exception ex)
                 {
-                    // The costs are reloaded so that the promo code entry reappears once the order
-                    // no longer carries a discount.
-                    SetOrderCosts();
-                });
+                    RunOnUiThread(() =>
+                    {
+                        ShowError("Promo Code Error", ex.Message);
+                    });
+                }
 
             }
             );

@@ -67,56 +67,67 @@ namespace MiroLia.Mobile.Droid.Activities
             ThreadPool.QueueUserWorkItem(
                 (object state) =>
                 {
-                    using (var scope = App.Container.BeginLifetimeScope())
+                    try
                     {
-                        // The service is resolved from the root container rather than from scope,
-                        // so the lifetime scope opened just above owns nothing that is resolved
-                        // here.
-                        var orderService = App.Container.Resolve<FramedPrintService>();
-                        framedPrintsOrderReviewModel = orderService.GetFramedPrintOrderReview(orderId);
+                        using (var scope = App.Container.BeginLifetimeScope())
+                        {
+                            // The service is resolved from the root container rather than from scope,
+                            // so the lifetime scope opened just above owns nothing that is resolved
+                            // here.
+                            var orderService = App.Container.Resolve<FramedPrintService>();
+                            framedPrintsOrderReviewModel = orderService.GetFramedPrintOrderReview(orderId);
+                        }
+
+                        RunOnUiThread(() =>
+                        {
+                            HideLoading(loading);
+                            // Rows are cleared first because this method runs again after a promo code
+                            // is accepted; without the clear, every row would be appended a second
+                            // time.
+                            checkoutItemsContainer.RemoveAllViews();
+
+
+                            var countryCode = GetCountryCode();
+
+                            foreach (var item in framedPrintsOrderReviewModel.FramedPrints)
+                            {
+                                var _view = LayoutInflater.Inflate(Resource.Layout.checkout_cart_cost_item, null);
+                                // Each row reads as the display size followed by the quantity in
+                                // brackets, for example a size then "    (3)" for three prints.
+                                _view.FindViewById<TextView>(Resource.Id.cost_title_text_view).Text = FramedPrintSizeCode.GetDisplaySize(item.Size) + string.Format("    ({0})", item.Quantity);
+                                _view.FindViewById<TextView>(Resource.Id.cost_price_text_view).Text = item.Cost.ToCurrencyString(countryCode);
+                                checkoutItemsContainer.AddView(_view);
+                            }
+
+                            // A discount row is added only when the model carries a discount. It is
+                            // printed with a leading "- " because the value itself is shown unsigned.
+                            if (framedPrintsOrderReviewModel.Discount.HasValue)
+                            {
+                                var discountView = LayoutInflater.Inflate(Resource.Layout.checkout_cart_cost_item, null);
+                                discountView.FindViewById<TextView>(Resource.Id.cost_title_text_view).Text = "Discount";
+                                discountView.FindViewById<TextView>(Resource.Id.cost_price_text_view).Text = "- " + framedPrintsOrderReviewModel.Discount.Value.ToCurrencyString(countryCode);
+                                checkoutItemsContainer.AddView(discountView);
+                            }
+
+                            var deliveryView = LayoutInflater.Inflate(Resource.Layout.checkout_cart_cost_item, null);
+                            deliveryView.FindViewById<TextView>(Resource.Id.cost_title_text_view).Text = "Shipping";
+                            deliveryView.FindViewById<TextView>(Resource.Id.cost_price_text_view).Text = framedPrintsOrderReviewModel.ShippingCost.ToCurrencyString(countryCode);
+                            checkoutItemsContainer.AddView(deliveryView);
+
+                            // The total comes straight from the model and is not re-summed from the
+                            // rows shown above.
+                            totalTextView.Text = framedPrintsOrderReviewModel.Totalcost.ToCurrencyString(countryCode);
+
+                        });
                     }
-
-                    RunOnUiThread(() =>
+                    catch (System.Exception ex)
                     {
-                        HideLoading(loading);
-                        // Rows are cleared first because this method runs again after a promo code
-                        // is accepted; without the clear, every row would be appended a second
-                        // time.
-                        checkoutItemsContainer.RemoveAllViews();
-
-
-                        var countryCode = GetCountryCode();
-
-                        foreach (var item in framedPrintsOrderReviewModel.FramedPrints)
+                        RunOnUiThread(() =>
                         {
-                            var _view = LayoutInflater.Inflate(Resource.Layout.checkout_cart_cost_item, null);
-                            // Each row reads as the display size followed by the quantity in
-                            // brackets, for example a size then "    (3)" for three prints.
-                            _view.FindViewById<TextView>(Resource.Id.cost_title_text_view).Text = FramedPrintSizeCode.GetDisplaySize(item.Size) + string.Format("    ({0})", item.Quantity);
-                            _view.FindViewById<TextView>(Resource.Id.cost_price_text_view).Text = item.Cost.ToCurrencyString(countryCode);
-                            checkoutItemsContainer.AddView(_view);
-                        }
-
-                        // A discount row is added only when the model carries a discount. It is
-                        // printed with a leading "- " because the value itself is shown unsigned.
-                        if (framedPrintsOrderReviewModel.Discount.HasValue)
-                        {
-                            var discountView = LayoutInflater.Inflate(Resource.Layout.checkout_cart_cost_item, null);
-                            discountView.FindViewById<TextView>(Resource.Id.cost_title_text_view).Text = "Discount";
-                            discountView.FindViewById<TextView>(Resource.Id.cost_price_text_view).Text = "- " + framedPrintsOrderReviewModel.Discount.Value.ToCurrencyString(countryCode);
-                            checkoutItemsContainer.AddView(discountView);
-                        }
-
-                        var deliveryView = LayoutInflater.Inflate(Resource.Layout.checkout_cart_cost_item, null);
-                        deliveryView.FindViewById<TextView>(Resource.Id.cost_title_text_view).Text = "Shipping";
-                        deliveryView.FindViewById<TextView>(Resource.Id.cost_price_text_view).Text = framedPrintsOrderReviewModel.ShippingCost.ToCurrencyString(countryCode);
-                        checkoutItemsContainer.AddView(deliveryView);
-
-                        // The total comes straight from the model and is not re-summed from the
-                        // rows shown above.
-                        totalTextView.Text = framedPrintsOrderReviewModel.Totalcost.ToCurrencyString(countryCode);
-
-                    });
+                            HideLoading(loading);
+                            ShowError("Oops!", ex.Message);
+                        });
+                    }
                 });
         }
 

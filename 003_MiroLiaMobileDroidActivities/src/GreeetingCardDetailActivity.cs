@@ -62,53 +62,64 @@ namespace MiroLia.Mobile.Droid.Activities
 
             ThreadPool.QueueUserWorkItem(async state =>
             {
-                using (var scope = App.Container.BeginLifetimeScope())
+                try
                 {
-                    var referenceDataService = App.Container.Resolve<ReferenceDataService>();
-                    var templates = await referenceDataService.GetGreetingCardTemplates(this.templateCategoryId);
-                    // The detail screen reloads the whole category and picks its template by id,
-                    // so it needs both ids from the intent.
-                    this.template = templates.TemplateListItemViewModels.FirstOrDefault(x => x.TemplateId == this.templateId);
-                    this.prices = await referenceDataService.GetGreetingCardPrices(this.templateId);
-
-                    RunOnUiThread(() => 
+                    using (var scope = App.Container.BeginLifetimeScope())
                     {
-                        // Loading is hidden before the fields are filled, so it is already gone
-                        // even if the lines below throw.
-                        this.HideLoading(loading);
-                        // Throws if no template in the category has the requested id, since
-                        // FirstOrDefault then returns null.
-                        this.titleTextView.Text = this.template.Name;
-                        this.descriptionTextView.Text = this.template.Description;
+                        var referenceDataService = App.Container.Resolve<ReferenceDataService>();
+                        var templates = await referenceDataService.GetGreetingCardTemplates(this.templateCategoryId);
+                        // The detail screen reloads the whole category and picks its template by id,
+                        // so it needs both ids from the intent.
+                        this.template = templates.TemplateListItemViewModels.FirstOrDefault(x => x.TemplateId == this.templateId);
+                        this.prices = await referenceDataService.GetGreetingCardPrices(this.templateId);
 
-                        string name = null;
-                        if (this.greetingCardType == GreetingCardType.BabyCard)
+                        RunOnUiThread(() => 
                         {
-                            name = "BTC_";
-                        }
-                        else
-                        {
-                            name = "WTC_";
-                        }
-                        // Same naming rule as the grid: a card-type prefix plus the template id
-                        // picks the drawable.
-                        this.imageView.SetImageDrawable(GetDrawable(this, name + this.template.TemplateId.ToString()));
+                            // Loading is hidden before the fields are filled, so it is already gone
+                            // even if the lines below throw.
+                            this.HideLoading(loading);
+                            // Throws if no template in the category has the requested id, since
+                            // FirstOrDefault then returns null.
+                            this.titleTextView.Text = this.template.Name;
+                            this.descriptionTextView.Text = this.template.Description;
 
-                        // Clearing first keeps price rows from doubling if this block runs on a
-                        // container that already holds rows.
-                        this.priceContainerView.RemoveAllViews();
+                            string name = null;
+                            if (this.greetingCardType == GreetingCardType.BabyCard)
+                            {
+                                name = "BTC_";
+                            }
+                            else
+                            {
+                                name = "WTC_";
+                            }
+                            // Same naming rule as the grid: a card-type prefix plus the template id
+                            // picks the drawable.
+                            this.imageView.SetImageDrawable(GetDrawable(this, name + this.template.TemplateId.ToString()));
 
-                        // One row per price tier; an empty price list leaves the container empty.
-                        foreach(var price in this.prices)
-                        {
-                            var view = this.LayoutInflater.Inflate(Resource.Layout.greeting_card_price_layout, null);
-                            view.FindViewById<TextView>(Resource.Id.titleTextView).Text = price.Quantity.ToString() + " Cards with Envelopes";
-                            // Each price is formatted with the country code from the base
-                            // activity, the same way the cart formats its prices.
-                            view.FindViewById<TextView>(Resource.Id.priceTextView).Text = price.Price.ToCurrencyString(this.GetCountryCode());
-                            this.priceContainerView.AddView(view);
-                        }
+                            // Clearing first keeps price rows from doubling if this block runs on a
+                            // container that already holds rows.
+                            this.priceContainerView.RemoveAllViews();
+
+                            // One row per price tier; an empty price list leaves the container empty.
+                            foreach(var price in this.prices)
+                            {
+                                var view = this.LayoutInflater.Inflate(Resource.Layout.greeting_card_price_layout, null);
+                                view.FindViewById<TextView>(Resource.Id.titleTextView).Text = price.Quantity.ToString() + " Cards with Envelopes";
+                                // Each price is formatted with the country code from the base
+                                // activity, the same way the cart formats its prices.
+                                view.FindViewById<TextView>(Resource.Id.priceTextView).Text = price.Price.ToCurrencyString(this.GetCountryCode());
+                                this.priceContainerView.AddView(view);
+                            }
                         
+                        });
+                    }
+                }
+                catch (Exception ex)
+                {
+                    RunOnUiThread(() =>
+                    {
+                        this.HideLoading(loading);
+                        this.ShowError("Opps!", ex.Message);
                     });
                 }
             });

@@ -51,23 +51,34 @@ namespace MiroLia.Mobile.Droid.Activities
             // through RunOnUiThread.
             ThreadPool.QueueUserWorkItem(async state =>
             {
-                using (var scope = App.Container.BeginLifetimeScope())
+                try
                 {
-                    var referenceDataService = App.Container.Resolve<ReferenceDataService>();
-                    var greetingCardTemplates = await referenceDataService.GetGreetingCardTemplates(TemplateCategoryId);
+                    using (var scope = App.Container.BeginLifetimeScope())
+                    {
+                        var referenceDataService = App.Container.Resolve<ReferenceDataService>();
+                        var greetingCardTemplates = await referenceDataService.GetGreetingCardTemplates(TemplateCategoryId);
                    
-                    // Kept in a field because GridView_ItemClick maps the tapped position back to
-                    // a template id.
-                    this.greetingCardTemplates = greetingCardTemplates;
+                        // Kept in a field because GridView_ItemClick maps the tapped position back to
+                        // a template id.
+                        this.greetingCardTemplates = greetingCardTemplates;
 
+                        RunOnUiThread(() =>
+                        {
+                            greetingCardImageAdapter = new GreetingCardImageAdapter(this, greetingCardTemplates.TemplateListItemViewModels, greetingCardType);
+                            gridView.Adapter = greetingCardImageAdapter;
+                            // The click handler is attached only after data arrives, so a tap cannot
+                            // index an empty template list.
+                            gridView.ItemClick += GridView_ItemClick;
+                            this.HideLoading(loading);
+                        });
+                    }
+                }
+                catch (Exception ex)
+                {
                     RunOnUiThread(() =>
                     {
-                        greetingCardImageAdapter = new GreetingCardImageAdapter(this, greetingCardTemplates.TemplateListItemViewModels, greetingCardType);
-                        gridView.Adapter = greetingCardImageAdapter;
-                        // The click handler is attached only after data arrives, so a tap cannot
-                        // index an empty template list.
-                        gridView.ItemClick += GridView_ItemClick;
                         this.HideLoading(loading);
+                        this.ShowError("Opps!", ex.Message);
                     });
                 }
             });

@@ -108,17 +108,17 @@ namespace MiroLia.Mobile.Droid.Activities
 
 				using (var scope = App.Container.BeginLifetimeScope())
 				{
-					var orderService = App.Container.Resolve<OrderService>();
-					// The order handed on as orderId (a greeting card has its own) is paid; with none, the cart's order.
-					order = orderId == -1 ? orderService.GetOrder() : App.Container.Resolve<GreetingCardService>().GetGreetingCardOrder(orderId);
-					total = order.GetTotal();
-					currencyCode = order.GetCurrencyCode();
+					try
+					{
+						var orderService = App.Container.Resolve<OrderService>();
+						// The order handed on as orderId (a greeting card has its own) is paid; with none, the cart's order.
+						order = orderId == -1 ? orderService.GetOrder() : App.Container.Resolve<GreetingCardService>().GetGreetingCardOrder(orderId);
+						total = order.GetTotal();
+						currencyCode = order.GetCurrencyCode();
 
-					var customerService = App.Container.Resolve<CustomerService>();
-					customer = customerService.GetCustomer();
+						var customerService = App.Container.Resolve<CustomerService>();
+						customer = customerService.GetCustomer();
 
-                    try
-                    {
                         ChargeRequest chargeRequest = new ChargeRequest
                         {
                             Amount = total,
@@ -203,12 +203,12 @@ namespace MiroLia.Mobile.Droid.Activities
                     }
                     finally
                     {
-                        // Runs on every path, including after a redirect or success, so the button
-                        // is enabled again and the dialog hidden a second time.
+                        // Runs on every path, including after a redirect or success, so the dialog
+                        // is hidden a second time; only the catch enables the button again, so a
+                        // paid or pending order cannot be charged twice.
                         this.RunOnUiThread(() =>
                         {
                             HideLoading(loading);
-                            payNowButton.Enabled = true;
                         });
                     }
 				}

@@ -58,56 +58,67 @@ namespace MiroLia.Mobile.Droid.Activities
             var loading = this.ShowLoading();
             ThreadPool.QueueUserWorkItem(async o =>
             {
-                using (var scope = App.Container.BeginLifetimeScope())
+                try
                 {
-                    var service = App.Container.Resolve<Moblile.Shared.Services.PhotoBlockService>();
-                    var referenceDataService = App.Container.Resolve<Moblile.Shared.Services.ReferenceDataService>();
-                    var countryCode = GetCountryCode();
-                    var photoBlockPrices = await referenceDataService.GetProductPrices(ProductCategory.PhotoBlock, countryCode);
-                    photoBlockOrderReviewModel = await service.GetPhotoBlockOrderReview(orderId, photoBlockPrices);
+                    using (var scope = App.Container.BeginLifetimeScope())
+                    {
+                        var service = App.Container.Resolve<Moblile.Shared.Services.PhotoBlockService>();
+                        var referenceDataService = App.Container.Resolve<Moblile.Shared.Services.ReferenceDataService>();
+                        var countryCode = GetCountryCode();
+                        var photoBlockPrices = await referenceDataService.GetProductPrices(ProductCategory.PhotoBlock, countryCode);
+                        photoBlockOrderReviewModel = await service.GetPhotoBlockOrderReview(orderId, photoBlockPrices);
+                    }
+                    // The work item runs on a thread-pool thread, and Android views may only be
+                    // changed on the UI thread.
+                    RunOnUiThread(() =>
+                    {
+                        HideLoading(loading);
+                        // All rows are cleared first because this runs again after a promo code is
+                        // validated. Without it, each reload would append a second copy of every line.
+                        checkoutItemsContainer.RemoveAllViews();
+                        var countryCode = GetCountryCode();
+                        // There is one row per ordered block entry, with its size, quantity and cost.
+                        // Every row is formatted with the same country code as the totals.
+                        foreach (var photoBlock in photoBlockOrderReviewModel.PhotoBlocks)
+                        {
+                            var itemView = LayoutInflater.Inflate(Resource.Layout.OrderReviewItem, null);
+                            var titleTextView = itemView.FindViewById<TextView>(Resource.Id.orderItemTitle);
+                            var priceTextView = itemView.FindViewById<TextView>(Resource.Id.orderItemPriceTextView);
+                            // For a quantity of 3 this gives the display size followed by four spaces
+                            // and "(3)".
+                            titleTextView.Text = $"{Moblile.Shared.Constants.PhotoBlockSizeCode.GetDisplaySize(photoBlock.Size)}{$"    ({photoBlock.Quantity})"}";
+                            priceTextView.Text = photoBlock.Cost.ToCurrencyString(countryCode);
+                            checkoutItemsContainer.AddView(itemView);
+                        }
+
+                        // The discount row appears only when a discount exists. Its amount is prefixed
+                        // with "- ", so it reads as money taken off.
+                        if (photoBlockOrderReviewModel.Discount.HasValue)
+                        {
+                            var discountItemView = LayoutInflater.Inflate(Resource.Layout.OrderReviewItem, null);
+                            discountItemView.FindViewById<TextView>(Resource.Id.orderItemTitle).Text = $"Discount";
+                            discountItemView.FindViewById<TextView>(Resource.Id.orderItemPriceTextView).Text = $"- {photoBlockOrderReviewModel.Discount.Value.ToCurrencyString(countryCode)}";
+                            checkoutItemsContainer.AddView(discountItemView);
+                        }
+
+                        // The shipping row is always added, after the block rows and the discount. The
+                        // list therefore reads: items, discount, shipping, with the total shown
+                        // separately.
+                        var shippingItemView = LayoutInflater.Inflate(Resource.Layout.OrderReviewItem, null);
+                        shippingItemView.FindViewById<TextView>(Resource.Id.orderItemTitle).Text = "Shipping";
+                        shippingItemView.FindViewById<TextView>(Resource.Id.orderItemPriceTextView).Text = photoBlockOrderReviewModel.ShippingCost.ToCurrencyString(countryCode);
+                        checkoutItemsContainer.AddView(shippingItemView);
+                        totalTextView.Text = photoBlockOrderReviewModel.Totalcost.ToCurrencyString(countryCode);
+                    });
                 }
-                // The work item runs on a thread-pool thread, and Android views may only be
-                // changed on the UI thread.
-                RunOnUiThread(() =>
+                catch (Exception ex)
                 {
-                    HideLoading(loading);
-                    // All rows are cleared first because this runs again after a promo code is
-                    // validated. Without it, each reload would append a second copy of every line.
-                    checkoutItemsContainer.RemoveAllViews();
-                    var countryCode = GetCountryCode();
-                    // There is one row per ordered block entry, with its size, quantity and cost.
-                    // Every row is formatted with the same country code as the totals.
-                    foreach (var photoBlock in photoBlockOrderReviewModel.PhotoBlocks)
+                    RunOnUiThread(() =>
                     {
-                        var itemView = LayoutInflater.Inflate(Resource.Layout.OrderReviewItem, null);
-                        var titleTextView = itemView.FindViewById<TextView>(Resource.Id.orderItemTitle);
-                        var priceTextView = itemView.FindViewById<TextView>(Resource.Id.orderItemPriceTextView);
-                        // For a quantity of 3 this gives the display size followed by four spaces
-                        // and "(3)".
-                        titleTextView.Text = $"{Moblile.Shared.Constants.PhotoBlockSizeCode.GetDisplaySize(photoBlock.Size)}{$"    ({photoBlock.Quantity})"}";
-                        priceTextView.Text = photoBlock.Cost.ToCurrencyString(countryCode);
-                        checkoutItemsContainer.AddView(itemView);
-                    }
-
-                    // The discount row appears only when a discount exists. Its amount is prefixed
-                    // with "- ", so it reads as money taken off.
-                    if (photoBlockOrderReviewModel.Discount.HasValue)
-                    {
-                        var discountItemView = LayoutInflater.Inflate(Resource.Layout.OrderReviewItem, null);
-                        discountItemView.FindViewById<TextView>(Resource.Id.orderItemTitle).Text = $"Discount";
-                        discountItemView.FindViewById<TextView>(Resource.Id.orderItemPriceTextView).Text = $"- {photoBlockOrderReviewModel.Discount.Value.ToCurrencyString(countryCode)}";
-                        checkoutItemsContainer.AddView(discountItemView);
-                    }
-
-                    // The shipping row is always added, after the block rows and the discount. The
-                    // list therefore reads: items, discount, shipping, with the total shown
-                    // separately.
-                    var shippingItemView = LayoutInflater.Inflate(Resource.Layout.OrderReviewItem, null);
-                    shippingItemView.FindViewById<TextView>(Resource.Id.orderItemTitle).Text = "Shipping";
-                    shippingItemView.FindViewById<TextView>(Resource.Id.orderItemPriceTextView).Text = photoBlockOrderReviewModel.ShippingCost.ToCurrencyString(countryCode);
-                    checkoutItemsContainer.AddView(shippingItemView);
-                    totalTextView.Text = photoBlockOrderReviewModel.Totalcost.ToCurrencyString(countryCode);
-                });
+                        HideLoading(loading);
+                        ShowError("Oops!", ex.Message);
+                    });
+                }
             });
         }
 

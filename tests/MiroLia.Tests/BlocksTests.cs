@@ -59,6 +59,12 @@ public class BlocksTests
         var review = app.Run("dialog OK", "tap imageButton", "item imagePickerList 1", "tap btn_crop", "tap continueButton");
         Assert.Contains("+ Add More Canvases", review);
         Assert.Contains("\"Canvases  (1)\"", app.Run("tap continueButton"));
+
+        // With the shop's server down, the canvas sizes show an error.
+        app.Api.StopAsync().Wait();
+        var sizes = app.Run("tap addProductsButton", "item listView 2", "tap btnContinue");
+        Assert.Contains("--- dialog: Oops! ---", sizes);
+        Assert.DoesNotContain("--- dialog ---", sizes);
     }
 
     [Fact]

@@ -38,6 +38,11 @@ public class FramesTests
         var order = MiroLia.Mobile.Droid.App.Container.Resolve<OrderService>().GetOrder();
         Assert.Equal(new[] { "8x10white", "8x10black" }, order.FramedPrints.Select(f => f.Size));
         Assert.All(order.FramedPrints, f => Assert.True(File.Exists(f.LocalFilePath)));
+
+        // Signed out from a deep-linked Home meanwhile: the cart's frames row opens a review of no order, which shows an error.
+        var error = app.Run("back", "start HomeActivity data=mirolia://open", "menu signOutNavigation", "dialog OK", "back", "item listView 0");
+        Assert.Contains("--- dialog: Oops! ---", error);
+        Assert.DoesNotContain("--- dialog ---", error);
     }
 
     [Fact]
@@ -55,6 +60,15 @@ public class FramesTests
         Assert.Contains("itemTextView: \"Discount\"\n  TextView itemValueTextView: \"- €10.00\"", canvas);
         Assert.Equal(10m, MiroLia.Mobile.Droid.App.Container.Resolve<OrderService>().GetOrder().Discount);
         Assert.Contains("[PhotoBlockUploadActivity]", app.Run("tap continueButton"));
+
+        // With the shop's server down, both reviews show an error.
+        app.Api.StopAsync().Wait();
+        blocks = app.Run("back", "back", "item listView 0");
+        Assert.Contains("--- dialog: Oops! ---", blocks);
+        Assert.DoesNotContain("--- dialog ---", blocks);
+        canvas = app.Run("dialog OK", "back", "item listView 1");
+        Assert.Contains("--- dialog: Oops! ---", canvas);
+        Assert.DoesNotContain("--- dialog ---", canvas);
     }
 
     [Fact]
@@ -72,6 +86,14 @@ public class FramesTests
         Assert.Contains("[PaymentActivity]", app.Run("tap ContinueButton"));
         var placed = app.State.Orders.Last();
         Assert.Equal((1, 4.59m), (placed.CouponId, placed.Discount));
+
+        // Back on Check Out with a promo code and the shop's server down: Remove and Pay Now show errors.
+        app.Run("back", "back", "back", "tap promoCodeButton", "type dialog SAVE20", "dialog VALIDATE");
+        app.Api.StopAsync().Wait();
+        Assert.Contains("--- dialog: Promo Code Error ---", app.Run("tap removeDiscountButton"));
+        review = app.Run("dialog OK", "tap payNowButton");
+        Assert.Contains("--- dialog: Oops! ---", review);
+        Assert.DoesNotContain("--- dialog ---", review);
     }
 
     [Fact]

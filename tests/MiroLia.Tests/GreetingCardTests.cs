@@ -84,5 +84,15 @@ public class GreetingCardTests
         app.Image("Camera/a.jpg", 1800, 1200).Run("back", "back", "back", "back", "item listView 0", "item listView 0", "item listView 0", "item gridview 0", "tap btn_crop", "tap btn_continue");
         Assert.Contains("titleTextView: \"Prints\"", app.Run("tap btn_continue"));
         Assert.Null(MiroLia.Mobile.Droid.App.Container.Resolve<OrderService>().GetOrder().GreeetingCard);
+
+        // With the shop's server down, a template's details and then the template list show an error.
+        app.Run("start GreetingCardTemplateListActivity TemplateCategoryId=2 greetingCardType=WeddingCard");
+        app.Api.StopAsync().Wait();
+        var error = app.Run("item gridView1 1");
+        Assert.Contains("--- dialog: Opps! ---", error);
+        Assert.DoesNotContain("--- dialog ---", error);
+        error = app.Run("dialog OK", "start GreetingCardTemplateListActivity TemplateCategoryId=2 greetingCardType=WeddingCard");
+        Assert.Contains("--- dialog: Opps! ---", error);
+        Assert.DoesNotContain("--- dialog ---", error);
     }
 }

@@ -67,6 +67,13 @@ public class PaymentTests
         Assert.Contains("[PaymentActivity]", app.Run("tap payNowButton"));
         var order = Assert.Single(app.State.Orders);
         Assert.Equal((0.35m, 2.50m, 0.35m, 2), (order.ProductCosts, order.ShippingCosts, order.Discount, order.CouponId));
+
+        // Signed out from a deep-linked Home meanwhile: back on Payment, paying shows an error and the button works again.
+        app.Run("start HomeActivity data=mirolia://open", "menu signOutNavigation", "dialog OK", "back");
+        screen = Pay(app);
+        Assert.Contains("--- dialog: Payment Error ---", screen);
+        Assert.DoesNotContain("--- dialog ---", screen);
+        Assert.DoesNotContain("(disabled)", screen);
     }
 
     [Fact]
@@ -112,6 +119,9 @@ public class PaymentTests
         Assert.Equal(OrderStatus.Pending, order.OrderStatus);
 
         app.Run("dialog OK");
+        // Back past the first authentication page: its payment screen keeps the button off; Check Out opens a new one.
+        Assert.Contains("Button payNowButton: \"Pay Now\" (disabled)", app.Run("back", "back"));
+        app.Run("back", "tap payNowButton");
         Assert.Contains("[PaymentAuthenticationActivity]", Pay(app));
         ShopApi.SetIntentPaid("pi_test_2");
         Assert.Contains("[PaymentConfirmedActivity]", app.Run($"open {app.Endpoint}/result-payment?payment_intent=pi_test_2"));
