@@ -66,6 +66,12 @@ public class BlocksTests
         Assert.True(new FileInfo(canvas.LocalFilePath).Length >= 1000 * 1024);
         Assert.Contains("+ Add More Canvases", review);
         Assert.Contains("\"Canvases  (1)\"", app.Run($"tap {Row} 0 orderitem_decrqty", "tap continueButton"));
+
+        // With the shop's server down, the canvas sizes show an error.
+        app.Api.StopAsync().Wait();
+        var sizes = app.Run("tap addProductsButton", "item listView 2", "tap btnContinue");
+        Assert.Contains("--- dialog: Oops! ---", sizes);
+        Assert.DoesNotContain("--- dialog ---", sizes);
     }
 
     [Fact]
