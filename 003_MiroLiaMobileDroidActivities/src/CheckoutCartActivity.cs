@@ -270,38 +270,49 @@ namespace MiroLia.Mobile.Droid.Activities
             ThreadPool.QueueUserWorkItem(
                 async state =>
                 {
-                    using (var scope = App.Container.BeginLifetimeScope())
+                    try
                     {
-                        var orderService = App.Container.Resolve<OrderService>();
-                        cartCheckoutViewModel = await orderService.GetCartCheckoutViewModel();
+                        using (var scope = App.Container.BeginLifetimeScope())
+                        {
+                            var orderService = App.Container.Resolve<OrderService>();
+                            cartCheckoutViewModel = await orderService.GetCartCheckoutViewModel();
+                        }
+
+                        RunOnUiThread(() =>
+                        {
+                            HideLoading(loading);
+
+                            var countryCode = GetCountryCode();
+
+                            productCostsTextView.Text = cartCheckoutViewModel.ProductCosts.ToCurrencyString(countryCode);
+                            deliveryCostsTextView.Text = cartCheckoutViewModel.DeliveryCosts.ToCurrencyString(countryCode);
+                            totalTextView.Text = cartCheckoutViewModel.TotalCosts.ToCurrencyString(countryCode);
+
+                            if (cartCheckoutViewModel.DiscountCosts.HasValue)
+                            {
+                                // The discount is shown negated, so a discount of 5 appears as the
+                                // currency string for -5.
+                                discountTextView.Text = (cartCheckoutViewModel.DiscountCosts.Value * -1).ToCurrencyString(countryCode);
+                                // While a discount is applied, promo code entry is hidden, so at most
+                                // one code can be applied at a time through this screen.
+                                promoCodeLayout.Visibility = ViewStates.Gone;
+                                discountLayout.Visibility = ViewStates.Visible;
+                            }
+                            else
+                            {
+                                promoCodeLayout.Visibility = ViewStates.Visible;
+                                discountLayout.Visibility = ViewStates.Gone;
+                            }
+                        });
                     }
-
-                    RunOnUiThread(() =>
+                    catch (System.Exception ex)
                     {
-                        HideLoading(loading);
-
-                        var countryCode = GetCountryCode();
-
-                        productCostsTextView.Text = cartCheckoutViewModel.ProductCosts.ToCurrencyString(countryCode);
-                        deliveryCostsTextView.Text = cartCheckoutViewModel.DeliveryCosts.ToCurrencyString(countryCode);
-                        totalTextView.Text = cartCheckoutViewModel.TotalCosts.ToCurrencyString(countryCode);
-
-                        if (cartCheckoutViewModel.DiscountCosts.HasValue)
+                        RunOnUiThread(() =>
                         {
-                            // The discount is shown negated, so a discount of 5 appears as the
-                            // currency string for -5.
-                            discountTextView.Text = (cartCheckoutViewModel.DiscountCosts.Value * -1).ToCurrencyString(countryCode);
-                            // While a discount is applied, promo code entry is hidden, so at most
-                            // one code can be applied at a time through this screen.
-                            promoCodeLayout.Visibility = ViewStates.Gone;
-                            discountLayout.Visibility = ViewStates.Visible;
-                        }
-                        else
-                        {
-                            promoCodeLayout.Visibility = ViewStates.Visible;
-                            discountLayout.Visibility = ViewStates.Gone;
-                        }
-                    });
+                            HideLoading(loading);
+                            ShowError("Oops!", ex.Message);
+                        });
+                    }
                 });
         }
     }

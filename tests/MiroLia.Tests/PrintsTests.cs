@@ -77,6 +77,13 @@ public class PrintsTests
         var checkOut = app.Run("tap checkoutButton", "type loginEmailTextInputEditText mary@example.com", "type loginPasswordTextInputEditText Secret123", "tap signInButton", "tap save_button");
         Assert.Contains("totalText: \"€3.00\"", checkOut);
         Assert.Equal((0.50m, 2.50m), (app.State.Orders.Single().ProductCosts, app.State.Orders.Single().ShippingCosts));
+
+        // With the shop's server down, removing a promo code cannot fetch the costs again and shows an error.
+        app.Run("tap promoCodeButton", "type dialog SAVE20", "dialog VALIDATE");
+        app.Api.StopAsync().Wait();
+        var offline = app.Run("tap removeDiscountButton");
+        Assert.Contains("--- dialog: Oops! ---", offline);
+        Assert.DoesNotContain("--- dialog ---", offline);
     }
 
     [Fact]
