@@ -267,7 +267,7 @@ namespace MiroLia.Mobile.Droid.Activities
 
                 if (this.productCategory == ProductCategory.PhotoBlock)
                 {
-                    photosUploadedCount = order.GetPhoBlocksAlreadyUploadedCount();
+                    photosUploadedCount = order.GetPhotoBlocksAlreadyUploadedCount();
                 }
                 else if (this.productCategory == ProductCategory.Canvas)
                 {

@@ -99,8 +99,8 @@ namespace MiroLia.Moblile.Shared.Entities
             {
                 // The old entry is removed and the new object added, so its position moves to the
                 // end of the group.
-                var selectedPhoto1 = PhotoPrints.First(x => x.PrintSize == size).SelectedPhotos.First(x => x.Identifier == selectedPhoto.Identifier);
-                PhotoPrints.First(x =>x.PrintSize == size).SelectedPhotos.Remove(selectedPhoto1);
+                var existingPhoto = PhotoPrints.First(x => x.PrintSize == size).SelectedPhotos.First(x => x.Identifier == selectedPhoto.Identifier);
+                PhotoPrints.First(x =>x.PrintSize == size).SelectedPhotos.Remove(existingPhoto);
             }
 
             PhotoPrints.First(x =>x.PrintSize == size).SelectedPhotos.Add(selectedPhoto);
@@ -219,8 +219,7 @@ namespace MiroLia.Moblile.Shared.Entities
                 foreach (var selectedPhoto in photoPrint.SelectedPhotos)
                 {
                     // create photo only once but populate sizes with all its dimentions
-                    SelectedPhotosViewModel.SelectedPhotoViewModel photo = null;
-                    photo = viewModel.SelectedPhotos.FirstOrDefault(x => x.Identifier == selectedPhoto.Identifier);
+                    var photo = viewModel.SelectedPhotos.FirstOrDefault(x => x.Identifier == selectedPhoto.Identifier);
                     if (photo == null)
                     {
                         photo = new SelectedPhotosViewModel.SelectedPhotoViewModel();
@@ -250,8 +249,7 @@ namespace MiroLia.Moblile.Shared.Entities
 
             foreach (var photoBlock in PhotoBlocks)
             {
-                SelectedSinglePhotoProductsViewModel.SelectedSinglePhotoProductViewModel photo = null;
-                photo = viewModel.SelectedPhotoBlocks.FirstOrDefault(x => x.Identifier == photoBlock.Id.ToString());
+                var photo = viewModel.SelectedPhotoBlocks.FirstOrDefault(x => x.Identifier == photoBlock.Id.ToString());
                 if (photo == null)
                 {
                     photo = new SelectedSinglePhotoProductsViewModel.SelectedSinglePhotoProductViewModel();
@@ -276,8 +274,7 @@ namespace MiroLia.Moblile.Shared.Entities
 
             foreach (var canvas in Canvases)
             {
-                SelectedSinglePhotoProductsViewModel.SelectedSinglePhotoProductViewModel photo = null;
-                photo = viewModel.SelectedPhotoBlocks.FirstOrDefault(x => x.Identifier == canvas.Id.ToString());
+                var photo = viewModel.SelectedPhotoBlocks.FirstOrDefault(x => x.Identifier == canvas.Id.ToString());
                 if (photo == null)
                 {
                     photo = new SelectedSinglePhotoProductsViewModel.SelectedSinglePhotoProductViewModel();
@@ -300,8 +297,7 @@ namespace MiroLia.Moblile.Shared.Entities
 
             foreach (var framedPrint in FramedPrints)
             {
-                SelectedSinglePhotoProductsViewModel.SelectedSinglePhotoProductViewModel photo = null;
-                photo = viewModel.SelectedPhotoBlocks.FirstOrDefault(x => x.Identifier == framedPrint.Id.ToString());
+                var photo = viewModel.SelectedPhotoBlocks.FirstOrDefault(x => x.Identifier == framedPrint.Id.ToString());
                 if (photo == null)
                 {
                     photo = new SelectedSinglePhotoProductsViewModel.SelectedSinglePhotoProductViewModel();
@@ -340,10 +336,10 @@ namespace MiroLia.Moblile.Shared.Entities
 
         public void RemoveFramedPrintByIdentifier(string id)
         {
-	        var photoBlock = FramedPrints.FirstOrDefault(x => x.Id == Guid.Parse(id));
-	        if (photoBlock != null)
+	        var framedPrint = FramedPrints.FirstOrDefault(x => x.Id == Guid.Parse(id));
+	        if (framedPrint != null)
 	        {
-		        FramedPrints.Remove(photoBlock);
+		        FramedPrints.Remove(framedPrint);
 	        }
         }
 
@@ -357,12 +353,12 @@ namespace MiroLia.Moblile.Shared.Entities
 		        .SelectMany(x => x.SelectedPhotos)
 		        .Where(y => y.FsPhotoId.HasValue)
 		        .Count() + 
-		        GetPhoBlocksAlreadyUploadedCount() + 
+		        GetPhotoBlocksAlreadyUploadedCount() + 
 		        GetCanvasesAlreadyUploadedCount() + 
 		        GetFramedPrintsAlreadyUploadedCount();
         }
 
-        public int GetPhoBlocksAlreadyUploadedCount()
+        public int GetPhotoBlocksAlreadyUploadedCount()
         {
 	        return PhotoBlocks
 		        .Count(x => x.FsPhotoId.HasValue);

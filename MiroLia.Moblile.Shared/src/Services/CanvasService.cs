@@ -69,18 +69,18 @@ namespace MiroLia.Moblile.Shared.Services
             }
         }
 
-        public CanvasOrderReviewModel GetCanvasOrderReview(int orderId, IList<ProductPriceViewModel> photoBlockPriceViewModels)
+        public CanvasOrderReviewModel GetCanvasOrderReview(int orderId, IList<ProductPriceViewModel> canvasPriceViewModels)
         {
             var order = this.GetOrder();
 
-            var result = this.BuildCanvasOrderReviewModel(order, photoBlockPriceViewModels);
+            var result = this.BuildCanvasOrderReviewModel(order, canvasPriceViewModels);
 
             // Stored postage is kept once it is set, so a coupon's free shipping (postage 0) is
             // not replaced by the list shipping price.
             if (order.Postage == null)
             {
-                order.Postage = photoBlockPriceViewModels.First().ShippingPrice;
-                result.ShippingCost = photoBlockPriceViewModels.First().ShippingPrice;
+                order.Postage = canvasPriceViewModels.First().ShippingPrice;
+                result.ShippingCost = canvasPriceViewModels.First().ShippingPrice;
             }
             else
             {
@@ -118,11 +118,11 @@ namespace MiroLia.Moblile.Shared.Services
                 {
                     result.Canvases.Add(new CanvasOrderReviewModel.CanvasItem
                                             {
-                                                Size = @group.Size,
-                                                Quantity = @group.Quantity,
-                                                Cost = priceViewModels.First(x => x.Size == @group.Size).Price * @group.Quantity,
+                                                Size = group.Size,
+                                                Quantity = group.Quantity,
+                                                Cost = priceViewModels.First(x => x.Size == group.Size).Price * group.Quantity,
                                                 ProductId = -1,
-                                                Name = @group.Size
+                                                Name = group.Size
                                             });
                 }
             }
@@ -183,7 +183,7 @@ namespace MiroLia.Moblile.Shared.Services
             try
             {
                 var order = this.GetOrder();
-                var photoBlocks = new OrderCanvasDto
+                var orderCanvasDto = new OrderCanvasDto
                                       {
                                           ShipToName = address.Name,
                                           CustomerId = customer.CustomerId,
@@ -205,7 +205,7 @@ namespace MiroLia.Moblile.Shared.Services
                 foreach (var canvas in order.Canvases)
                 {
                     // Every canvas needs an FsPhotoId before submitting; a null one throws here.
-                    photoBlocks.CanvasDtos.Add(new CanvasDto()
+                    orderCanvasDto.CanvasDtos.Add(new CanvasDto()
                                                               {
                                                                   PhotoId = canvas.FsPhotoId.Value,
                                                                   Quantity = canvas.Quantity,
@@ -213,7 +213,7 @@ namespace MiroLia.Moblile.Shared.Services
                                                               });
                 }
 
-                var orderResponse = await this.apiClientBase.Post<OrderCanvasDto, int>("OrderCanvas", photoBlocks, customer);
+                var orderResponse = await this.apiClientBase.Post<OrderCanvasDto, int>("OrderCanvas", orderCanvasDto, customer);
                 // The order id returned by the server is stored locally with the order.
                 order.FsOrderId = orderResponse;
 

@@ -24,20 +24,20 @@ namespace MiroLia.Moblile.Shared.Services
 
         public async Task<int> UploadPhoto(byte[] bytes, Customer customer)
         {
-            var r = await apiClientBase.UploadPhoto(string.Format("picture/{0}", customer.CustomerId), bytes, customer);
+            var photoId = await apiClientBase.UploadPhoto(string.Format("picture/{0}", customer.CustomerId), bytes, customer);
             // The server returns the new photo id as text. int.Parse throws FormatException if the
             // reply is not a whole number.
-            return int.Parse(r);
+            return int.Parse(photoId);
             
         }
 
         public void AssignBabyDetailsToCard(TemplatePage templatePage, GreetingCardPageViewModel model, int orderId)
         {
 			// Works on the card's own order, read through GetGreetingCardOrder.
-			var b = this.GetGreetingCardOrder(orderId).GreeetingCard.BabyDetails;
+			var babyDetails = this.GetGreetingCardOrder(orderId).GreeetingCard.BabyDetails;
 
 
-            if (b == null)
+            if (babyDetails == null)
             {
                 throw new ApplicationException("Baby Details is null");
             }
@@ -46,16 +46,16 @@ namespace MiroLia.Moblile.Shared.Services
             // Error starts as null. Each missing field appends its own line, so the user sees
             // every problem in one exception rather than only the first.
             string error = null;
-			if (string.IsNullOrEmpty(b.BabyName)) {
+			if (string.IsNullOrEmpty(babyDetails.BabyName)) {
 				error = "Your baby's name is required\n";
 			}
-			if (!b.BabyBirthDate.HasValue) {
+			if (!babyDetails.BabyBirthDate.HasValue) {
 				error += "Your baby's birth date is required\n";
 			}
-			if (!b.BabyBirthTime.HasValue) {
+			if (!babyDetails.BabyBirthTime.HasValue) {
 				error += "Your baby's birth time is required\n";
 			}
-			if (string.IsNullOrEmpty(b.BabyWeight)) {
+			if (string.IsNullOrEmpty(babyDetails.BabyWeight)) {
 				error += "Your baby's weight is required";
 			}
 
@@ -66,30 +66,30 @@ namespace MiroLia.Moblile.Shared.Services
 
 			// Every template text gets an entry, even when its code matches no baby field.
 			// Unmatched codes keep a null Text.
-			foreach (var tpt in templatePage.TemplatePageTexts)
+			foreach (var templatePageText in templatePage.TemplatePageTexts)
 			{
-				var tptgc = new GreetingCardPageTextViewModel
+				var pageText = new GreetingCardPageTextViewModel
 				{
-					TemplatePageTextId = tpt.TemplatePageTextId
+					TemplatePageTextId = templatePageText.TemplatePageTextId
 				};
-				if (tpt.TemplatePageTextCode == "BabyName")
+				if (templatePageText.TemplatePageTextCode == "BabyName")
 				{
-					tptgc.Text = b.BabyNameDisplay;
+					pageText.Text = babyDetails.BabyNameDisplay;
 				}
-				else if (tpt.TemplatePageTextCode == "BabyBirthDate")
+				else if (templatePageText.TemplatePageTextCode == "BabyBirthDate")
 				{
-					tptgc.Text = b.BabyBirthDateDisplay;
+					pageText.Text = babyDetails.BabyBirthDateDisplay;
 				}
-				else if (tpt.TemplatePageTextCode == "BabyBirthTime")
+				else if (templatePageText.TemplatePageTextCode == "BabyBirthTime")
 				{
-					tptgc.Text = b.BabyBirthTimeDisplay;
+					pageText.Text = babyDetails.BabyBirthTimeDisplay;
 				}
-				else if (tpt.TemplatePageTextCode == "BabyWeight")
+				else if (templatePageText.TemplatePageTextCode == "BabyWeight")
 				{
-					tptgc.Text = b.BabyWeightDisplay;
+					pageText.Text = babyDetails.BabyWeightDisplay;
 				}
 
-				model.GreetingCardPageTexts.Add(tptgc);
+				model.GreetingCardPageTexts.Add(pageText);
 			}
         }
 
@@ -129,23 +129,23 @@ namespace MiroLia.Moblile.Shared.Services
         {
 			// Details come from the stored order, not from a parameter, so AddWeddingDetails must
 			// have saved them first.
-			var wd = this.GetGreetingCardOrder(orderId).GreeetingCard.WeddingDetails;
+			var weddingDetails = this.GetGreetingCardOrder(orderId).GreeetingCard.WeddingDetails;
 
-            if (wd == null)
+            if (weddingDetails == null)
             {
                 throw new ApplicationException("Wedding Details is null");
             }
 
             string error = null;
-			if (string.IsNullOrEmpty(wd.HerName))
+			if (string.IsNullOrEmpty(weddingDetails.HerName))
 			{
 				error = "1st partner's name is required\n";
 			}
-			if (string.IsNullOrEmpty(wd.HisName))
+			if (string.IsNullOrEmpty(weddingDetails.HisName))
 			{
 				error += "2nd partner's name is required\n";
 			}
-			if (!wd.DateMarried.HasValue)
+			if (!weddingDetails.DateMarried.HasValue)
 			{
 				error += "Marriage date is required\n";
 			}
@@ -161,36 +161,36 @@ namespace MiroLia.Moblile.Shared.Services
 			var isNames = templatePage.TemplatePageTexts.Any(x => x.TemplatePageTextCode == "WeddingNameHerANdHis");
 
 
-			foreach (var tpt in templatePage.TemplatePageTexts)
+			foreach (var templatePageText in templatePage.TemplatePageTexts)
 			{
-				var tptgc = new GreetingCardPageTextViewModel
+				var pageText = new GreetingCardPageTextViewModel
 				{
-					TemplatePageTextId = tpt.TemplatePageTextId
+					TemplatePageTextId = templatePageText.TemplatePageTextId
 				};
-				if (isNames && tpt.TemplatePageTextCode == "WeddingNameHerANdHis")
+				if (isNames && templatePageText.TemplatePageTextCode == "WeddingNameHerANdHis")
 				{
-					tptgc.Text = wd.HerName + " & " + wd.HisName;
+					pageText.Text = weddingDetails.HerName + " & " + weddingDetails.HisName;
 				}
-				else if (!isNames && tpt.TemplatePageTextCode == "WeddingNameHer")
+				else if (!isNames && templatePageText.TemplatePageTextCode == "WeddingNameHer")
 				{
-					tptgc.Text = wd.HerName;
+					pageText.Text = weddingDetails.HerName;
 				}
-				else if (!isNames && tpt.TemplatePageTextCode == "WeddingNameHis")
+				else if (!isNames && templatePageText.TemplatePageTextCode == "WeddingNameHis")
 				{
-					tptgc.Text = wd.HisName;
+					pageText.Text = weddingDetails.HisName;
 				}
-				else if (tpt.TemplatePageTextCode == "WeddingDate")
+				else if (templatePageText.TemplatePageTextCode == "WeddingDate")
 				{
-					tptgc.Text = wd.DateMarriedDisplay;
+					pageText.Text = weddingDetails.DateMarriedDisplay;
 				}
-				else if (tpt.TemplatePageTextCode == "StaticText")
+				else if (templatePageText.TemplatePageTextCode == "StaticText")
 				{
 					// Static slots take the template's own placeholder text unchanged.
-					tptgc.Text = tpt.PlaceholderText;
+					pageText.Text = templatePageText.PlaceholderText;
 				}
 
 
-				model.GreetingCardPageTexts.Add(tptgc);
+				model.GreetingCardPageTexts.Add(pageText);
 			}
         }
 

@@ -21,21 +21,18 @@ namespace MiroLia.Moblile.Shared.Services
         protected readonly ISettings settings;
         protected readonly ReferenceDataService referenceDataService;
 
-        private string _stripeApiKey;
-
         public string StripeApiKey
         {
             get
             {
                 if (settings.ReleaseMode)
                 {
-                    _stripeApiKey = "STRIPE_LIVE_SECRET_KEY_PLACEHOLDER";
+                    return "STRIPE_LIVE_SECRET_KEY_PLACEHOLDER";
                 }
                 else
                 {
-                    _stripeApiKey = "STRIPE_TEST_SECRET_KEY_PLACEHOLDER";
+                    return "STRIPE_TEST_SECRET_KEY_PLACEHOLDER";
                 }
-                return _stripeApiKey;
             }
         }
 
@@ -103,8 +100,6 @@ namespace MiroLia.Moblile.Shared.Services
                 var orderCollection = db.GetCollection<Order>("orders");
 
                orderCollection.Delete(orderId);
-
-                var order = orderCollection.FindAll().FirstOrDefault();
             }
         }
 
@@ -227,7 +222,7 @@ namespace MiroLia.Moblile.Shared.Services
         {
             var order = GetOrder();
 
-            var dto = new MultiProductCouponRequestDto { Code = promoCode }; ;
+            var dto = new MultiProductCouponRequestDto { Code = promoCode };
 
             var response = await this.apiClientBase.Post<MultiProductCouponRequestDto, MultiProductCouponResponeDto>($"OrderMultiProduct/{order.FsOrderId}/validate-coupon", dto, null);
 
@@ -264,7 +259,7 @@ namespace MiroLia.Moblile.Shared.Services
 
         public async Task SubmitPayment(ChargeRequest request, Customer customer, int fsOrderId, int orderId)
         {
-            var result = await this.apiClientBase.Post<ChargeRequest, string>("StripePayments", request, customer);
+            await this.apiClientBase.Post<ChargeRequest, string>("StripePayments", request, customer);
             
             await this.SetOrderAsComplete(customer, fsOrderId, orderId);
 
@@ -597,7 +592,7 @@ namespace MiroLia.Moblile.Shared.Services
             {
                 var priceViewModels = await this.referenceDataService.GetProductPrices(ProductCategory.FramedPrint, countryCode);
 
-                var framedPrintsCost = (decimal)order.FramedPrints.Sum(x => x.Quantity) * priceViewModels.First().Price;
+                var framedPrintsCost = order.FramedPrints.Sum(x => x.Quantity) * priceViewModels.First().Price;
 
                 totalCost += framedPrintsCost;
             }
@@ -647,7 +642,7 @@ namespace MiroLia.Moblile.Shared.Services
                     {
                         Size = group.Size,
                         Quantity = group.Quantity,
-                        Cost = photoBlockPriceViewModels.First(x => x.Size == group.Size).Price * (decimal)group.Quantity,
+                        Cost = photoBlockPriceViewModels.First(x => x.Size == group.Size).Price * group.Quantity,
                         ProductId = -1,
                         Name = group.Size
                     });
@@ -680,7 +675,7 @@ namespace MiroLia.Moblile.Shared.Services
                     {
                         Size = group.Size,
                         Quantity = group.Quantity,
-                        Cost = priceViewModels.First(x => x.Size == group.Size).Price * (decimal)group.Quantity,
+                        Cost = priceViewModels.First(x => x.Size == group.Size).Price * group.Quantity,
                         ProductId = -1,
                         Name = group.Size
                     });

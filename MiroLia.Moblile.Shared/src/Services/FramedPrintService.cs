@@ -143,15 +143,15 @@ namespace MiroLia.Moblile.Shared.Services
 
             using (LiteDatabase db = new LiteDatabase(settings.LocalDatabasePath))
             {
-                foreach (var i in framedPrintsGroupedbySize)
+                foreach (var group in framedPrintsGroupedbySize)
                 {
                     reviewModel.FramedPrints.Add(new FramedPrintOrderReviewModel.FramedPrintItem
                     {
-                        Size = i.Size,
-                        Quantity = i.Quantity,
-                        Cost = 22.95m * i.Quantity,
+                        Size = group.Size,
+                        Quantity = group.Quantity,
+                        Cost = 22.95m * group.Quantity,
                         ProductId = -1,
-                        Name = i.Size
+                        Name = group.Size
                     });
                 }
             }

@@ -140,7 +140,7 @@ namespace MiroLia.Moblile.Shared.Services
             try
             {
                 var order = GetOrder();
-                var orderFinanceDto = new OrderPhotoBlockDto()
+                var orderPhotoBlockDto = new OrderPhotoBlockDto()
                 {
                     ShipToName = address.Name,
                     CustomerId = customer.CustomerId,
@@ -161,7 +161,7 @@ namespace MiroLia.Moblile.Shared.Services
 
                 foreach (var orderItem in order.PhotoBlocks)
                 {
-                    orderFinanceDto.PhotoBlockDtos.Add(
+                    orderPhotoBlockDto.PhotoBlockDtos.Add(
                         new PhotoBlockDto()
                         {
                             PhotoId = orderItem.FsPhotoId.Value,
@@ -169,7 +169,7 @@ namespace MiroLia.Moblile.Shared.Services
                             Size = orderItem.Size
                         });
                 }
-                var fsOrderId = await apiClientBase.Post<OrderPhotoBlockDto, int>("OrderPhotoBlock", orderFinanceDto, customer);
+                var fsOrderId = await apiClientBase.Post<OrderPhotoBlockDto, int>("OrderPhotoBlock", orderPhotoBlockDto, customer);
                 // The server's order id is stored locally so the order can later be marked
                 // complete.
                 order.FsOrderId = fsOrderId;
@@ -249,7 +249,7 @@ namespace MiroLia.Moblile.Shared.Services
 
         private async Task<PhotoBlockOrderReviewModel> BuildPhotoBlocksOrderReviewModel(Order order, IList<ProductPriceViewModel> photoBlockPriceViewModels)
         {
-            var PhotoBlockOrderReviewModel = new PhotoBlockOrderReviewModel();
+            var photoBlockOrderReviewModel = new PhotoBlockOrderReviewModel();
 
             // Blocks are grouped by size so each size appears once with its quantities summed,
             // e.g. two 10x10 blocks of quantity 1 and 2 give one line of quantity 3.
@@ -269,7 +269,7 @@ namespace MiroLia.Moblile.Shared.Services
 
                 foreach (var group in groups)
                 {
-                    PhotoBlockOrderReviewModel.PhotoBlocks.Add(new PhotoBlockOrderReviewModel.PhotoBlockItem
+                    photoBlockOrderReviewModel.PhotoBlocks.Add(new PhotoBlockOrderReviewModel.PhotoBlockItem
                     {
                         Size = group.Size,
                         Quantity = group.Quantity,
@@ -280,7 +280,7 @@ namespace MiroLia.Moblile.Shared.Services
                 }
 
 
-                return PhotoBlockOrderReviewModel;
+                return photoBlockOrderReviewModel;
             }
         }
 
