@@ -129,16 +129,14 @@ namespace MiroLia.Mobile.Droid.Activities
                 qtyTextView.Tag = qtyTextView;
 
                 ImageButton decreaseQtyButton = sizeView.FindViewById<ImageButton>(Resource.Id.orderitem_decrqty);
-                string linearLayoutSizeViewTag = photoBlockViewModel.Identifier;
                 // Both quantity buttons carry the Identifier in their tag; the click handlers
                 // parse it with Guid.Parse, so it must be a GUID string.
-                decreaseQtyButton.Tag = linearLayoutSizeViewTag;
+                decreaseQtyButton.Tag = photoBlockViewModel.Identifier;
                 decreaseQtyButton.Click -= DecreaseQtyButton_Click;
                 decreaseQtyButton.Click += DecreaseQtyButton_Click;
 
                 ImageButton increaseQtyButton = sizeView.FindViewById<ImageButton>(Resource.Id.orderitem_addqty);
-                string linearLayoutsizeViewTag = photoBlockViewModel.Identifier;
-                increaseQtyButton.Tag = linearLayoutsizeViewTag;
+                increaseQtyButton.Tag = photoBlockViewModel.Identifier;
                 increaseQtyButton.Click -= IncreaseQtyButton_Click;
                 increaseQtyButton.Click += IncreaseQtyButton_Click;
 
@@ -315,10 +313,10 @@ namespace MiroLia.Mobile.Droid.Activities
             Button button = sender as Button;
             var photoBlockViewModel = selectedPhotoBlockViewModels[(int)button.Tag];
 
-            var newActivity = new Intent(context, typeof(AddMoreSizesActivity));
-            newActivity.PutExtra("imageId", photoBlockViewModel.Identifier);
-            newActivity.PutExtra("orderId", ((BaseActivity)context).orderId);
-            context.StartActivityForResult(newActivity, 0);
+            var intent = new Intent(context, typeof(AddMoreSizesActivity));
+            intent.PutExtra("imageId", photoBlockViewModel.Identifier);
+            intent.PutExtra("orderId", ((BaseActivity)context).orderId);
+            context.StartActivityForResult(intent, 0);
         }
 
         /// <summary>

@@ -128,7 +128,7 @@ namespace MiroLia.Mobile.Droid.Activities
                          StartActivity(intent);
                      });
                 }
-            };
+            }
 
             ThreadPool.QueueUserWorkItem(action);
         }

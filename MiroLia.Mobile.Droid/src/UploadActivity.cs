@@ -27,7 +27,6 @@ namespace MiroLia.Mobile.Droid.Activities
     public class UploadActivity : BaseActivity
     {
         CircularProgressBar.InitCircularProgressClass initCircularProgressBar;
-        int secondUpdate = 0;
         Customer customer;
         Order order;
 
@@ -43,7 +42,7 @@ namespace MiroLia.Mobile.Droid.Activities
             // Keeps the screen on so the device does not sleep while the upload chain runs.
             Window.AddFlags(WindowManagerFlags.KeepScreenOn);
 
-            fnInitializeCircleBar();
+            InitializeCircleBar();
 
             // The uploads run on a pool thread, so every view change goes through RunOnUiThread.
             ThreadPool.QueueUserWorkItem(async (e) =>
@@ -306,7 +305,7 @@ namespace MiroLia.Mobile.Droid.Activities
         /// <summary>
         /// Sets the ring to a 0–100 scale to match the percentage from UpdateProgress.
         /// </summary>
-        private void fnInitializeCircleBar()
+        private void InitializeCircleBar()
         {
             initCircularProgressBar = (CircularProgressBar.InitCircularProgressClass)FindViewById(Resource.Id.circular_progress_bar);
             initCircularProgressBar.setMax(100);

@@ -175,7 +175,6 @@ namespace MiroLia.Mobile.Droid.Activities
             else if (resultCode == Result.Ok)
             {
                 var path = data.GetStringExtra("croppedImagePath");
-                var thumb = data.GetStringExtra("thumbnailPath");
 
                 // filePath is stored before the existence check, but imageSelected stays false if
                 // the file is missing.
@@ -213,10 +212,10 @@ namespace MiroLia.Mobile.Droid.Activities
         private RelativeLayout.LayoutParams GetLayoutParams()
         {
             var display = WindowManager.DefaultDisplay;
-            var size = new Android.Graphics.Point();
-            display.GetSize(size);
-            var width = size.X;
-            var height = size.Y / 2;
+            var screenSize = new Android.Graphics.Point();
+            display.GetSize(screenSize);
+            var width = screenSize.X;
+            var height = screenSize.Y / 2;
 
             var scale = 0f;
 

@@ -23,10 +23,10 @@ namespace MiroLia.Mobile.Droid.Activities
         private readonly IList<TemplateListItemViewModel> items;
         private readonly GreetingCardType greetingCardType;
 
-        public GreetingCardImageAdapter(Activity c, IList<TemplateListItemViewModel> items, GreetingCardType greetingCardType)
+        public GreetingCardImageAdapter(Activity context, IList<TemplateListItemViewModel> items, GreetingCardType greetingCardType)
         {
             this.items = items;
-            this.context = c;
+            this.context = context;
             this.greetingCardType = greetingCardType;
 
             DisplayMetrics displayMetrics = new DisplayMetrics();

@@ -53,7 +53,7 @@ namespace MiroLia.Mobile.Droid.Activities
             OrderItemViewHolder orderItemViewHolder = null;
             SelectedPhotosViewModel.SelectedPhotoViewModel item = selectedPhotoViewModels[position];
 
-            System.Console.WriteLine("position: " + position.ToString());
+            System.Console.WriteLine("position: " + position);
 
             // A null convertView means a new row is inflated and its view holder is stored in Tag.
             // A recycled row reuses that holder, so both branches leave orderItemViewHolder set.
@@ -105,8 +105,8 @@ namespace MiroLia.Mobile.Droid.Activities
                 // item.Sizes shows only once.
                 if (orderItemViewHolder.LinearLayout.FindViewWithTag(size.Size) == null)
                 {
-                    TextView PrintDescription = view.FindViewById<TextView>(Resource.Id.printSizeDescriptionTextView);
-                    PrintDescription.Text = PrintSizeCode.GetDisplaySize(size.Size);
+                    TextView printDescriptionTextView = view.FindViewById<TextView>(Resource.Id.printSizeDescriptionTextView);
+                    printDescriptionTextView.Text = PrintSizeCode.GetDisplaySize(size.Size);
                     TextView quantityTextView = view.FindViewById<TextView>(Resource.Id.printQuantityTextView);
                     quantityTextView.Text = size.Quantity.ToString();
                     quantityTextView.Tag = quantityTextView;

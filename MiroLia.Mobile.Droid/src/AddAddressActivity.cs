@@ -128,7 +128,6 @@ namespace MiroLia.Mobile.Droid.Activities
                     using (var scope = App.Container.BeginLifetimeScope())
                     {
                         var customerService = App.Container.Resolve<CustomerService>();
-                        var orderService = App.Container.Resolve<OrderService>();
 
                         // The upload screen opens only after this call returns without throwing; a
                         // failure leaves the user on this form with an error.

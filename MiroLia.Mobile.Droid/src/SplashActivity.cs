@@ -29,7 +29,7 @@ namespace MiroLia.Mobile.Droid.Activities
 
             App.Initialize();
 
-            using (var scope = ((ILifetimeScope)App.Container).BeginLifetimeScope())
+            using (var scope = App.Container.BeginLifetimeScope())
             {
                 var referenceDataService = App.Container.Resolve<ReferenceDataService>();
 

@@ -73,7 +73,7 @@ namespace MiroLia.Mobile.Droid.Activities
 
         public ImageItemModel(string bucketId, string title, string date, string data, long id)
         {
-            BucketId = bucketId.ToString();
+            BucketId = bucketId;
             Title = title;
             Date = date;
             Data = data;

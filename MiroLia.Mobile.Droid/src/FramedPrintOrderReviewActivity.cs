@@ -49,11 +49,11 @@ namespace MiroLia.Mobile.Droid.Activities
 
         private void ContinueButton_Click(object sender, System.EventArgs e)
         {
-            // The upload screen receives the same orderId, plus a fixed product category of 7 that
-            // marks the order as framed prints.
+            // The upload screen receives the same orderId, plus the product category that marks
+            // the order as framed prints.
             var nextIntent = new Intent(this, typeof(PhotoBlockUploadActivity));
             nextIntent.PutExtra("orderId", orderId);
-            nextIntent.PutExtra("productCategory", 7);
+            nextIntent.PutExtra("productCategory", (int)ProductCategory.FramedPrint);
             StartActivityForResult(nextIntent, 0);
         }
 
@@ -74,8 +74,8 @@ namespace MiroLia.Mobile.Droid.Activities
                             // The service is resolved from the root container rather than from scope,
                             // so the lifetime scope opened just above owns nothing that is resolved
                             // here.
-                            var orderService = App.Container.Resolve<FramedPrintService>();
-                            framedPrintsOrderReviewModel = orderService.GetFramedPrintOrderReview(orderId);
+                            var framedPrintService = App.Container.Resolve<FramedPrintService>();
+                            framedPrintsOrderReviewModel = framedPrintService.GetFramedPrintOrderReview(orderId);
                         }
 
                         RunOnUiThread(() =>
@@ -91,12 +91,12 @@ namespace MiroLia.Mobile.Droid.Activities
 
                             foreach (var item in framedPrintsOrderReviewModel.FramedPrints)
                             {
-                                var _view = LayoutInflater.Inflate(Resource.Layout.checkout_cart_cost_item, null);
+                                var itemView = LayoutInflater.Inflate(Resource.Layout.checkout_cart_cost_item, null);
                                 // Each row reads as the display size followed by the quantity in
                                 // brackets, for example a size then "    (3)" for three prints.
-                                _view.FindViewById<TextView>(Resource.Id.cost_title_text_view).Text = FramedPrintSizeCode.GetDisplaySize(item.Size) + string.Format("    ({0})", item.Quantity);
-                                _view.FindViewById<TextView>(Resource.Id.cost_price_text_view).Text = item.Cost.ToCurrencyString(countryCode);
-                                checkoutItemsContainer.AddView(_view);
+                                itemView.FindViewById<TextView>(Resource.Id.cost_title_text_view).Text = FramedPrintSizeCode.GetDisplaySize(item.Size) + string.Format("    ({0})", item.Quantity);
+                                itemView.FindViewById<TextView>(Resource.Id.cost_price_text_view).Text = item.Cost.ToCurrencyString(countryCode);
+                                checkoutItemsContainer.AddView(itemView);
                             }
 
                             // A discount row is added only when the model carries a discount. It is
@@ -141,12 +141,12 @@ namespace MiroLia.Mobile.Droid.Activities
             lp.LeftMargin = 20;
             promoCodeEditText.LayoutParameters = lp;
 
-            var dialog = new Android.App.AlertDialog.Builder(this);
-            dialog.SetTitle("Promo Code");
-            dialog.SetPositiveButton("VALIDATE", handler);
-            dialog.SetNegativeButton("CANCEL", cancelHandler);
-            dialog.SetView(promoCodeEditText);
-            dialog.Show();
+            var builder = new Android.App.AlertDialog.Builder(this);
+            builder.SetTitle("Promo Code");
+            builder.SetPositiveButton("VALIDATE", handler);
+            builder.SetNegativeButton("CANCEL", cancelHandler);
+            builder.SetView(promoCodeEditText);
+            builder.Show();
         }
 
         /// <summary>
@@ -173,11 +173,11 @@ namespace MiroLia.Mobile.Droid.Activities
                     {
                         var customerSercice = App.Container.Resolve<CustomerService>();
                         var customer = customerSercice.GetCustomer();
-                        var orderService = App.Container.Resolve<FramedPrintService>();
-                        await orderService.ValidateCoupon(orderId, promoCode, customer);
+                        var framedPrintService = App.Container.Resolve<FramedPrintService>();
+                        await framedPrintService.ValidateCoupon(orderId, promoCode, customer);
                         // The review reloaded here is fetched again by LoadView, so the screen is
                         // refreshed from a fresh fetch.
-                        framedPrintsOrderReviewModel = orderService.GetFramedPrintOrderReview(orderId);
+                        framedPrintsOrderReviewModel = framedPrintService.GetFramedPrintOrderReview(orderId);
                     }
 
                     RunOnUiThread(() =>

@@ -80,7 +80,7 @@ namespace MiroLia.Mobile.Droid.Activities
                                 var cartItemView = LayoutInflater.Inflate(Resource.Layout.receipt_item, null);
                                 // Example: a size with quantity 3 shows as the display size
                                 // followed by "    (3)".
-                                cartItemView.FindViewById<TextView>(Resource.Id.item_title_text_view).Text = $"{PrintSizeCode.GetDisplaySize(item.Size)}" + string.Format("    ({0})", item.Quantity);
+                                cartItemView.FindViewById<TextView>(Resource.Id.item_title_text_view).Text = PrintSizeCode.GetDisplaySize(item.Size) + string.Format("    ({0})", item.Quantity);
                                 cartItemView.FindViewById<TextView>(Resource.Id.item_price_text_view).Text = item.Cost.ToCurrencyString(countryCode);
                                 checkoutItemsContainer.AddView(cartItemView);
                             }
@@ -135,8 +135,8 @@ namespace MiroLia.Mobile.Droid.Activities
             promoCodeEditText.LayoutParameters = layoutParams;
             var builder = new AlertDialog.Builder(this);
             builder.SetTitle("Promo Code");
-            builder.SetPositiveButton("VALIDATE", new EventHandler<DialogClickEventArgs>(handler));
-            builder.SetNegativeButton("CANCEL", new EventHandler<DialogClickEventArgs>(cancelHandler));
+            builder.SetPositiveButton("VALIDATE", handler);
+            builder.SetNegativeButton("CANCEL", cancelHandler);
             builder.SetView(promoCodeEditText);
             builder.Show();
         }

@@ -31,7 +31,7 @@ namespace MiroLia.Mobile.Droid
             // "Upload".
             var screenName = GetType().Name.Replace("Activity", "");
             Bundle param = new Bundle();
-            param.PutString(FirebaseAnalytics.Param.ScreenName, screenName.ToString());
+            param.PutString(FirebaseAnalytics.Param.ScreenName, screenName);
             firebaseAnalytics.LogEvent(FirebaseAnalytics.Event.ScreenView, param);
             // Each screen re-registers itself, so alerts attach to the screen created most
             // recently.

@@ -25,7 +25,6 @@ namespace MiroLia.Mobile.Droid.Activities
 	public class PhotoBlockUploadActivity : BaseActivity
 	{		
         private CircularProgressBar.InitCircularProgressClass initCircularProgressBar;
-        private int secondUpdate = 0;
         private Customer customer;
         private Order order;
         private int photosTotalCount;
@@ -44,7 +43,7 @@ namespace MiroLia.Mobile.Droid.Activities
             // Keeps the screen on so the device does not sleep while a long series of photos
             // uploads.
             this.Window.AddFlags(WindowManagerFlags.KeepScreenOn);
-            fnInitializeCircleBar();
+            InitializeCircleBar();
 
             // The upload runs on a pool thread; every view change further down goes back through
             // RunOnUiThread.
@@ -222,7 +221,7 @@ namespace MiroLia.Mobile.Droid.Activities
                         }
 
                         // Handle FREE orders
-                        if (this.order.GetTotal() == (decimal)0.00)
+                        if (this.order.GetTotal() == 0)
                         {
                             var orderService = App.Container.Resolve<OrderService>();
                             // The cast throws when FsOrderId has no value, for example if
@@ -233,7 +232,7 @@ namespace MiroLia.Mobile.Droid.Activities
                         this.RunOnUiThread(() =>
                         {
                             // If the order price is 0, there is nothing to pay
-                            if (this.order.GetTotal() == (decimal)0.00)
+                            if (this.order.GetTotal() == 0)
                             {
                                 Intent intent = new Intent(this, typeof(PaymentConfirmedActivity));
                                 intent.PutExtra("orderId", orderId);
@@ -287,7 +286,7 @@ namespace MiroLia.Mobile.Droid.Activities
             });
         }
 		
-		private void fnInitializeCircleBar()
+		private void InitializeCircleBar()
         {
 			initCircularProgressBar = (CircularProgressBar.InitCircularProgressClass) this.FindViewById(Resource.Id.initCircularProgressBar);
             // The maximum is 100 so the percentage from UpdateProgress can be passed in directly.

@@ -21,7 +21,7 @@ namespace MiroLia.Mobile.Droid.Activities
         private Button continueButton;
         private Button addMorePhotosButton;
         private SelectedSinglePhotoProductsViewModel selectedPhotoBlocksViewModel;
-        private SelectedPhotoBlocksReviewAdapter selectedPrintsReviewAdapter;
+        private SelectedPhotoBlocksReviewAdapter selectedPhotoBlocksReviewAdapter;
         private ProductCategory productCategory;
         protected override int LayoutResource => Resource.Layout.activity_selected_photo_blocks_review;
 
@@ -58,7 +58,7 @@ namespace MiroLia.Mobile.Droid.Activities
         }
         protected override void OnActivityResult(int requestCode, Result resultCode, Intent data)
         {
-            if ((int)resultCode == (int)Result.Ok)
+            if (resultCode == Result.Ok)
             {
                 // Any OK result, such as returning from the cart or a size picker, reloads the
                 // list so it shows the order's current contents.
@@ -138,8 +138,8 @@ namespace MiroLia.Mobile.Droid.Activities
                 }
                 RunOnUiThread(() =>
                 {
-                    this.selectedPrintsReviewAdapter = new SelectedPhotoBlocksReviewAdapter(this, selectedPhotoBlocksViewModel.SelectedPhotoBlocks,productCategory);
-                    this.listView.Adapter = this.selectedPrintsReviewAdapter;
+                    this.selectedPhotoBlocksReviewAdapter = new SelectedPhotoBlocksReviewAdapter(this, selectedPhotoBlocksViewModel.SelectedPhotoBlocks,productCategory);
+                    this.listView.Adapter = this.selectedPhotoBlocksReviewAdapter;
                 });
             });
         }

@@ -90,7 +90,7 @@ namespace MiroLia.Mobile.Droid.Activities
                     using (var scope = App.Container.BeginLifetimeScope())
                     {
                         var customerService = App.Container.Resolve<CustomerService>();
-                        var response = await customerService.Register(customer);
+                        await customerService.Register(customer);
                         SetAppCenterUserId();
                         // The result is set before Finish so the calling activity receives Ok when
                         // this one closes.

@@ -191,7 +191,7 @@ namespace MiroLia.Mobile.Droid.Activities
                             var v = LayoutInflater.Inflate(Resource.Layout.lv_cart_item, null);
 
                             // Example: Quantity 3 gives "    (3)" after the size label.
-                            var quantity = string.Format($"    ({canvasItem.Quantity})");
+                            var quantity = $"    ({canvasItem.Quantity})";
 
                             v.FindViewById<TextView>(Resource.Id.itemTextView).Text = Moblile.Shared.Constants.CanvasSizeCode.GetDisplaySize(canvasItem.Size) + quantity;
                             v.FindViewById<TextView>(Resource.Id.itemValueTextView).Text = canvasItem.Cost.ToCurrencyString(countryCode);

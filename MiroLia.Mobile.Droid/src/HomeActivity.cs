@@ -112,7 +112,7 @@ namespace MiroLia.Mobile.Droid.Activities
             // attached back on the UI thread because views may only be touched there.
             ThreadPool.QueueUserWorkItem(async e =>
             {
-                using (var scope = ((ILifetimeScope)App.Container).BeginLifetimeScope())
+                using (var scope = App.Container.BeginLifetimeScope())
                 {
                     var referenceDataService = App.Container.Resolve<ReferenceDataService>();
 
@@ -160,7 +160,7 @@ namespace MiroLia.Mobile.Droid.Activities
 
             ThreadPool.QueueUserWorkItem(e =>
             {
-                using (var scope = ((ILifetimeScope)App.Container).BeginLifetimeScope())
+                using (var scope = App.Container.BeginLifetimeScope())
                 {
                     var orderService = App.Container.Resolve<OrderService>();
                     cartCount = orderService.GetCartCount();
@@ -195,10 +195,6 @@ namespace MiroLia.Mobile.Droid.Activities
         private void NavigationView_NavigationItemSelected(object sender, NavigationView.NavigationItemSelectedEventArgs e)
         
         {
-            var menuItem = e.MenuItem;
-
-            Intent intent = null;
-
             drawerLayout.CloseDrawers();
 
             switch (e.MenuItem.ItemId)
@@ -216,7 +212,7 @@ namespace MiroLia.Mobile.Droid.Activities
                     break;
                 // Signs out in place and reports it in a dialog; the user stays on this screen.
                 case Resource.Id.signOutNavigation:
-                    using (var scope = ((ILifetimeScope)App.Container).BeginLifetimeScope())
+                    using (var scope = App.Container.BeginLifetimeScope())
                     {
                         CustomerService customerService = App.Container.Resolve<CustomerService>();
                         customerService.SignOut();
@@ -252,7 +248,7 @@ namespace MiroLia.Mobile.Droid.Activities
                     var loading = ShowLoading();
                     ThreadPool.QueueUserWorkItem(state =>
                     {
-                        using (var scope = ((ILifetimeScope)App.Container).BeginLifetimeScope())
+                        using (var scope = App.Container.BeginLifetimeScope())
                         {
                             var orderService = App.Container.Resolve<OrderService>();
                             var order = orderService.SaveInitialOrder(DeviceHelper.GetDeviceName(this), this.GetCountryCode());

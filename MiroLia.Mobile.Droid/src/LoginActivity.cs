@@ -59,12 +59,12 @@ namespace MiroLia.Mobile.Droid.Activities
             lp.LeftMargin = 20;
             forgotEmailEditText.LayoutParameters = lp;
 
-            AlertDialog.Builder alertDialog = new AlertDialog.Builder(this);
-            alertDialog.SetTitle("Retreive Password");
-            alertDialog.SetPositiveButton("Submit", handler);
-            alertDialog.SetNegativeButton("CANCEL", cancelHandler);
-            alertDialog.SetView(forgotEmailEditText);
-            alertDialog.Show();
+            AlertDialog.Builder builder = new AlertDialog.Builder(this);
+            builder.SetTitle("Retreive Password");
+            builder.SetPositiveButton("Submit", handler);
+            builder.SetNegativeButton("CANCEL", cancelHandler);
+            builder.SetView(forgotEmailEditText);
+            builder.Show();
         }
 
         void cancelHandler(object sender, DialogClickEventArgs e)
@@ -89,7 +89,7 @@ namespace MiroLia.Mobile.Droid.Activities
                     try
                     {
                         CustomerService customerService = App.Container.Resolve<CustomerService>();
-                        var message = await customerService.ForgotPassword(emailAddress);
+                        await customerService.ForgotPassword(emailAddress);
                         this.RunOnUiThread(() =>
                         {
                             HideLoading(loading);
@@ -163,8 +163,8 @@ namespace MiroLia.Mobile.Droid.Activities
 
         private void NoAccountButton_Click(object sender, EventArgs e)
         {
-            var signInActivityIntent = new Intent(this, typeof(RegisterActivity));
-            this.StartActivityForResult(signInActivityIntent, 0);
+            var registerActivityIntent = new Intent(this, typeof(RegisterActivity));
+            this.StartActivityForResult(registerActivityIntent, 0);
         }
     }
 }

@@ -50,7 +50,7 @@ namespace MiroLia.Mobile.Droid.Activities
             // below; albums load only from the permission result callback.
             if (ContextCompat.CheckSelfPermission(this, Android.Manifest.Permission.ReadExternalStorage) != Android.Content.PM.Permission.Granted)
             {
-                RequestCameraPermission();
+                RequestStoragePermission();
             }
 
             PrintSizeCode = Intent.GetStringExtra("PrintSizeCode");
@@ -60,7 +60,7 @@ namespace MiroLia.Mobile.Droid.Activities
 
             listView.ItemClick += ListView_ItemClick;
 
-            RequestCameraPermission();
+            RequestStoragePermission();
         }
 
         void ListView_ItemClick(object sender, AdapterView.ItemClickEventArgs e)
@@ -75,20 +75,20 @@ namespace MiroLia.Mobile.Droid.Activities
             StartActivityForResult(intent, 0);
         }
 
-        int REQUEST_CAMERA = 1;
+        int REQUEST_STORAGE = 1;
 
         /// <summary>
         /// Both branches send the same request; no rationale is shown.
         /// </summary>
-        void RequestCameraPermission()
+        void RequestStoragePermission()
         {
             if (ActivityCompat.ShouldShowRequestPermissionRationale(this, Android.Manifest.Permission.ReadExternalStorage))
             {
-                ActivityCompat.RequestPermissions(this, new String[] { Android.Manifest.Permission.ReadExternalStorage }, REQUEST_CAMERA);
+                ActivityCompat.RequestPermissions(this, new String[] { Android.Manifest.Permission.ReadExternalStorage }, REQUEST_STORAGE);
             }
             else
             {
-                ActivityCompat.RequestPermissions(this, new String[] { Android.Manifest.Permission.ReadExternalStorage }, REQUEST_CAMERA);
+                ActivityCompat.RequestPermissions(this, new String[] { Android.Manifest.Permission.ReadExternalStorage }, REQUEST_STORAGE);
             }
         }
 
@@ -98,7 +98,7 @@ namespace MiroLia.Mobile.Droid.Activities
 
             ThreadPool.QueueUserWorkItem(e =>
             {
-                var bl = getCameraImages();
+                getCameraImages();
 
                 RunOnUiThread(() =>
                 {
@@ -115,7 +115,7 @@ namespace MiroLia.Mobile.Droid.Activities
         /// </summary>
         public override void OnRequestPermissionsResult(int requestCode, string[] permissions, Android.Content.PM.Permission[] grantResults)
         {
-            if (requestCode == REQUEST_CAMERA)
+            if (requestCode == REQUEST_STORAGE)
             {
                 if (grantResults.Length == 1 && grantResults[0] == Android.Content.PM.Permission.Granted)
                 {
@@ -146,7 +146,6 @@ namespace MiroLia.Mobile.Droid.Activities
                  MediaStore.Images.Media.InterfaceConsts.Id
             };
 
-            var groupBy = "1) GROUP BY 1,(2";
             var sortBy = "datetaken DESC";
 
             var baseUri = MediaStore.Images.Media.ExternalContentUri;

@@ -142,7 +142,7 @@ namespace MiroLia.Mobile.Droid.Activities
         {
             // A request code of 100 is treated as the image picker's result. Any other OK result
             // is treated as the cropper's reply, which was started with 1000.
-            if ((int)resultCode == (int)Result.Ok && requestCode == 100)
+            if (resultCode == Result.Ok && requestCode == 100)
             {
                 System.Collections.IList images = data.GetParcelableArrayListExtra("ImagePickerImages");
                 // Nothing picked means the current selection and preview stay as they are.
@@ -159,10 +159,9 @@ namespace MiroLia.Mobile.Droid.Activities
                 intent.PutExtra("selectedScaledHeight", selectedScaledHeight);
                 StartActivityForResult(intent, 1000);
             }
-            else if ((int)resultCode == (int)Result.Ok)
+            else if (resultCode == Result.Ok)
             {
                 var croppedImagePath = data.GetStringExtra("croppedImagePath");
-                var thumbnailPath = data.GetStringExtra("thumbnailPath");
 
                 // filePath and imageSelected are set only after the existence and size checks
                 // pass, so a rejected crop leaves the earlier selection in place.
@@ -200,11 +199,11 @@ namespace MiroLia.Mobile.Droid.Activities
         private RelativeLayout.LayoutParams GetLayoutParams()
         {
             Display display = WindowManager.DefaultDisplay;
-            Point size = new Point();
-            display.GetSize(size);
+            Point screenSize = new Point();
+            display.GetSize(screenSize);
 
-            int width = size.X;
-            int height = size.Y;
+            int width = screenSize.X;
+            int height = screenSize.Y;
 
             // Leaves 700 px of the screen height for the rest of the layout. The portrait frame is
             // fitted to what remains.

@@ -170,12 +170,12 @@ namespace MiroLia.Mobile.Droid.Activities
             lp.LeftMargin = 20;
             promoCodeEditText.LayoutParameters = lp;
 
-            var dialog = new Android.App.AlertDialog.Builder(this);
-            dialog.SetTitle("Promo Code");
-            dialog.SetPositiveButton("VALIDATE", handler);
-            dialog.SetNegativeButton("CANCEL", cancelHandler);
-            dialog.SetView(promoCodeEditText);
-            dialog.Show();
+            var builder = new Android.App.AlertDialog.Builder(this);
+            builder.SetTitle("Promo Code");
+            builder.SetPositiveButton("VALIDATE", handler);
+            builder.SetNegativeButton("CANCEL", cancelHandler);
+            builder.SetView(promoCodeEditText);
+            builder.Show();
         }
 
         private void cancelHandler(object sender, DialogClickEventArgs e)

@@ -73,7 +73,7 @@ namespace MiroLia.Mobile.Droid.Activities
 
             // The user can move and resize the crop box but cannot change the print's proportions.
             this.cropImageView.SetFixedAspectRatio(true);
-            this.cropImageView.SetImageUriAsync(Android.Net.Uri.Parse(MediaHelper.ExternalContentUri?.ToString() + "/" + this.imageId.ToString()));
+            this.cropImageView.SetImageUriAsync(Android.Net.Uri.Parse(MediaHelper.ExternalContentUri?.ToString() + "/" + this.imageId));
 
             this.cropImageView.SetImageUriComplete += this.CropImageView_SetImageUriComplete;
             this.cropImageView.CropImageComplete += this.CropImageView_CropImageComplete;
@@ -104,7 +104,7 @@ namespace MiroLia.Mobile.Droid.Activities
                     // always 0 here.
                     var selectedPhoto = new Moblile.Shared.Entities.SelectedPhoto()
                     {
-                        Identifier = this.imageId.ToString(),
+                        Identifier = this.imageId,
                         OriginalImageWidth = orginal.Right,
                         OriginalImageHeight = orginal.Bottom,
                         CropPositionX = cropDimensions.Left,

@@ -86,7 +86,7 @@ namespace MiroLia.Mobile.Droid.Activities
                             var priceTextView = itemView.FindViewById<TextView>(Resource.Id.orderItemPriceTextView);
                             // For a quantity of 3 this gives the display size followed by four spaces
                             // and "(3)".
-                            titleTextView.Text = $"{Moblile.Shared.Constants.PhotoBlockSizeCode.GetDisplaySize(photoBlock.Size)}{$"    ({photoBlock.Quantity})"}";
+                            titleTextView.Text = $"{Moblile.Shared.Constants.PhotoBlockSizeCode.GetDisplaySize(photoBlock.Size)}    ({photoBlock.Quantity})";
                             priceTextView.Text = photoBlock.Cost.ToCurrencyString(countryCode);
                             checkoutItemsContainer.AddView(itemView);
                         }
@@ -96,7 +96,7 @@ namespace MiroLia.Mobile.Droid.Activities
                         if (photoBlockOrderReviewModel.Discount.HasValue)
                         {
                             var discountItemView = LayoutInflater.Inflate(Resource.Layout.OrderReviewItem, null);
-                            discountItemView.FindViewById<TextView>(Resource.Id.orderItemTitle).Text = $"Discount";
+                            discountItemView.FindViewById<TextView>(Resource.Id.orderItemTitle).Text = "Discount";
                             discountItemView.FindViewById<TextView>(Resource.Id.orderItemPriceTextView).Text = $"- {photoBlockOrderReviewModel.Discount.Value.ToCurrencyString(countryCode)}";
                             checkoutItemsContainer.AddView(discountItemView);
                         }
