@@ -146,7 +146,7 @@ namespace MiroLia.Mobile.Droid.Activities
             // treated as a crop returned from request 1000.
             if (resultCode == Result.Ok && requestCode == 100)
             {
-                var images = (System.Collections.IList)data.GetParcelableArrayListExtra("ImagePickerImages");
+                var images = data.GetParcelableArrayListExtra("ImagePickerImages");
 
                 // With nothing picked, the activity stays as it is.
                 if (images.Count == 0)

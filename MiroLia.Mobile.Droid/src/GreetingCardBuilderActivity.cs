@@ -94,7 +94,7 @@ namespace MiroLia.Mobile.Droid.Activities
         /// </summary>
         static DateTime? ParseDate(string text, string format)
         {
-            return DateTime.TryParseExact(text?.Trim(), format, CultureInfo.InvariantCulture, DateTimeStyles.None, out var value) ? value : (DateTime?)null;
+            return DateTime.TryParseExact(text?.Trim(), format, CultureInfo.InvariantCulture, DateTimeStyles.None, out var value) ? value : null;
         }
 
         private void SaveCard()

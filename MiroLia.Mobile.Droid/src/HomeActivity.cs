@@ -56,7 +56,6 @@ namespace MiroLia.Mobile.Droid.Activities
         private DrawerLayout drawerLayout;
         private NavigationView navigationView;
         private ListView listView;
-        private Button createBookButton;
         private ImageButton cartButton;
 
         // Written on a pool thread in OnResume and read on the UI thread inside RunOnUiThread
@@ -67,7 +66,6 @@ namespace MiroLia.Mobile.Droid.Activities
         // Stays null until the background load completes; the item click handler is attached only
         // after that, so clicks never index a null list.
         IList<ProductCategory> productCategories;
-        static readonly string TAG = "MainActivity";
         internal static readonly string CHANNEL_ID = "my_notification_channel";
         internal static readonly int NOTIFICATION_ID = 100;
 
@@ -332,7 +330,7 @@ namespace MiroLia.Mobile.Droid.Activities
         {
             // NotificationChannel only exists from API 26 (Android 8.0); older versions post
             // notifications without a channel.
-            if ((int)Build.VERSION.SdkInt < 26)
+            if (Build.VERSION.SdkInt < BuildVersionCodes.O)
             {
                 // Notification channels are not in the Support Library.
                 return;

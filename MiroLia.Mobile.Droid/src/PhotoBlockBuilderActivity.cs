@@ -262,7 +262,7 @@ namespace MiroLia.Mobile.Droid.Activities
             {
                 // Portrait fills the available height. For size8x10 the ratio is 10/8 = 1.25, so
                 // with 1500 px of height the width is 1200.
-                selectedScaledWidth = (int)((decimal)height / aspectRatio);
+                selectedScaledWidth = (int)(height / aspectRatio);
                 selectedScaledHeight = height;
             }
             else
@@ -270,7 +270,7 @@ namespace MiroLia.Mobile.Droid.Activities
                 selectedScaledWidth = width;
                 // Landscape fills the screen width. For size8x10 the ratio is 8/10 = 0.8, so a
                 // 1080 px width gives a height of 864.
-                selectedScaledHeight = (int)((decimal)width * aspectRatio);
+                selectedScaledHeight = (int)(width * aspectRatio);
             }
 
             var layoutParams = new RelativeLayout.LayoutParams(selectedScaledWidth, selectedScaledHeight);

@@ -279,7 +279,7 @@ namespace MiroLia.Mobile.Droid.Activities
 
             // Gives a percentage from 0 to 100: 3 of 4 uploaded gives 75. With a total of zero,
             // the float division yields NaN or infinity rather than throwing.
-            double normalizedProgress = ((float)photosUploadedCount / (float)photosTotalCount) * 100;
+            double normalizedProgress = ((float)photosUploadedCount / photosTotalCount) * 100;
             this.RunOnUiThread(() =>
             {
                 initCircularProgressBar.setProgress((int) normalizedProgress);

@@ -67,7 +67,7 @@ namespace MiroLia.Mobile.Droid.Activities
                         // chain to this catch.
                         await UploadNextPhoto();
                     }
-                    catch (Exception ex)
+                    catch (Exception)
                     {
                         RunOnUiThread(() =>
                         {

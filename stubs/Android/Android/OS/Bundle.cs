@@ -13,5 +13,5 @@ namespace Android.OS
         public void PutString(string key, string v) => Map[key] = v;
     }
 
-    public enum BuildVersionCodes { R = 30 }
+    public enum BuildVersionCodes { O = 26, R = 30 }
 }
