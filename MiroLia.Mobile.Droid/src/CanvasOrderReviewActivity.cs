@@ -70,8 +70,8 @@ namespace MiroLia.Mobile.Droid.Activities
 
         private void PromoCodeButton_Click(object sender, EventArgs e)
         {
-            // A new EditText is made on every click, and handler reads this field, so it always
-            // refers to the box in the most recent dialog.
+            // A new EditText is made on every click, and ValidateButton_Click reads this field, so it
+            // always refers to the box in the most recent dialog.
             promoCodeEditText = new EditText(this);
             promoCodeEditText.Hint = "Enter promo code here.";
 
@@ -84,9 +84,9 @@ namespace MiroLia.Mobile.Droid.Activities
             AlertDialog.Builder builder = new AlertDialog.Builder(this);
             builder.SetTitle("Promo Code");
 
-            builder.SetPositiveButton("VALIDATE", handler);
+            builder.SetPositiveButton("VALIDATE", ValidateButton_Click);
 
-            builder.SetNegativeButton("CANCEL", cancelHandler);
+            builder.SetNegativeButton("CANCEL", CancelButton_Click);
 
             builder.SetView(promoCodeEditText);
 
@@ -96,7 +96,7 @@ namespace MiroLia.Mobile.Droid.Activities
         /// <summary>
         /// Nothing to do on cancel; the dialog closes by itself.
         /// </summary>
-        private void cancelHandler(object sender, DialogClickEventArgs e)
+        private void CancelButton_Click(object sender, DialogClickEventArgs e)
         {
         }
 
@@ -104,7 +104,7 @@ namespace MiroLia.Mobile.Droid.Activities
         /// Reads the text on the UI thread before queuing the work, because the pool thread must
         /// not touch the view.
         /// </summary>
-        private void handler(object sender, DialogClickEventArgs e)
+        private void ValidateButton_Click(object sender, DialogClickEventArgs e)
         {            
             var promoCode = promoCodeEditText.Text;
 
@@ -160,8 +160,8 @@ namespace MiroLia.Mobile.Droid.Activities
         private void LoadView()
         {
             var loading = ShowLoading();
-            // Like handler, this work has a try/catch, so a failed price or review fetch hides the
-            // loading indicator and shows an error.
+            // Like ValidateButton_Click, this work has a try/catch, so a failed price or review fetch
+            // hides the loading indicator and shows an error.
             ThreadPool.QueueUserWorkItem(async state =>
             {
                 try

@@ -172,17 +172,17 @@ namespace MiroLia.Mobile.Droid.Activities
 
             var builder = new Android.App.AlertDialog.Builder(this);
             builder.SetTitle("Promo Code");
-            builder.SetPositiveButton("VALIDATE", handler);
-            builder.SetNegativeButton("CANCEL", cancelHandler);
+            builder.SetPositiveButton("VALIDATE", ValidateButton_Click);
+            builder.SetNegativeButton("CANCEL", CancelButton_Click);
             builder.SetView(promoCodeEditText);
             builder.Show();
         }
 
-        private void cancelHandler(object sender, DialogClickEventArgs e)
+        private void CancelButton_Click(object sender, DialogClickEventArgs e)
         {
         }
 
-        void handler(object sender, DialogClickEventArgs e)
+        void ValidateButton_Click(object sender, DialogClickEventArgs e)
         {
             // The code is captured on the UI thread before the work is queued, for the same reason
             // as in the promo code flow on the framed-print screen.

@@ -133,8 +133,8 @@ namespace MiroLia.Mobile.Droid.Activities
 
         private void PromoCodeButton_Click(object sender, System.EventArgs e)
         {
-            // A new input is built every time the dialog opens, so handler always reads the box
-            // belonging to the dialog that was just confirmed.
+            // A new input is built every time the dialog opens, so ValidateButton_Click always reads
+            // the box belonging to the dialog that was just confirmed.
             promoCodeEditText = new EditText(this) { Hint = "Enter promo code here." };
             var lp = new LinearLayout.LayoutParams(ViewGroup.LayoutParams.MatchParent, ViewGroup.LayoutParams.MatchParent);
             lp.RightMargin = 20;
@@ -143,8 +143,8 @@ namespace MiroLia.Mobile.Droid.Activities
 
             var builder = new Android.App.AlertDialog.Builder(this);
             builder.SetTitle("Promo Code");
-            builder.SetPositiveButton("VALIDATE", handler);
-            builder.SetNegativeButton("CANCEL", cancelHandler);
+            builder.SetPositiveButton("VALIDATE", ValidateButton_Click);
+            builder.SetNegativeButton("CANCEL", CancelButton_Click);
             builder.SetView(promoCodeEditText);
             builder.Show();
         }
@@ -152,10 +152,10 @@ namespace MiroLia.Mobile.Droid.Activities
         /// <summary>
         /// The cancel handler is empty on purpose: dismissing the dialog is the whole effect.
         /// </summary>
-        private void cancelHandler(object sender, DialogClickEventArgs e)
+        private void CancelButton_Click(object sender, DialogClickEventArgs e)
         {
         }
-        void handler(object sender, DialogClickEventArgs e)
+        void ValidateButton_Click(object sender, DialogClickEventArgs e)
         {
             // The text is read on the UI thread before the work is queued, because the EditText
             // must not be read from a pool thread.

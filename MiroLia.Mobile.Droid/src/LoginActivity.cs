@@ -46,8 +46,8 @@ namespace MiroLia.Mobile.Droid.Activities
         }
 
         /// <summary>
-        /// A new EditText is made on each tap and kept in a field, so handler reads whichever email
-        /// box was created last.
+        /// A new EditText is made on each tap and kept in a field, so SubmitButton_Click reads
+        /// whichever email box was created last.
         /// </summary>
         private void ForgotPasswordButton_Click(object sender, EventArgs e)
         {
@@ -61,18 +61,18 @@ namespace MiroLia.Mobile.Droid.Activities
 
             AlertDialog.Builder builder = new AlertDialog.Builder(this);
             builder.SetTitle("Retreive Password");
-            builder.SetPositiveButton("Submit", handler);
-            builder.SetNegativeButton("CANCEL", cancelHandler);
+            builder.SetPositiveButton("Submit", SubmitButton_Click);
+            builder.SetNegativeButton("CANCEL", CancelButton_Click);
             builder.SetView(forgotEmailEditText);
             builder.Show();
         }
 
-        void cancelHandler(object sender, DialogClickEventArgs e)
+        void CancelButton_Click(object sender, DialogClickEventArgs e)
         {
 
         }
 
-        void handler(object sender, DialogClickEventArgs e)
+        void SubmitButton_Click(object sender, DialogClickEventArgs e)
         {
             // The email text is read on the UI thread before the background work starts, so the
             // worker never touches the view.

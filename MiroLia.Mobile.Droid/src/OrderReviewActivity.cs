@@ -135,13 +135,13 @@ namespace MiroLia.Mobile.Droid.Activities
             promoCodeEditText.LayoutParameters = layoutParams;
             var builder = new AlertDialog.Builder(this);
             builder.SetTitle("Promo Code");
-            builder.SetPositiveButton("VALIDATE", handler);
-            builder.SetNegativeButton("CANCEL", cancelHandler);
+            builder.SetPositiveButton("VALIDATE", ValidateButton_Click);
+            builder.SetNegativeButton("CANCEL", CancelButton_Click);
             builder.SetView(promoCodeEditText);
             builder.Show();
         }
 
-        private void cancelHandler(object sender, DialogClickEventArgs e)
+        private void CancelButton_Click(object sender, DialogClickEventArgs e)
         {
             
         }
@@ -150,7 +150,7 @@ namespace MiroLia.Mobile.Droid.Activities
         /// Validates the entered code against this order for the current customer, then reloads the
         /// review to show the new prices.
         /// </summary>
-        private void handler(object sender, DialogClickEventArgs e)
+        private void ValidateButton_Click(object sender, DialogClickEventArgs e)
         {
             // The text is read on the UI thread before the work is queued.
             string promoCode = promoCodeEditText.Text;

@@ -134,17 +134,17 @@ namespace MiroLia.Mobile.Droid.Activities
             promoCodeEditText.LayoutParameters = layoutParams;
             var builder = new Android.App.AlertDialog.Builder(this);
             builder.SetTitle("Promo Code");
-            builder.SetPositiveButton("VALIDATE", handler);
-            builder.SetNegativeButton("CANCEL", cancelHandler);
+            builder.SetPositiveButton("VALIDATE", ValidateButton_Click);
+            builder.SetNegativeButton("CANCEL", CancelButton_Click);
             builder.SetView(promoCodeEditText);
             builder.Show();
         }
 
-        private void cancelHandler(object sender, DialogClickEventArgs e)
+        private void CancelButton_Click(object sender, DialogClickEventArgs e)
         {
         }
 
-        private void handler(object sender, DialogClickEventArgs e)
+        private void ValidateButton_Click(object sender, DialogClickEventArgs e)
         {
             // The text is read here on the UI thread, before the work is queued, because the
             // EditText must not be touched from the pool thread.
