@@ -50,9 +50,9 @@ namespace MiroLia.Moblile.Shared.Services
             try
             {
                 var order = this.GetOrder();
-                var d = increase ? 1 : -1;
+                var delta = increase ? 1 : -1;
                 // First throws if no canvas has this id. A decrease stops at 1.
-                var quantity = order.Canvases.First(x => x.Id == id).Quantity + d;
+                var quantity = order.Canvases.First(x => x.Id == id).Quantity + delta;
                 order.Canvases.First(x => x.Id == id).Quantity = Math.Max(1, quantity);
 
                 using (var db = new LiteDatabase(this.settings.LocalDatabasePath))

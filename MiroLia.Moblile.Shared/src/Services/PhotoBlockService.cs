@@ -113,8 +113,8 @@ namespace MiroLia.Moblile.Shared.Services
             try
             {
                 var order = GetOrder();
-                var multi = increase ? 1 : -1;
-                var newQty = order.PhotoBlocks.First(x => x.Id == id).Quantity + multi;
+                var delta = increase ? 1 : -1;
+                var newQty = order.PhotoBlocks.First(x => x.Id == id).Quantity + delta;
 
                 order.PhotoBlocks.First(x => x.Id == id).Quantity = Math.Max(1, newQty);
 
