@@ -20,7 +20,7 @@ public sealed class ApiServerFixture : IDisposable
     public void Dispose() { App.StopAsync().Wait(); App.DisposeAsync().AsTask().Wait(); }
 }
 
-/// <summary>The 002 services as the app builds them, on a fresh LiteDB file (Connection=shared).</summary>
+/// <summary>The shared services as the app builds them, on a fresh LiteDB file (Connection=shared).</summary>
 sealed class Shop : ISettings, ILogger, IDisposable
 {
     readonly string file = Path.Combine(Path.GetTempPath(), $"mirolia-{Guid.NewGuid():N}.db");
